@@ -1,0 +1,16 @@
+using System;
+
+namespace CraftingDead {
+
+	/// <summary>
+	/// Byte-backed and serialized by number. The values run in declaration order, from Stone 0 to
+	/// Diamond 3.
+	/// </summary>
+	[Serializable]
+	public enum EWeaponMaterial : byte {
+		Stone = 0,
+		Iron,
+		Gold,
+		Diamond
+	}
+}

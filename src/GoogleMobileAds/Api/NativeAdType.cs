@@ -1,0 +1,9 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary> Enumerates the native ad types. </summary>
+    public enum NativeAdType
+    {
+        /// <summary> Enumerator indicating a native template. </summary>
+        CustomTemplate,
+    }
+}
