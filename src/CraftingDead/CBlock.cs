@@ -240,7 +240,7 @@ namespace CraftingDead
             if (pBlockData.type == EBlockType.Fence01)
             {
                 // index fence image
-                windowDirection = CInGameController.Instance.world.ComputeFenceDirection(globalPosition, ref pDirections);
+                windowDirection = CInGameController.Instance.world.ComputeFenceDirection(globalPosition, ref pDirections, false);
             }
 
             directions = pDirections;

@@ -78,7 +78,7 @@ namespace CraftingDead
                 {
                     try
                     {
-                        _sprite = CInGameController.Instance.spriteCache.GetSprite(spriteRect);
+                        _sprite = CInGameController.Instance.spriteCache.GetSprite(spriteRect, SpriteMeshType.FullRect);
                     }
                     catch (System.Exception ex)
                     {
@@ -185,6 +185,63 @@ namespace CraftingDead
         #region helpers
 
         protected abstract CPosition2 TexturePosition(EDirection pDirection);
+
+        /// <summary>
+        /// Corners of the face's atlas tile in quad order: bottom-left, top-left, top-right,
+        /// bottom-right.
+        /// </summary>
+        protected void FaceUVs(EDirection pDirection, out Vector2 uv0, out Vector2 uv1, out Vector2 uv2, out Vector2 uv3)
+        {
+            TileUVs(pDirection, 0f, 0f, 1f, 1f, out uv0, out uv1, out uv2, out uv3);
+        }
+
+        protected void FaceHalfVerticalUVs(EDirection pDirection, out Vector2 uv0, out Vector2 uv1, out Vector2 uv2, out Vector2 uv3, bool pBottomHalf)
+        {
+            TileUVs(pDirection, 0f, pBottomHalf ? 0f : 0.5f, 1f, 0.5f, out uv0, out uv1, out uv2, out uv3);
+        }
+
+        protected void FaceHalfHorizontalUVs(EDirection pDirection, out Vector2 uv0, out Vector2 uv1, out Vector2 uv2, out Vector2 uv3, bool pRightHalf)
+        {
+            TileUVs(pDirection, pRightHalf ? 0.5f : 0f, 0f, 0.5f, 1f, out uv0, out uv1, out uv2, out uv3);
+        }
+
+        protected void FaceQuarterUVs(EDirection pDirection, out Vector2 uv0, out Vector2 uv1, out Vector2 uv2, out Vector2 uv3, bool pRightHalf, bool pBottomHalf)
+        {
+            TileUVs(pDirection, pRightHalf ? 0.5f : 0f, pBottomHalf ? 0f : 0.5f, 0.5f, 0.5f, out uv0, out uv1, out uv2, out uv3);
+        }
+
+        /// <summary>
+        /// Half tile cut on the diagonal. The flags place the right-angle corner (left or right,
+        /// bottom or top); the order is corner, the other end of its horizontal edge, the other end
+        /// of its vertical edge, or reversed when pCornerLast is true.
+        /// </summary>
+        protected void FaceTriangleUVs(EDirection pDirection, out Vector2 uv0, out Vector2 uv1, out Vector2 uv2, bool pCornerLeft, bool pCornerBottom, bool pCornerLast)
+        {
+            Vector2 bottomLeft, topLeft, topRight, bottomRight;
+            FaceUVs(pDirection, out bottomLeft, out topLeft, out topRight, out bottomRight);
+            Vector2 corner = pCornerLeft ? (pCornerBottom ? bottomLeft : topLeft) : (pCornerBottom ? bottomRight : topRight);
+            Vector2 horizontal = pCornerLeft ? (pCornerBottom ? bottomRight : topRight) : (pCornerBottom ? bottomLeft : topLeft);
+            Vector2 vertical = pCornerLeft ? (pCornerBottom ? topLeft : bottomLeft) : (pCornerBottom ? topRight : bottomRight);
+            uv0 = pCornerLast ? vertical : corner;
+            uv1 = horizontal;
+            uv2 = pCornerLast ? corner : vertical;
+        }
+
+        /// <summary>
+        /// A part of the tile given in tile units (0..1) from its bottom-left corner.
+        /// </summary>
+        private void TileUVs(EDirection pDirection, float pX, float pY, float pWidth, float pHeight, out Vector2 uv0, out Vector2 uv1, out Vector2 uv2, out Vector2 uv3)
+        {
+            CPosition2 tile = TexturePosition(pDirection);
+            float u0 = (tile.x + pX) * CConfigBlocks.C_TILE_SIZE;
+            float v0 = (tile.y + pY) * CConfigBlocks.C_TILE_SIZE;
+            float u1 = u0 + pWidth * CConfigBlocks.C_TILE_SIZE;
+            float v1 = v0 + pHeight * CConfigBlocks.C_TILE_SIZE;
+            uv0 = new Vector2(u0, v0);
+            uv1 = new Vector2(u0, v1);
+            uv2 = new Vector2(u1, v1);
+            uv3 = new Vector2(u1, v0);
+        }
 
         #endregion
 

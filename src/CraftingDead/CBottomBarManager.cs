@@ -156,7 +156,7 @@ namespace CraftingDead
 
                 oItemColor.a = 0;
             }
-            else if (CInGameController.Instance.gameMode != EGameMode.Survival)
+            else if (CInGameController.Instance.gameMode != CCraftingDead.EGameMode.SurvivalMode)
             {
                 //nekonecne
                 barItemImages[pItemIndex].sprite = CConfigBlocks.GetBlockSprite(oItemInSlot);

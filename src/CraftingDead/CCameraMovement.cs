@@ -1,4 +1,5 @@
 using System;
+using SolvoTix;
 using UnityEngine;
 
 namespace CraftingDead

@@ -67,13 +67,12 @@ namespace CraftingDead
             if (inGameManager.GetActualMenu() == "ChestMenu")
             {
                 inGameManager.CloseActualMenu();
-                // The argument here is true and the one in the open branch is false.
-                inGameController.SetPauseMovement(true);
+                inGameController.SetPauseMovement(false);
             }
             else
             {
                 inGameManager.ShowMenu("ChestMenu", false);
-                inGameController.SetPauseMovement(false);
+                inGameController.SetPauseMovement(true);
                 inGameController.bottomBar.gameObject.SetActive(false);
                 inventoryMenuScript.needToReloadGUI = true;
             }

@@ -49,7 +49,7 @@ namespace CraftingDead
                 ? CScriptableSingleton<CConfigDebug>.Instance.biome.type
                 : EBiomeType.Field;
 
-            ActualChunkGenerator = biomeController.Init(150, 15, limitOnBiomeType);
+            ActualChunkGenerator = biomeController.Init(150, 15, limitOnBiomeType, CConfigTerrain.CHANCE_TO_BIOTOP_CHANGE);
 
             CAssert.AutoCheck(this);
         }

@@ -56,11 +56,11 @@ namespace CraftingDead {
             {EBlockType.Charcoal, new C1TextureBlockData(new CPosition2(7, 6), new CPosition2(13, 2), new CBlockDataBase.SBlockInfo(10, true, true, false, false, false, 9f, false))},
             {EBlockType.Bedrock, new C1TextureBlockData(new CPosition2(6, 7), new CPosition2(7, 9), new CBlockDataBase.SBlockInfo(32767, true, true, false, false, false, 9f, false))},
 
-            {EBlockType.UpSlabDirt, new C1HalfTextureBlockData(new CPosition2(0, 3), new CPosition2(8, 2), new CBlockDataBase.SBlockInfo(10, true, true, true, true, false, 9f, false), isBlockUp: true)},
-            {EBlockType.UpSlabCoal, new C1HalfTextureBlockData(new CPosition2(0, 6), new CPosition2(8, 6), new CBlockDataBase.SBlockInfo(40, true, true, true, true, false, 9f, false), isBlockUp: true)},
-            {EBlockType.UpSlabOreCoal, new C1HalfTextureBlockData(new CPosition2(3, 6), new CPosition2(11, 6), new CBlockDataBase.SBlockInfo(60, true, true, true, true, false, 9f, false), isBlockUp: true)},
-            {EBlockType.UpSlabDirtBrick, new C1HalfTextureBlockData(new CPosition2(1, 5), new CPosition2(7, 4), new CBlockDataBase.SBlockInfo(5, true, true, true, true, false, 9f, false), isBlockUp: true)},
-            {EBlockType.UpSlabCharcoal, new C1HalfTextureBlockData(new CPosition2(7, 6), new CPosition2(12, 6), new CBlockDataBase.SBlockInfo(5, true, true, true, true, false, 9f, false), isBlockUp: true)},
+            {EBlockType.UpSlabDirt, new C1HalfTextureBlockData(new CPosition2(0, 3), new CPosition2(8, 2), new CBlockDataBase.SBlockInfo(10, true, true, true, true, false, 9f, false), pBottomUV: true)},
+            {EBlockType.UpSlabCoal, new C1HalfTextureBlockData(new CPosition2(0, 6), new CPosition2(8, 6), new CBlockDataBase.SBlockInfo(40, true, true, true, true, false, 9f, false), pBottomUV: true)},
+            {EBlockType.UpSlabOreCoal, new C1HalfTextureBlockData(new CPosition2(3, 6), new CPosition2(11, 6), new CBlockDataBase.SBlockInfo(60, true, true, true, true, false, 9f, false), pBottomUV: true)},
+            {EBlockType.UpSlabDirtBrick, new C1HalfTextureBlockData(new CPosition2(1, 5), new CPosition2(7, 4), new CBlockDataBase.SBlockInfo(5, true, true, true, true, false, 9f, false), pBottomUV: true)},
+            {EBlockType.UpSlabCharcoal, new C1HalfTextureBlockData(new CPosition2(7, 6), new CPosition2(12, 6), new CBlockDataBase.SBlockInfo(5, true, true, true, true, false, 9f, false), pBottomUV: true)},
 
             {EBlockType.UpStairsDirt, new C1StairTextureBlockData(new CPosition2(0, 3), new CPosition2(8, 3), new CBlockDataBase.SBlockInfo(10, true, false, true, true, false, 9f, false))},
             {EBlockType.UpStairsCoal, new C1StairTextureBlockData(new CPosition2(0, 6), new CPosition2(4, 6), new CBlockDataBase.SBlockInfo(45, true, false, true, true, false, 9f, false))},

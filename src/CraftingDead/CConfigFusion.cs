@@ -21,7 +21,7 @@ namespace CraftingDead
 		/// Keys here drive GetAllItems and the Resource tab. Each key should also appear in
 		/// fusionCombosResource and fusionCombosEnergy.
 		/// </summary>
-		public static readonly Dictionary<EBlockType, SProduct> fusionCombosProduct = new Dictionary<EBlockType, SProduct>(new EBlockComparer())
+		public static readonly Dictionary<EBlockType, SProduct> fusionCombosProduct = new Dictionary<EBlockType, SProduct>(new EBlockTypeComparer())
 	{
 		{ EBlockType.Heart, new SProduct(new SResource(EBlockType.Heart, 1), 15) },
 		{ EBlockType.Gold, new SProduct(new SResource(EBlockType.Gold, 1), 5f) },
@@ -33,7 +33,7 @@ namespace CraftingDead
 		/// <summary>
 		/// The input consumed for each product key, e.g. one Wood gives Gold.
 		/// </summary>
-		public static readonly Dictionary<EBlockType, SResource> fusionCombosResource = new Dictionary<EBlockType, SResource>(new EBlockComparer())
+		public static readonly Dictionary<EBlockType, SResource> fusionCombosResource = new Dictionary<EBlockType, SResource>(new EBlockTypeComparer())
 	{
 	   { EBlockType.Heart, new SResource(EBlockType.HalfHeart, 1) },
 	   { EBlockType.Gold, new SResource(EBlockType.Wood, 1) },
@@ -42,7 +42,7 @@ namespace CraftingDead
 	   { EBlockType.Diamond, new SResource(EBlockType.Ruby, 1) },
 	};
 
-		public static readonly Dictionary<EBlockType, int> fusionCombosEnergy = new Dictionary<EBlockType, int>(new EBlockComparer())
+		public static readonly Dictionary<EBlockType, int> fusionCombosEnergy = new Dictionary<EBlockType, int>(new EBlockTypeComparer())
 	{
 		 { EBlockType.Heart, 1 },
 		 { EBlockType.Gold, 1 },

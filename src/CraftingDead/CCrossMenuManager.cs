@@ -184,12 +184,12 @@ namespace CraftingDead
 			if (this.inGameManager.GetActualMenu() == "CrossMenu")
       {
         this.inGameManager.CloseActualMenu(true);
-        CSingleton<CInGameController>.Instance.SetPauseMovement(true);
+        CSingleton<CInGameController>.Instance.SetPauseMovement(false);
       }
       else
       {
         this.inGameManager.ShowMenu("CrossMenu", false);
-        CSingleton<CInGameController>.Instance.SetPauseMovement(false);
+        CSingleton<CInGameController>.Instance.SetPauseMovement(true);
       }
     }
 

@@ -78,7 +78,7 @@ namespace CraftingDead
         public virtual void Damage(int pRawDamage)
         {
             // In any game mode other than the default, one hit removes all remaining health.
-            if(CSingleton<CInGameController>.Instance.gameMode != default(CConfig.EGameMode))
+            if(CSingleton<CInGameController>.Instance.gameMode != CCraftingDead.EGameMode.SurvivalMode)
             {
                 pRawDamage = this.health;
             }

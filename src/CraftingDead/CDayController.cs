@@ -43,11 +43,11 @@ namespace CraftingDead
 
         [Tooltip("Koncova barva mlhy pres den")]
         [SerializeField]
-        private Color FogColorDay = new Color(178f, 205f, 215f);
+        private Color FogColorDay = new Color(178f / 255f, 205f / 255f, 215f / 255f);
 
         [Tooltip("Koncova barva mlhy v noci")]
         [SerializeField]
-        private Color FogColorNight = new Color(9f, 7f, 17f);
+        private Color FogColorNight = new Color(9f / 255f, 7f / 255f, 17f / 255f);
 
         private CInGameController gameController;
 

@@ -136,7 +136,7 @@ namespace CraftingDead {
 			int randomInt = UnityEngine.Random.Range(0, 1);
 			switch(randomInt) {
 				case 0: {
-					world.CreateBlock(EBlockType.DeadBush, x, y, z);
+					world.CreateBlock(EBlockType.DeadBush, x, y, z, SDirectionInfo.defaultDirection, ESource.BushGenerator);
 					// Low
 					break;
 				}
@@ -153,11 +153,11 @@ namespace CraftingDead {
 		private void GenerateMushroom(int x, int y, int z) {
 			switch(UnityEngine.Random.Range(0, 4)) {
 				case 0: case 1: {
-					world.CreateBlock(EBlockType.Mushroom1, x, y, z);
+					world.CreateBlock(EBlockType.Mushroom1, x, y, z, SDirectionInfo.defaultDirection, ESource.BushGenerator);
 					break;
 				}
 				case 2: {
-					world.CreateBlock(EBlockType.Mushroom2, x, y, z);
+					world.CreateBlock(EBlockType.Mushroom2, x, y, z, SDirectionInfo.defaultDirection, ESource.BushGenerator);
 					break;
 				}
 			}
@@ -169,10 +169,10 @@ namespace CraftingDead {
 		/// </summary>
 		public void GenerateRandomCactus(int x, int y, int z) {
 			if(SolvoTix.CScriptableSingleton<CConfigDebug>.Instance.noGenerateTrees) return;
-			world.CreateBlock(EBlockType.Cactus, x, y, z);
+			world.CreateBlock(EBlockType.Cactus, x, y, z, SDirectionInfo.defaultDirection, ESource.BushGenerator);
 			for(int i = 1; i < 3; i++) {
 				if(UnityEngine.Random.value < 0.5f) {
-					world.CreateBlock(EBlockType.Cactus, x, y + i, z);
+					world.CreateBlock(EBlockType.Cactus, x, y + i, z, SDirectionInfo.defaultDirection, ESource.BushGenerator);
 				}
 				else break;
 			}

@@ -122,7 +122,7 @@ namespace CraftingDead {
 			int randomInt = UnityEngine.Random.Range(0, 1);
 			switch(randomInt) {
 				case 0: {
-					world.CreateBlock(EBlockType.Plant1, x, y, z);
+					world.CreateBlock(EBlockType.Plant1, x, y, z, SDirectionInfo.defaultDirection, ESource.BushGenerator);
 					// Low
 					break;
 				}
@@ -135,11 +135,11 @@ namespace CraftingDead {
 		private void GenerateMushroom(int x, int y, int z) {
 			switch(UnityEngine.Random.Range(0, 4)) {
 				case 0: case 1: {
-					world.CreateBlock(EBlockType.Mushroom1, x, y, z);
+					world.CreateBlock(EBlockType.Mushroom1, x, y, z, SDirectionInfo.defaultDirection, ESource.BushGenerator);
 					break;
 				}
 				case 2: {
-					world.CreateBlock(EBlockType.Mushroom2, x, y, z);
+					world.CreateBlock(EBlockType.Mushroom2, x, y, z, SDirectionInfo.defaultDirection, ESource.BushGenerator);
 					break;
 				}
 			}

@@ -826,14 +826,13 @@ namespace CraftingDead
             }
         }
         /// <summary>
-        /// When the weapon reports a failed shot, a StoneArrow is given back regardless of the
-        /// bow's arrow type.
+        /// When the weapon reports a failed shot, an arrow of the bow's type is given back.
         /// </summary>
         public void Shoot(Vector2 pOffsetUV)
         {
             if (!handWeapon.Shoot(pOffsetUV))
             {
-                inGameController.playerManager.AddItem(EBlockType.StoneArrow, 1, false);
+                inGameController.playerManager.AddItem(CConfigWeapons.GetArrowType(CConfigBlocks.GetWeaponType(handWeapon.GetHandedWeapon())), 1, false);
             }
         }
 

@@ -141,7 +141,7 @@ namespace CraftingDead
 
             // Outside Survival mode nothing is counted, because the bar then shows items without
             // an amount.
-            if (CInGameController.Instance.gameMode != EGameMode.Survival)
+            if (CInGameController.Instance.gameMode != CCraftingDead.EGameMode.SurvivalMode)
                 return;
 
             SInventoryItem inventoryItem;
@@ -177,7 +177,7 @@ namespace CraftingDead
         public void RemoveItem(EBlockType pType, int pAmount = 1)
         {
             // Same mode gate as AddItem, so counts stay untouched outside Survival.
-            if (CInGameController.Instance.gameMode != EGameMode.Survival)
+            if (CInGameController.Instance.gameMode != CCraftingDead.EGameMode.SurvivalMode)
                 return;
 
             SInventoryItem inventoryItem;

@@ -123,8 +123,8 @@ namespace CraftingDead
 
         public void SetEditorHelpers()
         {
-            if(CScriptableSingleton<CConfigDebug>.Instance.gameMode == CCraftingDead.EGameMode.EditorPoi ||
-                CScriptableSingleton<CConfigDebug>.Instance.gameMode == CCraftingDead.EGameMode.EditorMap)
+            if(world.gameMode == CCraftingDead.EGameMode.EditorPoi ||
+                world.gameMode == CCraftingDead.EGameMode.EditorMap)
             {
                 if(!CScriptableSingleton<CConfigDebug>.Instance.noEditorModeHelpers)
                 {
@@ -149,7 +149,7 @@ namespace CraftingDead
                         sizeZ);
                 }
 
-                if(CScriptableSingleton<CConfigDebug>.Instance.gameMode == CCraftingDead.EGameMode.EditorMap)
+                if(world.gameMode == CCraftingDead.EGameMode.EditorMap)
                 {
                     // The map spans -size to +size including 0, so 2*size+1 blocks. Dividing by 10
                     // gives the plane scale: size 30 gives 6.1.
@@ -166,7 +166,7 @@ namespace CraftingDead
             switch(terrainType)
             {
                 case ETerrainType.Plain:
-                    if(CScriptableSingleton<CConfigDebug>.Instance.gameMode ==
+                    if(world.gameMode ==
                         CCraftingDead.EGameMode.EditorMap)
                     {
                         ienum = GeneratePlainBlocks(true, world.EditorInsideBlock, world.EditorTopBlock);

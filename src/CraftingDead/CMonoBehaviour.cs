@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace CraftingDead
 {
-    public class CMonoBehaviour : MonoBehaviour
+    public class CMonoBehaviour : SolvoTix.CExtendedMonoBehaviour
     {
         public void Log(object message)
         {

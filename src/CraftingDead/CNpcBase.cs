@@ -73,7 +73,7 @@ namespace CraftingDead
         /// Damage the spikes take each time this NPC hits them. Its source is set in Awake, because
         /// the transform does not exist yet at field init.
         /// </summary>
-        private DamageInfo          spikesDamageInfo = new DamageInfo(1, EWeaponType.Hands, default);
+        private DamageInfo          spikesDamageInfo = new DamageInfo(1, EWeaponType.Hand, default);
         protected Vector3           jumpVec, halfHeightVec;
         /// <summary>
         /// Indexed [column, row] and sized [size.x + 1, size.y + 1] in Awake. CastHeightRays

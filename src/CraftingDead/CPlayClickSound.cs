@@ -8,10 +8,9 @@ namespace CraftingDead
     {
         public void PlayButtonSound()
         {
-            // Plays the click with loop off and ignoreVolume set, so the click does not follow the
-            // volume setting.
+            // Plays the click once, as a 2D (non-spatial) sound.
             CSingleton<CCraftingDead>.Instance.soundManager.AudioHandle.PlaySound(EOthersSound.ButtonClick,
-                loop: false, ignoreVolume: true);
+                pLoop: false, pIs2D: true);
         }
     }
 }

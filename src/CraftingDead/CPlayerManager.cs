@@ -444,7 +444,7 @@ namespace CraftingDead
 
 			Dictionary<EBlockType, SInventoryItem> saveInventoryItems;
 
-			if (world.gameMode == EGameMode.SurvivalMode)
+			if (world.gameMode == CCraftingDead.EGameMode.SurvivalMode)
 			{
 				var count = pPlayerData.inventoryItemsKeys.Count;
 				saveInventoryItems = new Dictionary<EBlockType, SInventoryItem>(count, default(EBlockTypeComparer));
@@ -482,7 +482,7 @@ namespace CraftingDead
 			data.health = damageHandler == null ? (short)0 : damageHandler.Health;
 			data.armor = damageHandler == null ? (short)0 : damageHandler.armor;
 
-			if (world.gameMode == EGameMode.SurvivalMode)
+			if (world.gameMode == CCraftingDead.EGameMode.SurvivalMode)
 			{
 				// Outside Survival the saved inventory lists are left as they were.
 				data.inventoryItemsKeys.Clear();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using SolvoTix;
 using UnityEngine;
 
 namespace CraftingDead

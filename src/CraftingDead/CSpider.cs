@@ -1,4 +1,5 @@
 using UnityEngine;
+using SolvoTix;
 
 namespace CraftingDead
 {

@@ -134,8 +134,6 @@ namespace CraftingDead
 
         /// <summary>
         /// A save counts as valid only with an ok marker and non-empty player, world and npc files.
-        /// The name "npc" is lower case here while saving writes "NPC", so the check relies on
-        /// case-insensitive lookup.
         /// </summary>
         private bool CheckSaveValidity(string directory)
         {
@@ -170,7 +168,7 @@ namespace CraftingDead
             }
 
             {
-                var fileInfo = new System.IO.FileInfo(directory + "/npc");
+                var fileInfo = new System.IO.FileInfo(directory + "/NPC");
                 if (!fileInfo.Exists || fileInfo.Length == 0)
                 {
                     message += "npc ";

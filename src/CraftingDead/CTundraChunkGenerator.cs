@@ -120,12 +120,12 @@ namespace CraftingDead {
 			// The two bushes have even odds.
 			switch(UnityEngine.Random.Range(0, 2)) {
 				case 0: {
-					world.CreateBlock(EBlockType.Bush2, x, y, z);
+					world.CreateBlock(EBlockType.Bush2, x, y, z, SDirectionInfo.defaultDirection, ESource.BushGenerator);
 					// Low
 					break;
 				}
 				default: {
-					world.CreateBlock(EBlockType.Bush1, x, y, z);
+					world.CreateBlock(EBlockType.Bush1, x, y, z, SDirectionInfo.defaultDirection, ESource.BushGenerator);
 					// Middle
 					break;
 				}
@@ -148,7 +148,7 @@ namespace CraftingDead {
 					for(int y = -1; y < 2; y++) {
 						if(UnityEngine.Random.value < 0.5f) break;
 						else yPointer = y + pY;
-						world.CreateBlock(EBlockType.Snow, xPointer, yPointer, zPointer);
+						world.CreateBlock(EBlockType.Snow, xPointer, yPointer, zPointer, SDirectionInfo.defaultDirection, ESource.BushGenerator);
 					}
 				}
 			}

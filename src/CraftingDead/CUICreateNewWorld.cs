@@ -52,7 +52,7 @@ namespace CraftingDead
         /// <summary>
         /// Herni mod nove vytvareneho sveta.
         /// </summary>
-        public CCraftingDead.EGameMode selectedGameMode { get { return toggleSurvival.isOn ? CCraftingDead.EGameMode.Survival : CCraftingDead.EGameMode.Single; } }
+        public CCraftingDead.EGameMode selectedGameMode { get { return toggleSurvival.isOn ? CCraftingDead.EGameMode.SurvivalMode : CCraftingDead.EGameMode.CreativeMode; } }
 
         /// <summary>
         /// Awake, kontrola referenci a nastaveni placeholderu nazvu sveta

@@ -17,7 +17,7 @@ namespace CraftingDead
 			{EWeaponMaterial.Wooden, 0},
 			{EWeaponMaterial.Stone, 1},
 			{EWeaponMaterial.Iron, 2},
-			{EWeaponMaterial.Golden, 3}
+			{EWeaponMaterial.Gold, 3}
 		};
 
 		private int actualIndex;

@@ -260,7 +260,7 @@ namespace CraftingDead
                 });
             }
 
-            CDebug.Log("Loaded world " + worldName + ", version: " + version,
+            CDebug.Log("Loaded world " + worldName + ", version: " + version +
                        ", binnary saves: " + SupportBinnarySave);
         }
 
@@ -869,7 +869,7 @@ namespace CraftingDead
                 case EBlockType.DoorWood:
                 case EBlockType.DoorGold:
                 case EBlockType.DoorDia:
-                    if (pSource == ESource.PlayerPlace)
+                    if (pSource == ESource.PlayerOrNPC)
                     {
                         // Doors start closed only when a player places them; doors loaded from a
                         // save keep the state stored in doorStateMap.
@@ -885,7 +885,7 @@ namespace CraftingDead
                         this.bedPositions.Add(bedPos);
                     }
 
-                    if (pSource == ESource.PlayerPlace)
+                    if (pSource == ESource.PlayerOrNPC)
                     {
                         gameController.tooltipController.AddTooltip("Respawn point was set.", 2.0f);
                     }

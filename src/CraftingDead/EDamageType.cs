@@ -11,6 +11,9 @@ namespace CraftingDead {
 		DamageWood,
 		DamageHard,
 		DamageEnemy,
-		DamageNone
+		DamageNone,
+		BurningEnemy,
+		FrozenEnemy,
+		BlockedEnemy
 	}
 }

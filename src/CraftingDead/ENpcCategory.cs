@@ -11,5 +11,8 @@ namespace CraftingDead {
 		None = 0,
 		Friendly,
 		Enemy,
+		Zombified,
+		Guard,
+		Animal,
 	}
 }

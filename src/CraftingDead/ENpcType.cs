@@ -1,25 +1,34 @@
+using System;
 using UnityEngine;
 using System.Collections.Generic;
 
-namespace CraftingDead
-{
-    /// <summary>
-    /// Category groups of ENpcType. The values are byte-sized, so there can be at most 256.
-    /// </summary>
-    public enum ENpcCategory : byte
-    {
-        Zombified,
-        Guard,
-        Animal,
-        Friendly,   
-    }
-    
+namespace CraftingDead {
     /// <summary>
     /// The order matches the category comments. Save data stores this type, so reordering changes
     /// which NPC a saved value loads as.
+    /// Serialized by number. Append new creatures after Camel (15) so existing assignments keep
+    /// their type.
     /// </summary>
-    public enum ENpcType : byte
-    {
+    [Serializable]
+    public enum ENpcType {
+        None = 0,
+        ZombieFatBoy,
+        Sheep,
+        Horse,
+        Cow,
+        Skeleton,
+        ZombieBee,
+        ZombieSpider,
+        FingerDog,
+        ZombieBasicPro,
+        Chicken,
+        Zombie,
+        Bear,
+        Pig,
+        Doe,
+        Camel,
+
+        // 16 on: names only (no pool prefab, config entry or sound yet).
         // Zombified
         ZombieNormal,
         ZombieCop,
@@ -32,7 +41,6 @@ namespace CraftingDead
         ZombiePolice,
         
         ZombieArcher,
-        ZombieSpider,
         
         // Guard
         GuardHound,

@@ -11,6 +11,7 @@ namespace CraftingDead {
 		Stone = 0,
 		Iron,
 		Gold,
-		Diamond
+		Diamond,
+		Wooden
 	}
 }

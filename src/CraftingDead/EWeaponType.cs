@@ -16,7 +16,8 @@ namespace CraftingDead {
 		Arrow,
 		Knife,
 		Bow,
-		Spear
+		Spear,
+		BowWithoutArrow
 	}
 
 }

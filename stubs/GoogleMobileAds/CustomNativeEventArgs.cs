@@ -1,0 +1,10 @@
+// Stand-in for GoogleMobileAds.Api.CustomNativeEventArgs (Google Mobile Ads SDK), written from the project's call sites.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+	/// <summary>Only named as an event argument type; no member is read.</summary>
+	public class CustomNativeEventArgs : EventArgs
+	{
+	}
+}
