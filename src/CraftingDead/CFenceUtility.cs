@@ -114,7 +114,9 @@ namespace CraftingDead
 			CBlock block = pWorld.GetBlock(pPos, true);
 			if (block != null && block.type == EBlockType.Fence01)
 			{
-				block.SetBlock(block.blockData, block.directions, ESource.PlayerOrNPC, block.health);
+				// Only a damaged fence passes its health on; 0 keeps full health.
+				short health = block.health;
+				block.SetBlock(block.blockData, block.directions, ESource.PlayerOrNPC, health < block.blockData.maxHealth ? health : (short)0);
 				block.chunk.UpdateNext();
 			}
 		}

@@ -4,14 +4,13 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	/// <summary>
-	/// Input state set by the host (SetKey, SetAxis, SetTouches, mousePosition). A key pressed or
-	/// released counts as "down"/"up" until the end of the frame (Engine.EndOfFrame).
+	/// Input state set by the host (SetKey, SetAxis, SetTouches, mousePosition). A key pressed
+	/// counts as "down" until the end of the frame (Engine.EndOfFrame).
 	/// </summary>
 	public static class Input
 	{
 		private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
-		private static readonly HashSet<KeyCode> released = new HashSet<KeyCode>();
 		private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		private static Touch[] currentTouches = new Touch[0];
 
@@ -21,21 +20,10 @@ namespace UnityEngine
 		}
 
 		#region Keys
-		public static bool GetKey(KeyCode key)
-		{
-			return held.Contains(key);
-		}
-
 		/// <summary>True during the frame in which the key went down.</summary>
 		public static bool GetKeyDown(KeyCode key)
 		{
 			return pressed.Contains(key);
-		}
-
-		/// <summary>True during the frame in which the key went up.</summary>
-		public static bool GetKeyUp(KeyCode key)
-		{
-			return released.Contains(key);
 		}
 
 		/// <summary>Host: presses (true) or releases (false) a key.</summary>
@@ -43,8 +31,8 @@ namespace UnityEngine
 		{
 			if (pDown && held.Add(pKey))
 				pressed.Add(pKey);
-			else if (!pDown && held.Remove(pKey))
-				released.Add(pKey);
+			else if (!pDown)
+				held.Remove(pKey);
 		}
 		#endregion
 
@@ -63,14 +51,7 @@ namespace UnityEngine
 		#endregion
 
 		#region Touches and mouse
-		public static int touchCount => currentTouches.Length;
-
 		public static Touch[] touches => (Touch[])currentTouches.Clone();
-
-		public static Touch GetTouch(int index)
-		{
-			return currentTouches[index];
-		}
 
 		/// <summary>Host: the fingers on the screen from now on (kept until set again).</summary>
 		public static void SetTouches(Touch[] pTouches)
@@ -85,7 +66,6 @@ namespace UnityEngine
 		private static void EndFrame()
 		{
 			pressed.Clear();
-			released.Clear();
 		}
 	}
 }

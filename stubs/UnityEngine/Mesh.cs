@@ -15,7 +15,6 @@ namespace UnityEngine
 		private Vector3[] normalData = new Vector3[0];
 		private Vector2[] uvData = new Vector2[0];
 		private Vector2[] uv2Data = new Vector2[0];
-		private Color[] colorData = new Color[0];
 		private readonly List<int[]> subMeshes = new List<int[]> { new int[0] };
 
 		internal Vector3[] vertexArray => vertexData;
@@ -39,10 +38,7 @@ namespace UnityEngine
 		public Vector3[] vertices
 		{
 			get { return (Vector3[])vertexData.Clone(); }
-			set
-			{
-				vertexData = Copy(value);
-			}
+			set { vertexData = Copy(value); }
 		}
 
 		public int[] triangles
@@ -56,31 +52,11 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3[] normals
-		{
-			get { return (Vector3[])normalData.Clone(); }
-			set { normalData = Copy(value); }
-		}
-
 		public Vector2[] uv
 		{
 			get { return (Vector2[])uvData.Clone(); }
 			set { uvData = Copy(value); }
 		}
-
-		public Vector2[] uv2
-		{
-			get { return (Vector2[])uv2Data.Clone(); }
-			set { uv2Data = Copy(value); }
-		}
-
-		public Color[] colors
-		{
-			get { return (Color[])colorData.Clone(); }
-			set { colorData = Copy(value); }
-		}
-
-		public int vertexCount => vertexData.Length;
 
 		public Bounds bounds { get; set; }
 		#endregion
@@ -94,25 +70,20 @@ namespace UnityEngine
 		/// <summary>Sets the indices of one sub-mesh; sub-meshes up to that index are created empty.</summary>
 		public void SetTriangles(List<int> triangles, int submesh)
 		{
-			SetTriangles(triangles.ToArray(), submesh);
-		}
-
-		public void SetTriangles(int[] triangles, int submesh)
-		{
 			while (subMeshes.Count <= submesh)
 				subMeshes.Add(new int[0]);
 
-			subMeshes[submesh] = Copy(triangles);
+			subMeshes[submesh] = triangles.ToArray();
 			RecalculateBounds();
 		}
 
-		/// <summary>Channel 0 is uv, channel 1 is uv2.</summary>
+		/// <summary>Channel 0 is uv, channel 1 is the second set (uv2).</summary>
 		public void SetUVs(int channel, List<Vector2> uvs)
 		{
 			if (channel == 0)
-				uv = uvs.ToArray();
+				uvData = uvs.ToArray();
 			else if (channel == 1)
-				uv2 = uvs.ToArray();
+				uv2Data = uvs.ToArray();
 		}
 		#endregion
 
@@ -123,7 +94,6 @@ namespace UnityEngine
 			normalData = new Vector3[0];
 			uvData = new Vector2[0];
 			uv2Data = new Vector2[0];
-			colorData = new Color[0];
 			subMeshes.Clear();
 			subMeshes.Add(new int[0]);
 			bounds = new Bounds(Vector3.zero, Vector3.zero);
@@ -170,7 +140,7 @@ namespace UnityEngine
 			bounds = new Bounds((lMin + lMax) * 0.5f, lMax - lMin);
 		}
 
-		/// <summary>An independent copy (used when a renderer or filter makes its own instance).</summary>
+		/// <summary>An independent copy (MeshFilter.mesh makes one for its object).</summary>
 		internal Mesh Duplicate()
 		{
 			Mesh lCopy = new Mesh
@@ -180,7 +150,6 @@ namespace UnityEngine
 				normalData = normalData,
 				uvData = uvData,
 				uv2Data = uv2Data,
-				colorData = colorData,
 				bounds = bounds,
 			};
 			lCopy.subMeshes.Clear();

@@ -23,12 +23,6 @@ namespace UnityEngine
 
 				return sharedMesh;
 			}
-			set
-			{
-				ownMesh = value;
-				ownMeshFor = GetInstanceID();
-				sharedMesh = value;
-			}
 		}
 	}
 }

@@ -31,12 +31,6 @@ namespace UnityEngine
 
 				return sharedMaterial;
 			}
-			set
-			{
-				ownMaterial = value;
-				ownMaterialFor = GetInstanceID();
-				sharedMaterial = value;
-			}
 		}
 
 		/// <summary>The world-space box around the shown mesh (a point at the position if there is none).</summary>

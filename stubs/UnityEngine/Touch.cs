@@ -9,9 +9,6 @@ namespace UnityEngine
 		/// <summary>Pixels, origin bottom-left.</summary>
 		public Vector2 position { get; set; }
 
-		/// <summary>Movement since the last frame, in pixels.</summary>
-		public Vector2 deltaPosition { get; set; }
-
 		public TouchPhase phase { get; set; }
 	}
 }

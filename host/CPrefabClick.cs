@@ -1,0 +1,28 @@
+// A prefab button's click call, as the prefab file stores it: a target and a method name.
+namespace Host
+{
+	using System;
+	using UnityEngine;
+	using UnityEngine.Events;
+	using UnityEngine.UI;
+
+	/// <summary>
+	/// Instantiate points target at the clone's own component; Awake then wires the clone's
+	/// button to it.
+	/// </summary>
+	public class CPrefabClick : MonoBehaviour
+	{
+		[SerializeField]
+		private Component target;
+
+		[SerializeField]
+		private string method;
+
+		private void Awake()
+		{
+			Button lButton = GetComponent<Button>();
+			lButton.onClick = new Button.ButtonClickedEvent();
+			lButton.onClick.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, method));
+		}
+	}
+}
