@@ -31,6 +31,9 @@ namespace Host
 		{
 			CPrefabs.Register();
 			SceneManager.RegisterScene(CCraftingDead.mainMenuSceneName, () => sceneRoots = CMainMenuScene.Build());
+			// The game scene (helper INGAME): its assets, its builder.
+			CGameAssets.Register();
+			SceneManager.RegisterScene(CCraftingDead.mainGameSceneName, () => sceneRoots = CMainGameScene.Build());
 			SceneManager.LoadScene(CCraftingDead.mainMenuSceneName);
 			Frames(C_FRAMES_PER_ACTION);
 		}
@@ -87,7 +90,11 @@ namespace Host
 					}
 					break;
 				default:
-					pOut.WriteLine("Unknown action: " + lWords[0]);
+					// In-game actions (helper INGAME): look, move, tap, hold, where.
+					if (!CInGameActions.Execute(this, pLine, pOut))
+					{
+						pOut.WriteLine("Unknown action: " + lWords[0]);
+					}
 					return;
 			}
 			Frames(C_FRAMES_PER_ACTION);

@@ -20,7 +20,7 @@ namespace Host
 
 			GameObject lCanvas = Root("Canvas");
 			CMainMenuManager lManager = lCanvas.AddComponent<CMainMenuManager>();
-			CRateController lRate = lCanvas.AddComponent<CRateController>();
+			CRateController lRate = Add<CRateController>(lCanvas, "menuManager", lManager);
 
 			GameObject lMain = Menu(lCanvas, "MainMenu", null);
 			CUIMainMenu lMainUi = lMain.AddComponent<CUIMainMenu>();

@@ -237,7 +237,7 @@ namespace CraftingDead
         public void SetBlock(CBlockDataBase pBlockData, SDirectionInfo pDirections, ESource pSource, short pHealth = 0)
         {
             var windowDirection = 0;
-            if (pBlockData.type == EBlockType.Fence01)
+            if (pBlockData.type == EBlockType.FenceWood)
             {
                 // index fence image
                 windowDirection = CInGameController.Instance.world.ComputeFenceDirection(globalPosition, ref pDirections, false);
@@ -256,7 +256,7 @@ namespace CraftingDead
                     // add light
                     CCraftingDead.Instance.threadManager.InvokeMain(() => chunk.AddLight(localPosition));
                     break;
-                case EBlockType.Fence01:
+                case EBlockType.FenceWood:
                     // fix direction
                     SetFenceDirection(windowDirection);
                     break;
@@ -579,7 +579,7 @@ namespace CraftingDead
             var renderSeparateBlock = hasEmptySpaces;
             // Solid blocks draw faces next to water; water next to water does not, so no inner
             // faces are drawn between water cells.
-            var renderFacesForWater = type != EBlockType.Water01;
+            var renderFacesForWater = type != EBlockType.LiquidWater;
 
             var pos = new Vector3(x, y, z);
             // -1 means "not yet computed"; light is worked out once, by the first face that is
@@ -588,7 +588,7 @@ namespace CraftingDead
 
             // neighbour.type is only read when hasNeighbour is true, so the null case never gets
             // that far.
-            if (renderSeparateBlock || !hasNeighbour || (renderFacesForWater && neighbour.type == EBlockType.Water01))
+            if (renderSeparateBlock || !hasNeighbour || (renderFacesForWater && neighbour.type == EBlockType.LiquidWater))
             {
                 if (lightValue < 0)
                 {
@@ -612,7 +612,7 @@ namespace CraftingDead
 
             neighbour = GetBlockWithRotation(0, -1, 0, pChunkNeighbours);
             hasNeighbour = neighbour != null && neighbour.type != EBlockType.None && !neighbour.hasEmptySpaces;
-            if (renderSeparateBlock || !hasNeighbour || (renderFacesForWater && neighbour.type == EBlockType.Water01))
+            if (renderSeparateBlock || !hasNeighbour || (renderFacesForWater && neighbour.type == EBlockType.LiquidWater))
             {
                 if (lightValue < 0)
                 {
@@ -632,7 +632,7 @@ namespace CraftingDead
 
             neighbour = GetBlockWithRotation(0, 0, -1, pChunkNeighbours);
             hasNeighbour = neighbour != null && neighbour.type != EBlockType.None && !neighbour.hasEmptySpaces;
-            if (renderSeparateBlock || !hasNeighbour || (renderFacesForWater && neighbour.type == EBlockType.Water01))
+            if (renderSeparateBlock || !hasNeighbour || (renderFacesForWater && neighbour.type == EBlockType.LiquidWater))
             {
                 if (lightValue < 0)
                 {
@@ -652,7 +652,7 @@ namespace CraftingDead
 
             neighbour = GetBlockWithRotation(0, 0, 1, pChunkNeighbours);
             hasNeighbour = neighbour != null && neighbour.type != EBlockType.None && !neighbour.hasEmptySpaces;
-            if (renderSeparateBlock || !hasNeighbour || (renderFacesForWater && neighbour.type == EBlockType.Water01))
+            if (renderSeparateBlock || !hasNeighbour || (renderFacesForWater && neighbour.type == EBlockType.LiquidWater))
             {
                 if (lightValue < 0)
                 {
@@ -672,7 +672,7 @@ namespace CraftingDead
 
             neighbour = GetBlockWithRotation(1, 0, 0, pChunkNeighbours);
             hasNeighbour = neighbour != null && neighbour.type != EBlockType.None && !neighbour.hasEmptySpaces;
-            if (renderSeparateBlock || !hasNeighbour || (renderFacesForWater && neighbour.type == EBlockType.Water01))
+            if (renderSeparateBlock || !hasNeighbour || (renderFacesForWater && neighbour.type == EBlockType.LiquidWater))
             {
                 if (lightValue < 0)
                 {
@@ -692,7 +692,7 @@ namespace CraftingDead
 
             neighbour = GetBlockWithRotation(-1, 0, 0, pChunkNeighbours);
             hasNeighbour = neighbour != null && neighbour.type != EBlockType.None && !neighbour.hasEmptySpaces;
-            if (renderSeparateBlock || !hasNeighbour || (renderFacesForWater && neighbour.type == EBlockType.Water01))
+            if (renderSeparateBlock || !hasNeighbour || (renderFacesForWater && neighbour.type == EBlockType.LiquidWater))
             {
                 if (lightValue < 0)
                 {

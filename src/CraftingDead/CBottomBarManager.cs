@@ -219,7 +219,7 @@ namespace CraftingDead
         void OpenCrossMenu()
         {
             craftingManager.IsNearCraftingTable =
-                playerManager.IsBlockTypeNear(EBlockType.CraftingTable, sourceSearchRadius);
+                playerManager.IsBlockTypeNear(EBlockType.Workbench, sourceSearchRadius);
 
             craftingManager.IsNearFurnace =
                 playerManager.IsBlockTypeNear(EBlockType.Furnace, sourceSearchRadius);

@@ -21,22 +21,22 @@ namespace CraftingDead
 
 		public static readonly Dictionary<EBlockType, EArmorType> armorCategory = new Dictionary<EBlockType, EArmorType>(new EBlockTypeComparer())
 		{
-			{ EBlockType.ITEM_HELMET_WOOD, EArmorType.Helmet },
-			{ EBlockType.ITEM_HELMET_IRON, EArmorType.Helmet },
-			{ EBlockType.ITEM_HELMET_GOLD, EArmorType.Helmet },
-			{ EBlockType.ITEM_HELMET_DIAMOND, EArmorType.Helmet },
-			{ EBlockType.ITEM_VEST_WOOD, EArmorType.Vest },
-			{ EBlockType.ITEM_VEST_IRON, EArmorType.Vest },
-			{ EBlockType.ITEM_VEST_GOLD, EArmorType.Vest },
-			{ EBlockType.ITEM_VEST_DIAMOND, EArmorType.Vest },
-			{ EBlockType.ITEM_PANTS_WOOD, EArmorType.Pants },
-			{ EBlockType.ITEM_PANTS_IRON, EArmorType.Pants },
-			{ EBlockType.ITEM_PANTS_GOLD, EArmorType.Pants },
-			{ EBlockType.ITEM_PANTS_DIAMOND, EArmorType.Pants },
-			{ EBlockType.ITEM_BOOTS_WOOD, EArmorType.Boots },
-			{ EBlockType.ITEM_BOOTS_IRON, EArmorType.Boots },
-			{ EBlockType.ITEM_BOOTS_GOLD, EArmorType.Boots },
-			{ EBlockType.ITEM_BOOTS_DIAMOND, EArmorType.Boots }
+			{ EBlockType.StoneHelmetBottom, EArmorType.Helmet },
+			{ EBlockType.StoneHelmetTop, EArmorType.Helmet },
+			{ EBlockType.StoneHelmetEars, EArmorType.Helmet },
+			{ EBlockType.StoneHelmetMouth, EArmorType.Helmet },
+			{ EBlockType.StoneChestplateBottom, EArmorType.Vest },
+			{ EBlockType.StoneChestplateTop, EArmorType.Vest },
+			{ EBlockType.StoneChestplateSleeves, EArmorType.Vest },
+			{ EBlockType.StoneChestplateSleevesEnd, EArmorType.Vest },
+			{ EBlockType.StoneLeggingsBottom, EArmorType.Pants },
+			{ EBlockType.StoneLeggingsTop, EArmorType.Pants },
+			{ EBlockType.StoneLeggingsUpperHalf, EArmorType.Pants },
+			{ EBlockType.StoneLeggingsThreads, EArmorType.Pants },
+			{ EBlockType.StoneBootsBottom, EArmorType.Boots },
+			{ EBlockType.StoneBootsTop, EArmorType.Boots },
+			{ EBlockType.StoneBootsTube, EArmorType.Boots },
+			{ EBlockType.StoneBootsHigherHalf, EArmorType.Boots }
 		};
 
 		/// <summary>
@@ -45,22 +45,22 @@ namespace CraftingDead
 		/// </summary>
 		public static readonly Dictionary<EBlockType, int> armorPower = new Dictionary<EBlockType, int>(new EBlockTypeComparer())
 		{
-			{ EBlockType.ITEM_HELMET_WOOD, 10 },
-			{ EBlockType.ITEM_HELMET_IRON, 15 },
-			{ EBlockType.ITEM_HELMET_GOLD, 20 },
-			{ EBlockType.ITEM_HELMET_DIAMOND, 25 },
-			{ EBlockType.ITEM_VEST_WOOD, 10 },
-			{ EBlockType.ITEM_VEST_IRON, 15 },
-			{ EBlockType.ITEM_VEST_GOLD, 20 },
-			{ EBlockType.ITEM_VEST_DIAMOND, 25 },
-			{ EBlockType.ITEM_PANTS_WOOD, 10 },
-			{ EBlockType.ITEM_PANTS_IRON, 15 },
-			{ EBlockType.ITEM_PANTS_GOLD, 20 },
-			{ EBlockType.ITEM_PANTS_DIAMOND, 25 },
-			{ EBlockType.ITEM_BOOTS_WOOD, 10 },
-			{ EBlockType.ITEM_BOOTS_IRON, 15 },
-			{ EBlockType.ITEM_BOOTS_GOLD, 20 },
-			{ EBlockType.ITEM_BOOTS_DIAMOND, 25 }
+			{ EBlockType.StoneHelmetBottom, 10 },
+			{ EBlockType.StoneHelmetTop, 15 },
+			{ EBlockType.StoneHelmetEars, 20 },
+			{ EBlockType.StoneHelmetMouth, 25 },
+			{ EBlockType.StoneChestplateBottom, 10 },
+			{ EBlockType.StoneChestplateTop, 15 },
+			{ EBlockType.StoneChestplateSleeves, 20 },
+			{ EBlockType.StoneChestplateSleevesEnd, 25 },
+			{ EBlockType.StoneLeggingsBottom, 10 },
+			{ EBlockType.StoneLeggingsTop, 15 },
+			{ EBlockType.StoneLeggingsUpperHalf, 20 },
+			{ EBlockType.StoneLeggingsThreads, 25 },
+			{ EBlockType.StoneBootsBottom, 10 },
+			{ EBlockType.StoneBootsTop, 15 },
+			{ EBlockType.StoneBootsTube, 20 },
+			{ EBlockType.StoneBootsHigherHalf, 25 }
 		};
 	}
 }

@@ -969,9 +969,9 @@ namespace CraftingDead {
 
         public static bool IsBlockPlantOrMushroom(EBlockType pType) {
             switch (pType) {
-                case EBlockType.Deadbush:
-                case EBlockType.MushroomBrown:
-                case EBlockType.MushroomRed:
+                case EBlockType.DeadBush:
+                case EBlockType.Mushroom1:
+                case EBlockType.Mushroom2:
                 case EBlockType.SaplingOak:
                 case EBlockType.WheatStage4:
                 case EBlockType.WheatStage6:

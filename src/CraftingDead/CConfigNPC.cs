@@ -79,14 +79,14 @@ namespace CraftingDead
 		/// Blocks that enemies go for first, in this order.
 		/// </summary>
 		public static readonly EBlockType[] prioritizedBlocksForEnemy = new EBlockType[] {
-			EBlockType.Fence01,
+			EBlockType.FenceWood,
 			EBlockType.DoorWood,
 			EBlockType.DoorIron,
 			EBlockType.DoorGold,
 			EBlockType.DoorDia,
 			EBlockType.Chest,
 			EBlockType.Furnace,
-			EBlockType.Bed
+			EBlockType.BedWood
 		};
 
 		/// <summary>

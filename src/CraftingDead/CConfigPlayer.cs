@@ -34,7 +34,7 @@ namespace CraftingDead
 			};
 
 			public static readonly EBlockType[] backpackItems = new EBlockType[] {
-				EBlockType.PlankWood,
+				EBlockType.PlanksOak,
 				EBlockType.StoneKnife,
 				EBlockType.StoneAxe,
 				EBlockType.StoneBow,

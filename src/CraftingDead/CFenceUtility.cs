@@ -103,7 +103,7 @@ namespace CraftingDead
 			}
 
 			CBlock block = pWorld.GetBlock(pPos, true);
-			return block != null && block.type == EBlockType.Fence01;
+			return block != null && block.type == EBlockType.FenceWood;
 		}
 
 		/// <summary>
@@ -112,7 +112,7 @@ namespace CraftingDead
 		private static void RefreshFence(CWorld pWorld, CPosition3 pPos)
 		{
 			CBlock block = pWorld.GetBlock(pPos, true);
-			if (block != null && block.type == EBlockType.Fence01)
+			if (block != null && block.type == EBlockType.FenceWood)
 			{
 				// Only a damaged fence passes its health on; 0 keeps full health.
 				short health = block.health;

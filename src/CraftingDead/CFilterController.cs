@@ -57,7 +57,7 @@ namespace CraftingDead
             // transition, not every frame.
             if(!isFilterActive)
             {
-                if(block != null && block.type == EBlockType.Water01 )
+                if(block != null && block.type == EBlockType.LiquidWater )
                 {
                     filter.color = waterFilter;
                     // Underwater the view widens from 85 to 90 degrees; both values must stay in
@@ -69,7 +69,7 @@ namespace CraftingDead
             else
             {
                 // A missing block counts as out of water, so unloaded space clears the tint.
-                if(block == null || block.type != EBlockType.Water01)
+                if(block == null || block.type != EBlockType.LiquidWater)
                 {
                     filter.color = normalFilter;
                     cam.fieldOfView = 85.0f;

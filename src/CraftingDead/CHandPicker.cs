@@ -325,7 +325,7 @@ namespace CraftingDead
                     inGameController.crossMenu.CraftClick();
                     inGameController.bottomBar.ItemInventoryClick();
                     return true;
-                case EBlockType.CraftingTable:
+                case EBlockType.Workbench:
                     inGameController.crossMenu.CraftClick();
                     inGameController.bottomBar.ItemInventoryClick();
                     return true;

@@ -802,7 +802,7 @@ namespace CraftingDead
             // those chunks rebuild their faces next to it.
             switch (pBlockData.type) // update other chunk only for special blocks and only after created
             {
-                case EBlockType.Water01:
+                case EBlockType.LiquidWater:
                     UpdateNearNeighbourChunks(chunkPos, blockPos);
                     break;
             }
@@ -876,7 +876,7 @@ namespace CraftingDead
                         this.doorStateMap[pParentBlock.globalPosition] = false;
                     }
                     break;
-                case EBlockType.Bed:
+                case EBlockType.BedWood:
                     CPosition3 bedPos = pParentBlock.globalPosition;
                     // A bed is listed once, and the last one in the list is the one used for
                     // respawning.
@@ -1046,10 +1046,10 @@ namespace CraftingDead
         {
             switch (pType)
             {
-                case EBlockType.Bed:
+                case EBlockType.BedWood:
                     bedPositions.Remove(pPosition);
                     break;
-                case EBlockType.Fence01:
+                case EBlockType.FenceWood:
                     this.ComputeFenceDirection(pPosition, SDirectionInfo.defaultDirection, true);
                     break;
                 case EBlockType.DoorIron:

@@ -25,7 +25,7 @@ namespace CraftingDead
                 int length = chunk.v.Count;
                 for (int i = 0; i < length; i++)
                 {
-                    if (chunk.v[i].t == EBlockType.Bed)
+                    if (chunk.v[i].t == EBlockType.BedWood)
                     {
                         // chunk.k[i] is paired with chunk.v[i] and added to the chunk key, giving
                         // the block's world position.

@@ -166,6 +166,8 @@ namespace UnityEngine
 					behaviour.startQueued = false;
 					if (behaviour.started || behaviour.destroyed || !behaviour.enabledState) continue;
 					behaviour.started = true;
+					// As the engine does, each script hears OnApplicationPause(false) as it starts.
+					behaviour.Send("OnApplicationPause", false);
 					behaviour.Send("Start");
 				}
 			}
