@@ -98,6 +98,8 @@ namespace Host
 					return;
 			}
 			Frames(C_FRAMES_PER_ACTION);
+			// The worker thread's saves and loads end before the next action (helper INGAME).
+			CWorkerThread.WaitIdle();
 		}
 
 		/// <summary>Stops the run as the app closes: focus lost, quit, and the worker thread ends after its queue.</summary>

@@ -71,6 +71,7 @@ namespace Host
 					return true;
 			}
 			pHost.Frames(C_SETTLE_FRAMES);
+			CWorkerThread.WaitIdle();
 			return true;
 		}
 

@@ -78,7 +78,9 @@ namespace Host
 			adHealth = Add<CAdHealthController>(lHealthAd, "healthText", Label(lHealthAd, "HealthAdText", null));
 			CSerialized.Set(adHealth, "healthButton", Button(lHealthAd, "ButtonHealthAd", null, adHealth.ButtonShowAdAction));
 			GameObject lTarget = Node(lHud, "TargetHealth", false);
-			healthSlider = Add<CHealthSlider>(lTarget, "text", Label(lTarget, "TargetHealthText", null), "slider", Node(lTarget, "TargetHealthBar").AddComponent<Slider>());
+			Slider lTargetBar = Node(lTarget, "TargetHealthBar").AddComponent<Slider>();
+			lTargetBar.maxValue = 100f;
+			healthSlider = Add<CHealthSlider>(lTarget, "text", Label(lTarget, "TargetHealthText", null), "slider", lTargetBar);
 			GameObject lNight = Node(lHud, "NightBegins", false);
 			nightBegins = Add<CFadeImageComponent>(lNight, "image", lNight.AddComponent<Image>(), "fadeDuration", 2f);
 			Label(lNight, "Text", "InGameMenu.NightBegins");
@@ -150,7 +152,7 @@ namespace Host
 			Text lFieldText = Label(lInput, "Text", null);
 			lField.onValueChanged.AddListener(pText => lFieldText.text = pText);
 			CUIRenameMenu lRenameUi = Add<CUIRenameMenu>(lRename, "inputField", lField);
-			Button(lRename, "ButtonRename", "PausaMenu.Rename", lRenameUi.ButtonRenameGameAction);
+			Button(lRename, "ButtonRenameWorld", "PausaMenu.Rename", lRenameUi.ButtonRenameGameAction);
 			Button(lRename, "ButtonBack", "Menu.Back", lRenameUi.ButtonBackToGameAction);
 
 			crossMenu = CrossMenu(lHud, lRootRect, lScaler);
@@ -281,7 +283,7 @@ namespace Host
 			{
 				lWorn[i] = ArmorItem(lTabs[0], "Worn" + lWornNames[i], lArmor);
 			}
-			GameObject lArmorList = Node(Node(lTabs[0], "ArmorList"), "Table");
+			GameObject lArmorList = Table(lTabs[0], "ArmorList");
 			CSerialized.Set(lArmor, "blockManager", lInventory, "armorItemPrefab", ArmorItem(prefabs, "ArmorItem", lArmor).gameObject, "defaultFrame", frame,
 				"selectedFrame", frameSelected, "itemsTableTransform", (RectTransform)lArmorList.transform, "playerArmor", lWorn,
 				"scrollbar", Node(lTabs[0], "Scrollbar").AddComponent<Scrollbar>(), "armorText", Label(lTabs[0], "ArmorText", null), "playerModel", Node(lTabs[0], "PlayerModel"));
@@ -333,7 +335,7 @@ namespace Host
 			Button lFavorite = Button(pTab, "ButtonFavorite", null, lCraft.SetFavorite);
 			CSerialized.Set(lCraft, "craftItemPrefab", lPrefab, "favoriteButton", lFavorite, "favoriteImage", lFavorite.gameObject.AddComponent<Image>(),
 				"tabs", lTabs, "tabsIcon", lIcons, "tabsFrame", new[] { frame, frameSelected }, "tabsIconSelected", Sprites("TabSelected", lTabCount),
-				"tabsIconNonSelected", Sprites("Tab", lTabCount), "craftTableTransform", (RectTransform)Node(Node(pTab, "CraftList"), "Table").transform,
+				"tabsIconNonSelected", Sprites("Tab", lTabCount), "craftTableTransform", (RectTransform)Table(pTab, "CraftList").transform,
 				"scrollbar", Node(pTab, "Scrollbar").AddComponent<Scrollbar>(), "itemActive", frameSelected, "itemInActive", frame,
 				"resourceList", lResources, "productList", lWaiting, "craftButton", Button(pTab, "ButtonCraftItem", "CrossMenu.CraftButton", lCraft.CraftingButtonClick));
 			return lCraft;
@@ -367,7 +369,7 @@ namespace Host
 			Add<CPrefabClick>(lPrefab, "target", lItem, "method", nameof(CFusionItemComponent.Select));
 			CSerialized.Set(lFusion, "fusionItemPrefab", lPrefab, "tabs", lTabs, "tabsIcon", lIcons, "tabsFrame", new[] { frame, frameSelected },
 				"tabsIconSelected", Sprites("TabSelected", lTabCount), "tabsIconNonSelected", Sprites("Tab", lTabCount),
-				"fusionTableTransform", (RectTransform)Node(Node(pTab, "FusionList"), "Table").transform, "scrollbar", Node(pTab, "Scrollbar").AddComponent<Scrollbar>(),
+				"fusionTableTransform", (RectTransform)Table(pTab, "FusionList").transform, "scrollbar", Node(pTab, "Scrollbar").AddComponent<Scrollbar>(),
 				"itemActive", frameSelected, "itemInActive", frame, "sourceGO", ItemSource(pTab, "Source"), "energyGO", ItemSource(pTab, "Energy"),
 				"productGO", ItemSource(pTab, "Product"), "energyNeededText", Label(pTab, "EnergyNeeded", null), "productList", lWaiting,
 				"fusionButton", Button(pTab, "ButtonFuse", "CrossMenu.FusionButton", lFusion.FusionButtonClick));
@@ -390,6 +392,16 @@ namespace Host
 				"inventoryManager", pInventory);
 			Button(lChest, "ButtonBack", "Menu.Back", lManager.ButtonBackToGameAction);
 			return lManager;
+		}
+
+		/// <summary>A scrolled list and the table its items are laid out in, both as large as the tab.</summary>
+		private static GameObject Table(GameObject pTab, string pName)
+		{
+			GameObject lList = Node(pTab, pName);
+			GameObject lTable = Node(lList, "Table");
+			((RectTransform)lList.transform).sizeDelta = ((RectTransform)pTab.transform).sizeDelta;
+			((RectTransform)lTable.transform).sizeDelta = ((RectTransform)pTab.transform).sizeDelta;
+			return lTable;
 		}
 
 		/// <summary>An item list of a pane: the tiles go into a table; the list script lays them out.</summary>

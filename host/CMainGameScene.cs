@@ -1,17 +1,18 @@
 // Builds what the scene MainGame would hold: the game controller, the world, the player with his camera, and the HUD.
 namespace Host
 {
-	using System;
 	using CraftingDead;
 	using SolvoTix;
-	using SolvoTix.Mobile;
 	using UnityEngine;
 	using static CUiBuilder;
 
 	public static class CMainGameScene
 	{
-		/// <summary>The player's eyes above the centre of his body.</summary>
-		private static readonly Vector3 cameraOffset = new Vector3(0f, 0.6f, 0f);
+		/// <summary>The player's eyes above his feet (the player's position is at his feet).</summary>
+		private static readonly Vector3 cameraOffset = new Vector3(0f, 1.6f, 0f);
+
+		/// <summary>The player's body, standing on his position.</summary>
+		private static readonly Vector3 bodySize = new Vector3(0.6f, 1.85f, 0.6f);
 
 		/// <summary>Builds the scene and returns its root objects, awake; the controller wakes first, as the others read it.</summary>
 		public static GameObject[] Build()
@@ -20,7 +21,8 @@ namespace Host
 			GameObject lPrefabs = Root("Prefabs");
 			CMainGameHud lHud = new CMainGameHud(lPrefabs);
 			SWorldParts lWorld = BuildWorld(lPrefabs, lHud);
-			GameObject lPlayerRoot = BuildPlayer(lPrefabs, lHud, lWorld);
+			CHandPicker lPicker;
+			GameObject lPlayerRoot = BuildPlayer(lPrefabs, lHud, lWorld, out lPicker);
 			lHud.Wire(lPlayerRoot.GetComponent<CPlayerManager>());
 
 			Add<CInGameController>(lControllerRoot, "world", lWorld.world, "inGameManager", lHud.inGameManager,
@@ -28,7 +30,7 @@ namespace Host
 				"tooltipController", lHud.tooltipController, "chunkRecycler", lWorld.world.GetComponent<CChunkRecycler>(), "npcManager", lWorld.world.GetComponent<CNpcManager>(),
 				"playerTransform", lPlayerRoot.transform, "dayController", lWorld.world.GetComponent<CDayController>(), "chestMenu", lHud.chestMenu,
 				"levelGenerator", lWorld.world.GetComponent<CLevelGenerator>(), "uItemPickedManager", lHud.itemPickedManager, "spriteCache", lWorld.world.GetComponent<CSpriteCache>(),
-				"handPicker", lPlayerRoot.GetComponentInChildren<CHandPicker>(), "handItemController", lPlayerRoot.GetComponentInChildren<CHandItemController>(),
+				"handPicker", lPicker, "handItemController", lPicker.handWeapon,
 				"commercialBreakScreen", lHud.commercialBreak, "loadingScreen", lHud.loadingScreen, "hudMenu", lHud.hudMenu,
 				"firstPersonController", lPlayerRoot.GetComponent<CDFpsController>(), "autosave", lWorld.world.GetComponent<CAutosaveController>());
 
@@ -130,14 +132,15 @@ namespace Host
 			return lChunk;
 		}
 
-		private static GameObject BuildPlayer(GameObject pPrefabs, CMainGameHud pHud, SWorldParts pWorld)
+		private static GameObject BuildPlayer(GameObject pPrefabs, CMainGameHud pHud, SWorldParts pWorld, out CHandPicker pPicker)
 		{
 			GameObject lPlayer = Root("Player");
 			lPlayer.layer = Layer.Player;
 			lPlayer.AddComponent<Animator>();
 			lPlayer.AddComponent<Rigidbody>();
 			BoxCollider lBody = lPlayer.AddComponent<BoxCollider>();
-			lBody.size = new Vector3(0.6f, 1.85f, 0.6f);
+			lBody.size = bodySize;
+			lBody.center = new Vector3(0f, bodySize.y / 2f, 0f);
 
 			GameObject lCameraObject = Object3D(lPlayer, "Camera", Layer.Player);
 			lCameraObject.tag = "MainCamera";
@@ -163,7 +166,7 @@ namespace Host
 				"torchLightGO", lTorchLight);
 
 			CHandItemController lHandWeapon = CWeaponModels.Build(lCameraObject, pPrefabs);
-			CHandPicker lPicker = Add<CHandPicker>(lCameraObject, "outlineBox", pWorld.outlineBox, "handChunk", lHandChunk, "joystick", pHud.joystick,
+			CHandPicker lPicker = pPicker = Add<CHandPicker>(lCameraObject, "outlineBox", pWorld.outlineBox, "handChunk", lHandChunk, "joystick", pHud.joystick,
 				"handWeapon", lHandWeapon, "healthSlider", pHud.healthSlider, "InfoPlayerManager", pHud.infoPlayer,
 				"blockParticleSystem", pWorld.blockParticles, "blockParticleMaterial", pWorld.blockParticleMaterial, "guiBuild", pHud.guiBuild,
 				"cameraTransform", lCameraObject.transform, "bloodParticleManager", pWorld.blood);

@@ -69,7 +69,9 @@ namespace CraftingDead
 
             // The button is visible only while the player is below max health.
             this.gameObject.SetActive((this.playerDamageHandler.Health < this.playerDamageHandler.MaxHealth));
-            this.coroutine = this.StartCoroutine(this.CheckCoroutine());
+            // A hidden button checks nothing: a coroutine cannot start on an inactive object.
+            if (this.gameObject.activeSelf)
+                this.coroutine = this.StartCoroutine(this.CheckCoroutine());
         }
 
         private IEnumerator CheckCoroutine()

@@ -437,13 +437,14 @@ namespace CraftingDead
 		}
 
 		/// <summary>
-		/// Writes the chunk file and records in the world that this chunk is on disk.
-		/// CSerializedChunk sets the state to Saved once written.
+		/// Writes the chunk file and records in the world whether this chunk is generated: a chunk
+		/// that a tree or POI of a neighbour column made is saved unprocessed, so its own column is
+		/// still generated later. CSerializedChunk sets the state to Saved once written.
 		/// </summary>
 		public void Save(bool pAsync)
 		{
 			saveState = SaveState.Saving;
-			world.SetProcessedChunkBit(position);
+			world.SetProcessedChunkBit(position, processed);
 			CSingleton<CCraftingDead>.Instance.storage.SaveChunk(this, world.worldName, world.SupportBinnarySave, !world.EditorLoadMap, pAsync);
 		}
 

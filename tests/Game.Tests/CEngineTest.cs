@@ -53,7 +53,13 @@ namespace Game.Tests
 			Engine.Reset();
 			Console.SetError(stderr);
 			Directory.Delete(folder, true);
-			Assert.Equal(string.Empty, errors.ToString());
+			Assert.Equal(string.Empty, Unexpected(errors.ToString()));
+		}
+
+		/// <summary>The errors the test does not accept, out of all that were logged (helper INGAME: in-game tests drop the game's own data-gap logs).</summary>
+		protected virtual string Unexpected(string pErrors)
+		{
+			return pErrors;
 		}
 	}
 }
