@@ -26,15 +26,20 @@ namespace Host
 			get { return Application.quitRequested; }
 		}
 
-		/// <summary>Registers the prefabs and scenes, loads the main menu and runs its first frames.</summary>
-		public void Boot()
+		/// <summary>
+		/// Registers the prefabs and scenes, loads the main menu and runs its first frames. A scene
+		/// name starts that scene instead, as the editor plays the scene open in it.
+		/// </summary>
+		public void Boot(string pScene = null)
 		{
 			CPrefabs.Register();
 			SceneManager.RegisterScene(CCraftingDead.mainMenuSceneName, () => sceneRoots = CMainMenuScene.Build());
 			// The game scene (helper INGAME): its assets, its builder.
 			CGameAssets.Register();
 			SceneManager.RegisterScene(CCraftingDead.mainGameSceneName, () => sceneRoots = CMainGameScene.Build());
-			SceneManager.LoadScene(CCraftingDead.mainMenuSceneName);
+			// The map test scene (helper EDITOR): the game scene with a map loader.
+			SceneManager.RegisterScene(CCraftingDead.mainCSGameSceneName, () => sceneRoots = CMainGameScene.Build(true));
+			SceneManager.LoadScene(pScene ?? CCraftingDead.mainMenuSceneName);
 			Frames(C_FRAMES_PER_ACTION);
 		}
 
@@ -91,7 +96,8 @@ namespace Host
 					break;
 				default:
 					// In-game actions (helper INGAME): look, move, tap, hold, where.
-					if (!CInGameActions.Execute(this, pLine, pOut))
+					// The A* test (helper EDITOR): astar Z HEIGHT.
+					if (!CInGameActions.Execute(this, pLine, pOut) && !CAStarAction.Execute(pLine, pOut))
 					{
 						pOut.WriteLine("Unknown action: " + lWords[0]);
 					}
@@ -110,6 +116,8 @@ namespace Host
 			{
 				Application.Quit();
 			}
+			// The saves queued so far are written before the run ends (helper MINEBUILD).
+			CWorkerThread.WaitIdle();
 			CThreadController lThreads = UnityEngine.Object.FindObjectOfType<CThreadController>();
 			if (lThreads != null)
 			{

@@ -48,7 +48,8 @@ namespace Host
 		public readonly GameObject[] guiBuild;
 		#endregion
 
-		public CMainGameHud(GameObject pPrefabs)
+		/// <summary>pMapEditor: the map test scene's pause menu, which also saves and loads maps.</summary>
+		public CMainGameHud(GameObject pPrefabs, bool pMapEditor = false)
 		{
 			prefabs = pPrefabs;
 			root = Root("HUD");
@@ -126,6 +127,11 @@ namespace Host
 			Button(lPausa, "ButtonLoadGame", "MainMenu.LoadGame", lPausaUi.ButtonLoadGameMenuAction);
 			Button(lPausa, "ButtonRename", "PausaMenu.Rename", lPausaUi.ButtonRenameGameMenuAction);
 			Button(lPausa, "ButtonMainMenu", "PausaMenu.MainMenu", lPausaUi.ButtonBackToMainMenuAction);
+			if (pMapEditor)
+			{
+				Button(lPausa, "ButtonSave", "EditorMenu.Save", lPausaUi.ButtonSaveEditorMenuAction);
+				Button(lPausa, "ButtonLoad", "EditorMenu.Load", lPausaUi.ButtonLoadEditorMenuAction);
+			}
 
 			GameObject lEditor = Menu(root, "EditorMenu", lHud, true);
 			CUIPausaMenu lEditorUi = Add<CUIPausaMenu>(lEditor, "versionText", Label(lEditor, "Version", null));
@@ -168,18 +174,25 @@ namespace Host
 			Label(lHelp, "Text", "FirstStartHelp.Text");
 			Button(lHelp, "ButtonOK", "FirstStartHelp.OK", lHelpUi.ButtonOK);
 
-			GameObject lSaveEditor = Menu(root, "SaveEditorMenu", lEditor, true);
+			GameObject lSaveEditor = Menu(root, "SaveEditorMenu", pMapEditor ? lPausa : lEditor, true);
 			InputField lPoiName = Node(lSaveEditor, "InputPoiName").AddComponent<InputField>();
 			CUISaveWorldPoiMenu lSaveUi = Add<CUISaveWorldPoiMenu>(lSaveEditor, "saveButtonPrefab", PoiButtonPrefab(true), "poiNameInputField", lPoiName,
 				"containerTransform", (RectTransform)Node(lSaveEditor, "Container").transform, "scrollBarGameObject", Node(lSaveEditor, "Scrollbar").AddComponent<Scrollbar>());
+			// The list's first slot: "Create new" saves under the typed name; the dialog's answers go to it.
+			Button lCreateNew = Button(lSaveEditor, "ButtonCreateNew", null, null);
+			Text lCreateNewName = Label(lCreateNew.gameObject, "Name", null);
+			lCreateNewName.text = "Create new";
+			CUISaveWorldPoiButton lCreateNewUi = Add<CUISaveWorldPoiButton>(lCreateNew.gameObject, "poiNameText", lCreateNewName, "poiInputText", lPoiName);
+			lCreateNew.onClick.AddListener(lCreateNewUi.ButtonClick);
 			Button(lSaveEditor, "ButtonBack", "Menu.Back", () => inGameManager.CloseActualMenu(true));
-			GameObject lLoadEditor = Menu(root, "LoadEditorMenu", lEditor, true);
+			GameObject lLoadEditor = Menu(root, "LoadEditorMenu", pMapEditor ? lPausa : lEditor, true);
 			Add<CUILoadWorldPoiMenu>(lLoadEditor, "loadButtonPrefab", PoiButtonPrefab(false), "containerTransform", (RectTransform)Node(lLoadEditor, "Container").transform,
 				"scrollBarGameObject", Node(lLoadEditor, "Scrollbar").AddComponent<Scrollbar>());
 			Button(lLoadEditor, "ButtonBack", "Menu.Back", () => inGameManager.CloseActualMenu(true));
 			GameObject lConfirm = Menu(root, "ConfirmationDialogMenu", lSaveEditor, true);
 			Label(lConfirm, "Question", "ConfirmationDialogMenu.Question");
-			Button(lConfirm, "ButtonNo", "RemoveSaveMapMenu.No", () => inGameManager.CloseActualMenu(true));
+			Button(lConfirm, "ButtonYes", "RemoveSaveMapMenu.Yes", () => lCreateNewUi.ButtonConfirmationClick(string.Empty));
+			Button(lConfirm, "ButtonNo", "RemoveSaveMapMenu.No", lCreateNewUi.ButtonDeniedClick);
 
 			GameObject lRateMenu = Menu(root, "RateMenu", lHud, true);
 			CRateMenu lRateUi = Add<CRateMenu>(lRateMenu, "inGameManager", inGameManager, "inGame", true);
@@ -282,6 +295,7 @@ namespace Host
 			for (int i = 0; i < lWorn.Length; i++)
 			{
 				lWorn[i] = ArmorItem(lTabs[0], "Worn" + lWornNames[i], lArmor);
+				lWorn[i].IsEquiped = true;
 			}
 			GameObject lArmorList = Table(lTabs[0], "ArmorList");
 			CSerialized.Set(lArmor, "blockManager", lInventory, "armorItemPrefab", ArmorItem(prefabs, "ArmorItem", lArmor).gameObject, "defaultFrame", frame,
@@ -388,7 +402,8 @@ namespace Host
 			GameObject lTile = ItemPrefab("ChestItem");
 			CInventoryChestMenuScript lInventoryUi = InventoryList<CInventoryChestMenuScript>(lInventoryPane, "inventoryItemPrefab", lTile);
 			CChestChestMenuScript lChestUi = InventoryList<CChestChestMenuScript>(lChestPane, "inventoryItemPrefab", lTile);
-			CSerialized.Set(lManager, "inventoryMenuScript", lInventoryUi, "chestChestMenuScript", lChestUi, "inventoryChestMenuScript", lInventoryUi,
+			// The inventory list that ToogleMenu marks for a new layout is the cross menu's, whose tiles the inventory pane borrows.
+			CSerialized.Set(lManager, "inventoryMenuScript", pInventory.inventoryMenuScript, "chestChestMenuScript", lChestUi, "inventoryChestMenuScript", lInventoryUi,
 				"inventoryManager", pInventory);
 			Button(lChest, "ButtonBack", "Menu.Back", lManager.ButtonBackToGameAction);
 			return lManager;

@@ -14,12 +14,15 @@ namespace Host
 		/// <summary>The player's body, standing on his position.</summary>
 		private static readonly Vector3 bodySize = new Vector3(0.6f, 1.85f, 0.6f);
 
-		/// <summary>Builds the scene and returns its root objects, awake; the controller wakes first, as the others read it.</summary>
-		public static GameObject[] Build()
+		/// <summary>
+		/// Builds the scene and returns its root objects, awake; the controller wakes first, as the
+		/// others read it. pMapLoader adds the map loader of the map test scene.
+		/// </summary>
+		public static GameObject[] Build(bool pMapLoader = false)
 		{
 			GameObject lControllerRoot = Root("InGameController");
 			GameObject lPrefabs = Root("Prefabs");
-			CMainGameHud lHud = new CMainGameHud(lPrefabs);
+			CMainGameHud lHud = new CMainGameHud(lPrefabs, pMapLoader);
 			SWorldParts lWorld = BuildWorld(lPrefabs, lHud);
 			CHandPicker lPicker;
 			GameObject lPlayerRoot = BuildPlayer(lPrefabs, lHud, lWorld, out lPicker);
@@ -33,6 +36,10 @@ namespace Host
 				"handPicker", lPicker, "handItemController", lPicker.handWeapon,
 				"commercialBreakScreen", lHud.commercialBreak, "loadingScreen", lHud.loadingScreen, "hudMenu", lHud.hudMenu,
 				"firstPersonController", lPlayerRoot.GetComponent<CDFpsController>(), "autosave", lWorld.world.GetComponent<CAutosaveController>());
+			if (pMapLoader)
+			{
+				Add<CMapLoader>(lControllerRoot, "isLoading", true);
+			}
 
 			GameObject[] lRoots = { lControllerRoot, lWorld.world.gameObject, lPlayerRoot, lHud.root };
 			foreach (GameObject lRoot in lRoots)
@@ -50,6 +57,8 @@ namespace Host
 			public COutlineCube outlineBox;
 			public GameObject blockParticles;
 			public Material blockParticleMaterial;
+			public Material inHandMaterial;
+			public Material inHandTransparentMaterial;
 		}
 
 		private static SWorldParts BuildWorld(GameObject pPrefabs, CMainGameHud pHud)
@@ -89,7 +98,7 @@ namespace Host
 			Add<CSpriteCache>(lRoot, "atlasTexture", Resources.Load<Texture2D>("TexturePacks/Normal/AtlasBlocks"),
 				"atlasSpriteTexture", Resources.Load<Texture2D>("TexturePacks/Normal/AtlasIcons"),
 				"chunkMaterialNonTransparent", lChunkMaterial, "chunkMaterialTransparent", lChunkTransparentMaterial,
-				"inHandMaterialNonTransparent", Blank("InHandMaterial"), "inHandMaterialTransparent", Blank("InHandTransparentMaterial"));
+				"inHandMaterialNonTransparent", lWorld.inHandMaterial = Blank("InHandMaterial"), "inHandMaterialTransparent", lWorld.inHandTransparentMaterial = Blank("InHandTransparentMaterial"));
 
 			GameObject lBloodLarge = Object3D(pPrefabs, "BloodLarge", Layer.Default);
 			lBloodLarge.AddComponent<ParticleSystem>();
@@ -136,8 +145,10 @@ namespace Host
 		{
 			GameObject lPlayer = Root("Player");
 			lPlayer.layer = Layer.Player;
+			lPlayer.tag = "Player";
 			lPlayer.AddComponent<Animator>();
-			lPlayer.AddComponent<Rigidbody>();
+			// The player moves himself by sweeps (CDFpsController): the physics step leaves him be.
+			lPlayer.AddComponent<Rigidbody>().isKinematic = true;
 			BoxCollider lBody = lPlayer.AddComponent<BoxCollider>();
 			lBody.size = bodySize;
 			lBody.center = new Vector3(0f, bodySize.y / 2f, 0f);
@@ -164,6 +175,9 @@ namespace Host
 			CInHandChunk lHandChunk = Add<CInHandChunk>(lHand, "meshFilter", lHand.AddComponent<MeshFilter>(), "meshRenderer", lHand.AddComponent<MeshRenderer>(),
 				"meshFilterTransparent", lHandTransparent.AddComponent<MeshFilter>(), "meshRendererTransparent", lHandTransparent.AddComponent<MeshRenderer>(),
 				"torchLightGO", lTorchLight);
+			// The sprite cache puts the pack's atlas on these materials.
+			lHand.GetComponent<MeshRenderer>().sharedMaterial = pWorld.inHandMaterial;
+			lHandTransparent.GetComponent<MeshRenderer>().sharedMaterial = pWorld.inHandTransparentMaterial;
 
 			CHandItemController lHandWeapon = CWeaponModels.Build(lCameraObject, pPrefabs);
 			CHandPicker lPicker = pPicker = Add<CHandPicker>(lCameraObject, "outlineBox", pWorld.outlineBox, "handChunk", lHandChunk, "joystick", pHud.joystick,

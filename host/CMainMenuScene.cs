@@ -17,6 +17,9 @@ namespace Host
 			lCamera.tag = "MainCamera";
 			lCamera.AddComponent<Camera>();
 			CCameraShaker lShaker = lCamera.AddComponent<CCameraShaker>();
+			// The scenery: the camera plays one of its flights (helper EDITOR).
+			lCamera.AddComponent<Animator>();
+			Add<CCameraMovement>(lCamera, "animations", new[] { new AnimationClip { name = "Flight1" }, new AnimationClip { name = "Flight2" } });
 
 			GameObject lCanvas = Root("Canvas");
 			CMainMenuManager lManager = lCanvas.AddComponent<CMainMenuManager>();
@@ -25,7 +28,8 @@ namespace Host
 			GameObject lMain = Menu(lCanvas, "MainMenu", null);
 			CUIMainMenu lMainUi = lMain.AddComponent<CUIMainMenu>();
 			Button lNewGame = Button(lMain, "ButtonNewGame", "MainMenu.NewGame", lMainUi.ButtonCreateNewWorldAction);
-			lNewGame.gameObject.AddComponent<CScaleAnimationComponent>();
+			// Its pulse is off until the first-run arrow hint is done (CHelperMenuController).
+			lNewGame.gameObject.AddComponent<CScaleAnimationComponent>().enabled = false;
 			Button(lMain, "ButtonLoadGame", "MainMenu.LoadGame", () => lManager.ShowMenu("LoadGameMenu"));
 			Button(lMain, "ButtonOptions", "MainMenu.Options", lMainUi.ButtonOptionsAction);
 			Button(lMain, "ButtonMoreGames", "MainMenu.MoreGames", lMainUi.ButtonMoreGamesAction);

@@ -27,7 +27,7 @@ namespace Host
 		/// <summary>
 		/// One NPC: body collider, renderer, Rigidbody, Animator and the behaviour of its kind.
 		/// The stats are the inspector values of the prefab: all kinds share one set, enemies add
-		/// their attack.
+		/// their attack (the archer shoots from farther).
 		/// </summary>
 		private static GameObject Prefab(GameObject pPrefabs, ENpcType pType, Material pMaterial)
 		{
@@ -75,8 +75,12 @@ namespace Host
 			if (lBehaviour is CEnemyNpc)
 			{
 				CSerialized.Set(lBehaviour, "nightSpeedRate", 1.5f, "visibilityRange", 10f, "visibilityIncreaseAtNight", 5f, "visibilityAngle", 120f,
-					"damagePause", 1f, "damageDelay", 0.3f, "damageHeight", 1f, "damageRange", 1f,
+					"damagePause", 1f, "damageDelay", 0.3f, "damageHeight", 1f, "damageRange", pType == ENpcType.Skeleton ? 8f : 1f,
 					"damageInfo", new DamageInfo(10, EWeaponType.Hand), "playerRayOffset", new Vector3(0f, 1.5f, 0f));
+				// The attack clip of its animator: it repeats every damagePause and strikes at damageDelay.
+				AnimationClip lAttack = new AnimationClip { name = "Attack", length = 1f };
+				lAttack.AddEvent(new AnimationEvent { functionName = "OnAttackAnimation", time = 0.3f });
+				lNpc.GetComponent<Animator>().SetStateClip("Attack", lAttack);
 			}
 			return lNpc;
 		}

@@ -5,11 +5,11 @@ namespace Host
 
 	public static class Program
 	{
-		/// <summary>Boots the main menu, then runs the typed actions of standard input until it ends or the game quits.</summary>
+		/// <summary>Boots the main menu (or the scene named by the first argument), then runs the typed actions of standard input until it ends or the game quits.</summary>
 		public static int Main(string[] pArgs)
 		{
 			CHost lHost = new CHost();
-			lHost.Boot();
+			lHost.Boot(pArgs.Length > 0 ? pArgs[0] : null);
 			string lLine;
 			while (!lHost.quit && (lLine = Console.ReadLine()) != null)
 			{

@@ -56,6 +56,8 @@ namespace CraftingDead
         public void HideButton()
         {
             this.gameObject.SetActive(false);
+            // Hiding stops its coroutines and timers, so none is left to wait for.
+            this.coroutine = null;
         }
 
         public void ShowButton()
@@ -122,7 +124,7 @@ namespace CraftingDead
                 }
                 else
                 {
-                    this.gameObject.SetActive(false);
+                    this.HideButton();
                 }
             });
         }

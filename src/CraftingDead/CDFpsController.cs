@@ -278,10 +278,24 @@ namespace CraftingDead
 			RaycastHit hit;
 			if (body.SweepTest(pStep / distance, out hit, distance + C_SKIN, QueryTriggerInteraction.Ignore))
 			{
+				TryToGetDamage(hit);
 				return pStep * (System.Math.Max(0f, hit.distance - C_SKIN) / distance);
 			}
 
 			return pStep;
+		}
+
+		/// <summary>
+		/// Spikes that the body runs into or stands on hurt the player, at most once a second
+		/// (CPlayerManager.canGetDamage). The block is the one at the centre of the box hit.
+		/// </summary>
+		private void TryToGetDamage(RaycastHit pHit)
+		{
+			CPlayerManager player = inGameController.playerManager;
+			if (player.alive && player.canGetDamage && pHit.collider is BoxCollider box && pHit.IsBlock())
+			{
+				player.TryToGetDamage(inGameController.world.GetBlock((CPosition3)(box.center + pHit.transform.position), true));
+			}
 		}
 
 		#endregion Methods

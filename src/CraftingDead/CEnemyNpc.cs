@@ -861,8 +861,8 @@ namespace CraftingDead
 			if (pReverse)
 			{
 				Vector3 pos = playerTransform.position;
-				pos.x = -pos.x;
-				pos.z = -pos.z;
+				pos.x = 2 * transform.position.x - pos.x;
+				pos.z = 2 * transform.position.z - pos.z;
 				SetLookingDirection(pos);
 			}
 			else SetLookingDirection(playerTransform.position);

@@ -179,6 +179,8 @@ namespace CraftingDead
 			spriteCache.SetTexturePack(world.texturePack);
 			CConfigBlocks.ClearCache();
 			CConfigBlocks.Init();
+			// The hot bar asks the cross menu whether it is open when the player's items are set.
+			crossMenu.Init();
 			if (!newWorld)
 			{
 				storage.LoadPlayer(worldName, isSave);
@@ -209,7 +211,6 @@ namespace CraftingDead
 			{
 				playerManager.Init();
 			}
-			crossMenu.Init();
 			yield return StartCoroutine(crossMenu.CacheMenu());
 			yield return StartCoroutine(chestMenu.CacheMenu());
 			playerManager.OnWorldGenerated(newWorld);
@@ -234,7 +235,8 @@ namespace CraftingDead
 			// 4. Ads, then the game is shown.
 			CAdController adController = craftingDead.adController;
 			adController.SetInGame();
-			if (craftingDead.settings.adsEnabled && !CScriptableSingleton<CConfigDebug>.Instance.noShowBanner)
+			// The banner is shown (by SetInGame) under these conditions only.
+			if (craftingDead.settings.adsEnabled && !CConfigDebug.Instance.noShowInterstitialAds && !CConfigDebug.Instance.noShowBanner)
 			{
 				hudMenu.OnBannerLoaded(adController.BannerSizePx);
 			}

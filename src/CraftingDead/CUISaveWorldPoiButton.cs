@@ -65,12 +65,12 @@ namespace CraftingDead
                 storage.CreateWorldFolder(fileName, false);
                 storage.SetWorldName(fileName, false);
                 inGameController.world.SetName(fileName, CCraftingDead.EGameMode.EditorMap, CSingleton<CCraftingDead>.Instance.selectedTexturePack);
-                // The folder and name are set before the world, player and chunks are written to
-                // it.
+                // The folder and name are set before the chunks, world and player are written to
+                // it. The chunks go first: saving them marks their columns, which the world keeps.
+                inGameController.world.SaveAllChunks();
                 storage.SaveWorld(inGameController.world, false);
                 storage.SavePlayer(fileName, false);
                 storage.OnWorldGenerated(fileName, false);
-                inGameController.world.SaveAllChunks();
             }
             // Three closes, for the confirmation, the save list and the menu beneath them.
             inGameController.inGameManager.CloseActualMenu(true);

@@ -1021,6 +1021,8 @@ namespace CraftingDead
         {
             this.gameController.npcManager.RemoveNpcsAtChunk(pChunk.position);
             pChunk.Disable();
+            // A recycled chunk comes back active at another position, so the cache forgets it.
+            lastFoundChunk.hasValue = false;
             // currentChunks is keyed by chunk index, so the chunk's block position is divided by
             // 10 before it is removed.
             CPosition3 chunkPos = pChunk.position / 10;
@@ -1131,8 +1133,8 @@ namespace CraftingDead
             pPos.z /= 10;
 
             // The cache is keyed by chunk index and trusted only while its chunk object is still
-            // active, so a chunk that was disabled and recycled for another position is never
-            // returned from here.
+            // active; RemoveChunk clears it, so a chunk that was recycled for another position is
+            // never returned from here.
             if (lastFoundChunk.position == pPos && lastFoundChunk.hasValue && lastFoundChunk.chunk.gameObject.activeSelf)
             {
                 return lastFoundChunk.chunk;

@@ -20,10 +20,14 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The program folder: &lt;dataPath&gt;/Resources is the Resources root.</summary>
+		/// <summary>Env var DATA_PATH, else the program folder (the editor's Assets folder): &lt;dataPath&gt;/Resources is the Resources root.</summary>
 		public static string dataPath
 		{
-			get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); }
+			get
+			{
+				string path = Environment.GetEnvironmentVariable("DATA_PATH");
+				return (string.IsNullOrEmpty(path) ? AppContext.BaseDirectory : path).TrimEnd('/', '\\');
+			}
 		}
 
 		/// <summary>From the current UI culture; English when unknown.</summary>

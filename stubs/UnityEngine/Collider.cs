@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// Base of the colliders. It takes part in physics queries while it is enabled and its object is
-	/// in the scene and active. There is no simulation, so no collision or trigger messages are sent.
+	/// in the scene and active. The physics step (PhysicsStep) sends its collision and trigger messages.
 	/// </summary>
 	public class Collider : Component
 	{

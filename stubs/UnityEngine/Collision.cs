@@ -2,8 +2,8 @@
 namespace UnityEngine
 {
 	/// <summary>
-	/// The argument of OnCollisionEnter: the other collider and the contacts. Nothing simulates
-	/// collisions, so the engine never makes one.
+	/// The argument of OnCollisionEnter: the other collider and the contacts. The physics step
+	/// (PhysicsStep) makes one without contacts.
 	/// </summary>
 	public class Collision
 	{

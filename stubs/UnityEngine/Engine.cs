@@ -32,7 +32,7 @@ namespace UnityEngine
 		/// <summary>Raised at the end of every frame (after destruction, before a pending scene load).</summary>
 		public static event Action EndOfFrame;
 
-		/// <summary>One frame: Time, Start, FixedUpdate, Update, coroutines, Tick, LateUpdate, end-of-frame coroutines, destruction, EndOfFrame, scene load.</summary>
+		/// <summary>One frame: Time, Start, FixedUpdate and the physics step, Update, coroutines, Tick, LateUpdate, end-of-frame coroutines, destruction, EndOfFrame, scene load.</summary>
 		public static void Frame(float pDeltaTime)
 		{
 			inFrame = true;
@@ -46,6 +46,7 @@ namespace UnityEngine
 					try
 					{
 						Broadcast("FixedUpdate");
+						PhysicsStep.Simulate(Time.fixedDeltaTime);
 					}
 					finally
 					{
@@ -67,7 +68,7 @@ namespace UnityEngine
 			SceneManager.RunPending();
 		}
 
-		/// <summary>Destroys every object (also DontDestroyOnLoad ones and registered assets) and resets Time, scenes, resources and PlayerPrefs.</summary>
+		/// <summary>Destroys every scene object (also DontDestroyOnLoad ones) and resets Time, scenes, resources (registered assets are forgotten, not destroyed) and PlayerPrefs.</summary>
 		public static void Reset()
 		{
 			inFrame = false;

@@ -6,7 +6,7 @@ namespace UnityEngine
 	/// <summary>
 	/// Scene queries against the enabled colliders of active objects (boxes, spheres and mesh
 	/// triangles). Only colliders whose layer is in the mask are seen; a ray hits the nearest one
-	/// within the distance. There is no simulation.
+	/// within the distance. The simulation is PhysicsStep.
 	/// </summary>
 	public static class Physics
 	{

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// Geometry behind Physics.Raycast/OverlapBox and Rigidbody.SweepTest, and the list of colliders
-	/// that take part (enabled colliders on active scene objects). There is no simulation.
+	/// that take part (enabled colliders on active scene objects). The simulation is PhysicsStep.
 	/// </summary>
 	internal static class PhysicsQuery
 	{

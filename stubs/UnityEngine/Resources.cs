@@ -6,7 +6,7 @@ using System.IO;
 namespace UnityEngine
 {
 	/// <summary>
-	/// Assets by path: those the host registers, text files under &lt;program&gt;/Resources as TextAsset, and
+	/// Assets by path: those the host registers, text files under &lt;dataPath&gt;/Resources as TextAsset, and
 	/// ScriptableObjects stored as &lt;path&gt;.json of their serialized fields. Anything else is null.
 	/// </summary>
 	public static class Resources
@@ -75,15 +75,9 @@ namespace UnityEngine
 			if (go != null) go.LeaveScene();
 		}
 
-		/// <summary>Destroys the registered assets and forgets all (Engine.Reset).</summary>
+		/// <summary>Forgets all (Engine.Reset). Registered assets stay alive, as the game's static caches keep them for the process.</summary>
 		internal static void Clear()
 		{
-			foreach (Object asset in registered.Values)
-			{
-				GameObject go = asset as GameObject;
-				if (go != null) go.DestroyTree();
-				else if (!ReferenceEquals(asset, null)) asset.destroyed = true;
-			}
 			registered.Clear();
 			loaded.Clear();
 		}
@@ -98,7 +92,7 @@ namespace UnityEngine
 		/// <summary>File of the path with one of the extensions under the Resources root; names match ignoring case.</summary>
 		static string FindFile(string pPath, string[] pExtensions)
 		{
-			string directory = Path.Combine(AppContext.BaseDirectory, "Resources");
+			string directory = Path.Combine(Application.dataPath, "Resources");
 			string[] parts = pPath.Split('/');
 			for (int i = 0; i < parts.Length - 1; i++)
 			{

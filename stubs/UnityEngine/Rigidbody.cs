@@ -2,16 +2,29 @@
 namespace UnityEngine
 {
 	/// <summary>
-	/// A body that is not simulated: its settings are held, and position moves the transform
-	/// directly. SweepTest is a real query.
+	/// A body moved by the physics step (PhysicsStep): a position set here is reached at the next
+	/// step, as far as colliders let it, and with useGravity it falls until it stands on one. A
+	/// kinematic body is only placed where it is told. SweepTest is a real query.
 	/// </summary>
 	public class Rigidbody : Component
 	{
-		/// <summary>The world position of the transform.</summary>
+		private bool hasTarget;
+		private Vector3 target;
+
+		public Rigidbody()
+		{
+			PhysicsStep.Add(this);
+		}
+
+		/// <summary>The body's position; a new value is applied to the transform at the next physics step.</summary>
 		public Vector3 position
 		{
-			get { return transform.position; }
-			set { transform.position = value; }
+			get { return hasTarget ? target : transform.position; }
+			set
+			{
+				target = value;
+				hasTarget = true;
+			}
 		}
 
 		public float drag { get; set; }
@@ -19,6 +32,21 @@ namespace UnityEngine
 		public bool freezeRotation { get; set; }
 
 		public bool useGravity { get; set; } = true;
+
+		/// <summary>Moved by its scripts only: no gravity and no stop at colliders.</summary>
+		public bool isKinematic { get; set; }
+
+		/// <summary>Downward speed gained by gravity since the body last stood on something (m/s).</summary>
+		internal float fallSpeed;
+
+		/// <summary>Hands the position set since the last step to the step, once.</summary>
+		internal bool TakeTarget(out Vector3 pTarget)
+		{
+			pTarget = target;
+			bool lHad = hasTarget;
+			hasTarget = false;
+			return lHad;
+		}
 
 		/// <summary>
 		/// Would the body's solid colliders touch another collider if moved up to maxDistance along

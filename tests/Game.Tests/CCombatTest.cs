@@ -1,0 +1,75 @@
+// Set-up shared by the combat and NPC job tests (helper COMBAT): an NPC on the ground beside the player, facing it, playing on.
+namespace Game.Tests
+{
+	using System;
+	using CraftingDead;
+	using UnityEngine;
+	using Xunit;
+
+	public abstract class CCombatTest : CPlayerActionTest
+	{
+		/// <summary>
+		/// The NPC made by the game's NPC manager on the top block of a column pDistance from the
+		/// player (the first direction where it fits), standing still.
+		/// </summary>
+		protected CNpcBase SpawnNear(ENpcType pType, float pDistance, bool pLevel = false)
+		{
+			CNpcBase lNpc = TrySpawnNear(pType, pDistance, pLevel);
+			Assert.True(lNpc != null, "No room for a " + pType);
+			return lNpc;
+		}
+
+		/// <summary>As SpawnNear; null when the manager makes none. pLevel: only on the ground the player stands on.</summary>
+		protected CNpcBase TrySpawnNear(ENpcType pType, float pDistance, bool pLevel = false)
+		{
+			Vector3 lPlayer = game.playerTransform.position;
+			for (int i = 0; i < 16; i++)
+			{
+				float lAngle = i * MathF.PI / 8f;
+				int x = (int)MathF.Round(lPlayer.x + pDistance * MathF.Sin(lAngle));
+				int z = (int)MathF.Round(lPlayer.z + pDistance * MathF.Cos(lAngle));
+				CBlock lTop = game.world.GetHighestBlock(x, z);
+				if (lTop == null || (pLevel && lTop.globalPosition.y != Mathf.RoundToInt(lPlayer.y - 0.5f)))
+				{
+					continue;
+				}
+				CNpcBase lNpc = game.npcManager.GenerateNPC(pType, new Vector3(x, lTop.globalPosition.y + 1, z), false, false);
+				if (lNpc != null)
+				{
+					return lNpc;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// An enemy beside the player, on his ground, that has noticed him: it faces him, as the
+		/// player's collision trigger (CPlayerCollisionController) turns an enemy that comes near.
+		/// </summary>
+		protected CNpcBase EnemyBeside(ENpcType pType)
+		{
+			CNpcBase lEnemy = TrySpawnNear(pType, 2f, true) ?? SpawnNear(pType, 3f, true);
+			lEnemy.SetLookingDirection(game.playerTransform.position);
+			return lEnemy;
+		}
+
+		/// <summary>Turns the player to look at the NPC's body.</summary>
+		protected void Face(CNpcBase pNpc)
+		{
+			Vector3 lTo = pNpc.centerPosition - game.handPicker.transform.position;
+			float lYaw = MathF.Atan2(lTo.x, lTo.z) * 180f / MathF.PI;
+			float lPitch = MathF.Atan2(lTo.y, MathF.Sqrt(lTo.x * lTo.x + lTo.z * lTo.z)) * 180f / MathF.PI;
+			Run(FormattableString.Invariant($"look {lYaw:0.#} {lPitch:0.#}"));
+		}
+
+		/// <summary>Plays on, a third of a second at a time, until the condition holds; at most pSeconds.</summary>
+		protected void PlayUntil(Func<bool> pCondition, float pSeconds)
+		{
+			for (int i = 0; i < pSeconds * 3f && !pCondition(); i++)
+			{
+				Run("frames 10");
+			}
+			Assert.True(pCondition());
+		}
+	}
+}

@@ -1,0 +1,81 @@
+// Jobs J.40-J.42 (helper EDITOR): the POI and map editors' save and load, and the map test scene.
+namespace Game.Tests
+{
+	using System.IO;
+	using CraftingDead;
+	using UnityEngine;
+	using Xunit;
+
+	public class EditorTests : CDebugConfigTest
+	{
+		[Fact]
+		public void APoiBuiltInThePoiEditorIsSavedIntoTheResourcesAndLoadsBack()
+		{
+			debug.gameMode = CCraftingDead.EGameMode.EditorPoi;
+			Play(CCraftingDead.mainGameSceneName);
+			// The editor's level: flat ground of 61 x 61 around the origin, with its helpers shown.
+			Assert.Equal(EBlockType.Grass, game.world.GetBlock(new CPosition3(30, 0, -30)).type);
+			Assert.Null(game.world.GetBlock(new CPosition3(31, 0, 0)));
+			Assert.True(game.levelGenerator.transform.Find("EditorHelpers").gameObject.activeSelf);
+
+			Run("click ButtonSlot2", "look 0 -60", "tap");
+			Assert.True(LookedAt(out EBlockType lType, out CPosition3 lBrick));
+			string lFile = Path.Combine(Application.dataPath, "Resources", "POIData", "EditorTestPoi.bytes");
+			try
+			{
+				Run("click ButtonPause", "click ButtonSave", "type InputPoiName EditorTestPoi", "click ButtonCreateNew", "click ButtonYes");
+				Assert.True(File.Exists(lFile));
+				Run("click ButtonSlot1", "hold 3");
+				Assert.Null(game.world.GetBlock(lBrick));
+
+				Run("click ButtonPause", "click ButtonLoad", "click ButtonLoadWorldPoi_EditorTestPoi");
+				Assert.Equal(lType, game.world.GetBlock(lBrick).type);
+				Assert.Contains("Menu InGameMenu", Run("where"));
+			}
+			finally
+			{
+				File.Delete(lFile);
+			}
+		}
+
+		[Fact]
+		public void AMapSavedInTheMapEditorIsListedAndLoadsBackWithoutLaterChanges()
+		{
+			Play(CCraftingDead.mainCSGameSceneName);
+			Run("click ButtonSlot2", "look 0 -60", "tap");
+			Assert.True(LookedAt(out EBlockType lType, out CPosition3 lSaved));
+			Run("click ButtonPause", "click ButtonSave", "type InputPoiName Arena", "click ButtonCreateNew", "click ButtonYes");
+			foreach (string lFile in new[] { "ok", "world", "player" })
+			{
+				Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Maps", "Arena", lFile)), lFile);
+			}
+
+			Run("look 90 -60", "tap");
+			Assert.True(LookedAt(out lType, out CPosition3 lLater));
+			Assert.Contains("[ButtonLoadWorldPoi_Arena]", Run("click ButtonPause", "click ButtonLoad", "screen"));
+			Run("click ButtonLoadWorldPoi_Arena");
+			Assert.Equal(lType, game.world.GetBlock(lSaved).type);
+			Assert.Null(game.world.GetBlock(lLater));
+
+			Run("click ButtonPause", "click ButtonMainMenu");
+			Assert.Contains("[ButtonLoadWorld_Arena]", Run("click ButtonLoadGame", "screen"));
+		}
+
+		[Fact]
+		public void TheMapTestSceneMakesASandMapAndThenLoadsTheDust2MapSavedFromIt()
+		{
+			Play(CCraftingDead.mainCSGameSceneName);
+			// No map on disk: a new sand block of 65 x 65, 32 high.
+			Assert.Equal(EBlockType.Sand, game.world.GetBlock(new CPosition3(32, 31, -32)).type);
+			Assert.Null(game.world.GetBlock(new CPosition3(0, 32, 33)));
+			Run("click ButtonSlot2", "look 0 -60", "tap");
+			Assert.True(LookedAt(out EBlockType lType, out CPosition3 lBrick));
+			Run("click ButtonPause", "click ButtonSave", "click ButtonSavePOI_de_dust2", "click ButtonYes");
+
+			Restart(CCraftingDead.mainCSGameSceneName);
+			Assert.Equal("de_dust2", game.world.worldName);
+			Assert.Equal(lType, game.world.GetBlock(lBrick).type);
+			Assert.Equal(EBlockType.Sand, game.world.GetBlock(new CPosition3(-32, 0, 32)).type);
+		}
+	}
+}

@@ -1,0 +1,52 @@
+// Job H.29 (helper MENUSADS): the pause menu and the menus it opens.
+namespace Game.Tests
+{
+	using Xunit;
+
+	public class PauseMenuTests : CInGameTest
+	{
+		[Fact]
+		public void ThePauseMenuStopsTheGameUntilThePlayerGoesBackFromItAndItsOptions()
+		{
+			NewWorld("Alpha");
+			string lScreen = Run("click ButtonPause", "screen");
+			Assert.True(game.paused);
+			Assert.Contains("[ButtonBackToGame]", lScreen);
+			Assert.DoesNotContain("[ButtonPause]", lScreen);
+			float lTime = game.gameTime;
+			Run("frames 60");
+			Assert.Equal(lTime, game.gameTime);
+
+			// Options over the pause menu, and back to it: still paused.
+			Assert.Contains("SliderRenderDistance", Run("click ButtonOptions", "screen"));
+			Run("click ButtonBack");
+			Assert.Equal("PausaMenu", game.inGameManager.GetActualMenu());
+			Assert.True(game.paused);
+
+			lScreen = Run("click ButtonBackToGame", "screen");
+			Assert.False(game.paused);
+			Assert.Contains("[ButtonPause]", lScreen);
+			Assert.DoesNotContain("[ButtonBackToGame]", lScreen);
+			Run("frames 60");
+			Assert.True(game.gameTime > lTime);
+		}
+
+		[Fact]
+		public void TheLoadListAndTheRenameDialogOfThePauseMenuGoBackToIt()
+		{
+			// A world loaded from its save, so that the load list holds it.
+			NewWorld("Alpha");
+			Run("click ButtonPause", "click ButtonMainMenu", "click ButtonLoadGame", "click ButtonLoadWorld_Alpha", "frames 30");
+
+			Assert.Contains("[ButtonLoadWorld_Alpha]", Run("click ButtonPause", "click ButtonLoadGame", "screen"));
+			Assert.True(game.paused);
+			Run("click ButtonBack");
+			Assert.Equal("PausaMenu", game.inGameManager.GetActualMenu());
+
+			Assert.Contains("InputWorldName \"Alpha\"", Run("click ButtonRename", "screen"));
+			Run("click ButtonBack");
+			Assert.Equal("PausaMenu", game.inGameManager.GetActualMenu());
+			Assert.True(game.paused);
+		}
+	}
+}
