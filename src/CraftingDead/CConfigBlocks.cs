@@ -636,6 +636,21 @@ namespace CraftingDead {
             {EBlockType.WheatStage6, new C1DiagonalTexturesBlockData(new CPosition2(3, 15), new CPosition2(3, 15), new CBlockDataBase.SBlockInfo(1, false, true, true, true, true, 9f, false))},
             {EBlockType.WheatStage7, new C1DiagonalTexturesBlockData(new CPosition2(3, 15), new CPosition2(3, 15), new CBlockDataBase.SBlockInfo(1, false, true, true, true, true, 9f, false))},
 
+            // items that smelting and crafting make or use (their atlas tiles are unknown: GasMask's stand in)
+            {EBlockType.Heart, new C1BillboardBlockData(new CPosition2(14, 8), new CPosition2(14, 5), 0, 3, EBlockCategory.CraftItem)},
+            {EBlockType.HalfHeart, new C1BillboardBlockData(new CPosition2(14, 8), new CPosition2(14, 5), 0, 3, EBlockCategory.CraftItem)},
+            {EBlockType.Steel, new C1BillboardBlockData(new CPosition2(14, 8), new CPosition2(14, 5), 0, 3, EBlockCategory.CraftItem)},
+            {EBlockType.LittleRock, new C1BillboardBlockData(new CPosition2(14, 8), new CPosition2(14, 5), 0, 3, EBlockCategory.CraftItem)},
+            {EBlockType.StoneArrow, new C1BillboardBlockData(new CPosition2(14, 8), new CPosition2(14, 5), 0, 3, EBlockCategory.CraftItem)},
+            {EBlockType.IronArrow, new C1BillboardBlockData(new CPosition2(14, 8), new CPosition2(14, 5), 0, 3, EBlockCategory.CraftItem)},
+            {EBlockType.GoldArrow, new C1BillboardBlockData(new CPosition2(14, 8), new CPosition2(14, 5), 0, 3, EBlockCategory.CraftItem)},
+            {EBlockType.DiaArrow, new C1BillboardBlockData(new CPosition2(14, 8), new CPosition2(14, 5), 0, 3, EBlockCategory.CraftItem)},
+            {EBlockType.HIDE, new C1BillboardBlockData(new CPosition2(14, 8), new CPosition2(14, 5), 0, 3, EBlockCategory.CraftItem)},
+            {EBlockType.ITEM_EMPTY_BOWL, new C1BillboardBlockData(new CPosition2(14, 8), new CPosition2(14, 5), 0, 3, EBlockCategory.CraftItem)},
+            {EBlockType.ITEM_MEAT_RAW, new C1BillboardBlockData(new CPosition2(14, 8), new CPosition2(14, 5), 0, 3, EBlockCategory.Food)},
+            {EBlockType.ITEM_MUSHROOM_SOUP, new C1BillboardBlockData(new CPosition2(14, 8), new CPosition2(14, 5), 0, 3, EBlockCategory.Food)},
+            {EBlockType.ITEM_MEAT_COOKED, new C1BillboardBlockData(new CPosition2(14, 8), new CPosition2(14, 5), 0, 3, EBlockCategory.Food)},
+
             {EBlockType.Placeholder, new CEmptyBlockData()}
         };
 
@@ -855,7 +870,20 @@ namespace CraftingDead {
             {EBlockType.IronChestplate, EBlockCategory.CraftItem},
             {EBlockType.GoldChestplate, EBlockCategory.CraftItem},
             {EBlockType.DiaChestplate, EBlockCategory.CraftItem},
-            {EBlockType.IronLeggings, EBlockCategory.CraftItem}
+            {EBlockType.IronLeggings, EBlockCategory.CraftItem},
+            {EBlockType.Heart, EBlockCategory.CraftItem},
+            {EBlockType.HalfHeart, EBlockCategory.CraftItem},
+            {EBlockType.Steel, EBlockCategory.CraftItem},
+            {EBlockType.LittleRock, EBlockCategory.CraftItem},
+            {EBlockType.StoneArrow, EBlockCategory.CraftItem},
+            {EBlockType.IronArrow, EBlockCategory.CraftItem},
+            {EBlockType.GoldArrow, EBlockCategory.CraftItem},
+            {EBlockType.DiaArrow, EBlockCategory.CraftItem},
+            {EBlockType.HIDE, EBlockCategory.CraftItem},
+            {EBlockType.ITEM_EMPTY_BOWL, EBlockCategory.CraftItem},
+            {EBlockType.ITEM_MEAT_RAW, EBlockCategory.Food},
+            {EBlockType.ITEM_MUSHROOM_SOUP, EBlockCategory.Food},
+            {EBlockType.ITEM_MEAT_COOKED, EBlockCategory.Food}
         };
 
         /// <summary>

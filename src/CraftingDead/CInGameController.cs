@@ -228,6 +228,11 @@ namespace CraftingDead
 			if (newWorld)
 			{
 				storage.OnWorldGenerated(worldName, isSave);
+				// The files are empty until saved, and a load list deletes a save with empty files.
+				if (isSave)
+				{
+					storage.SaveGame(true);
+				}
 			}
 			inGameManager.EnableRateMenu = true;
 			inGameManager.StartRateTimer();

@@ -62,12 +62,12 @@ namespace UnityEngine
 					continue;
 				}
 
+				Vector3 lDelta = lMoved ? lTarget - lBody.transform.position : Vector3.zero;
 				PushOut(lBody);
 				Collider lOwn = MainCollider(lBody);
 				if (lMoved)
 				{
 					// Up first and down last, so a hop onto a block clears it before moving on.
-					Vector3 lDelta = lTarget - lBody.transform.position;
 					if (lDelta.y > 0f)
 						Move(lBody, new Vector3(0f, lDelta.y, 0f), lOwn, lContacts);
 					Move(lBody, new Vector3(lDelta.x, 0f, lDelta.z), lOwn, lContacts);
@@ -87,7 +87,7 @@ namespace UnityEngine
 
 			foreach ((Collider lOwn, Collider lOther) in lContacts)
 			{
-				if (!contacts.Contains((lOwn, lOther)) && !contacts.Contains((lOther, lOwn)))
+				if (lOwn != null && lOther != null && !contacts.Contains((lOwn, lOther)) && !contacts.Contains((lOther, lOwn)))
 				{
 					SendTo(lOwn, "OnCollisionEnter", new Collision { collider = lOther });
 					SendTo(lOther, "OnCollisionEnter", new Collision { collider = lOwn });

@@ -13,19 +13,24 @@ namespace Game.Tests
 		[Fact]
 		public void TheAutosaveWaitsOutPausesAndLeavesAWorldThatLoadsAfterTheAppIsKilled()
 		{
-			NewWorld("Auto");
-			string lWorldFile = Path.Combine(Application.persistentDataPath, "Saves", "Auto", "world");
+			// Creative: no enemies push the player about.
+			host.Boot();
+			Run("click ButtonOptions", "slide SliderRenderDistance 1", "key Escape", "click ButtonNewGame", "type InputWorldName Auto",
+				"toggle ToggleCreative on", "click ButtonStart", "frames 30");
+			// The NPC file is the last of the three the autosave writes; the new world's own save wrote it first.
+			string lNpcFile = Path.Combine(Application.persistentDataPath, "Saves", "Auto", "NPC");
+			System.DateTime lWritten = File.GetLastWriteTimeUtc(lNpcFile);
 
 			Run("click ButtonPause", "frames " + C_PERIOD_FRAMES);
-			Assert.Equal(0, new FileInfo(lWorldFile).Length);
+			Assert.Equal(lWritten, File.GetLastWriteTimeUtc(lNpcFile));
 
 			// Played on (ad breaks pause it too), it saves.
 			Run("click ButtonBackToGame", "move 0 1 1");
-			for (int i = 0; i < 2 * C_PERIOD_FRAMES / 300 && new FileInfo(lWorldFile).Length == 0; i++)
+			for (int i = 0; i < 2 * C_PERIOD_FRAMES / 30 && File.GetLastWriteTimeUtc(lNpcFile) == lWritten; i++)
 			{
-				Run("frames 300");
+				Run("frames 30");
 			}
-			Assert.NotEqual(0, new FileInfo(lWorldFile).Length);
+			Assert.NotEqual(lWritten, File.GetLastWriteTimeUtc(lNpcFile));
 			Vector3 lPlayer = game.playerTransform.position;
 
 			// Killed without the save of the way out: the autosave is what is left.

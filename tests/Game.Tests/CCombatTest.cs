@@ -8,6 +8,35 @@ namespace Game.Tests
 
 	public abstract class CCombatTest : CPlayerActionTest
 	{
+		/// <summary>The ground the terrain is made of, where NPCs are made (the scene's spawning blocks).</summary>
+		private static readonly EBlockType[] ground = { EBlockType.Grass, EBlockType.Ground, EBlockType.Sand, EBlockType.SnowGround };
+
+		/// <summary>
+		/// A new survival world, with the player on open ground: when he starts on a tree top he is
+		/// put on the nearest column whose top is ground.
+		/// </summary>
+		protected void NewWorldOnTheGround(string pName)
+		{
+			NewWorld(pName);
+			Vector3 lPlayer = game.playerTransform.position;
+			for (int lRadius = 0; lRadius < 8; lRadius++)
+			{
+				for (int x = -lRadius; x <= lRadius; x++)
+				{
+					for (int z = -lRadius; z <= lRadius; z++)
+					{
+						CBlock lTop = game.world.GetHighestBlock(Mathf.RoundToInt(lPlayer.x) + x, Mathf.RoundToInt(lPlayer.z) + z);
+						if (lTop != null && Array.IndexOf(ground, lTop.type) >= 0)
+						{
+							game.playerTransform.position = new Vector3(lTop.globalPosition.x, lTop.globalPosition.y + 1f, lTop.globalPosition.z);
+							Run("frames 10");
+							return;
+						}
+					}
+				}
+			}
+		}
+
 		/// <summary>
 		/// The NPC made by the game's NPC manager on the top block of a column pDistance from the
 		/// player (the first direction where it fits), standing still.

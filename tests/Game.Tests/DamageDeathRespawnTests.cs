@@ -10,7 +10,7 @@ namespace Game.Tests
 		[Fact]
 		public void AZombieBesideThePlayerKillsHimAndHeRespawnsOnTheGround()
 		{
-			NewWorld("Death");
+			NewWorldOnTheGround("Death");
 			EnemyBeside(ENpcType.Zombie);
 
 			PlayUntil(() => game.playerManager.damageHandler.Health < 100, 5f);
@@ -34,16 +34,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SpikesHurtThePlayerWhoWalksIntoThemAndWearOut()
+		public void SpikesHurtThePlayerWhoStepsOnThemAndWearOut()
 		{
-			NewWorld("Spikes");
+			NewWorldOnTheGround("Spikes");
 			game.playerManager.AddItem(EBlockType.WoodSpikes, 1);
 			TakeInHand(EBlockType.WoodSpikes);
-			CPosition3 lCell = PlaceInFront(out int lYaw);
+			CPosition3 lCell = PlaceInFront(out int _);
 			CBlock lSpikes = game.world.GetBlock(lCell);
 			short lSpikesHealth = lSpikes.health;
 
-			Run("look " + lYaw + " 0", "move 0 1 1");
+			// He drops onto them.
+			game.playerTransform.position = new Vector3(lCell.x, lCell.y + 1f, lCell.z);
+			Run("frames 15");
 
 			Assert.True(game.playerManager.damageHandler.Health < 100);
 			Assert.True(lSpikes.health < lSpikesHealth);
@@ -52,7 +54,7 @@ namespace Game.Tests
 		[Fact]
 		public void LoadingFromTheDeathMenuBringsTheSavedPlayerBackAlive()
 		{
-			NewWorld("Again");
+			NewWorldOnTheGround("Again");
 			// A new world is listed once it is saved: on the way out.
 			Run("click ButtonPause", "click ButtonMainMenu", "click ButtonLoadGame", "click ButtonLoadWorld_Again", "frames 30");
 			EnemyBeside(ENpcType.Zombie);

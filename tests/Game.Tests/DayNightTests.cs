@@ -13,6 +13,8 @@ namespace Game.Tests
 		public void NightFallsAt21AndIsKeptByTheSaveUntilTheMorningOfDay2()
 		{
 			debug.dayNight = new CConfigDebug.DayNight(true) { quickDay = true };
+			// The night's enemies may not end the test early.
+			debug.immortality = true;
 			NewWorld("Clock");
 			Assert.Contains("Day 1", Run("screen"));
 

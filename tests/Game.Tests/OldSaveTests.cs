@@ -41,7 +41,8 @@ namespace Game.Tests
 			Assert.Equal(lBed, Assert.Single(game.world.bedPositions));
 			Run("click ButtonPause", "click ButtonMainMenu");
 
-			// Version 5: its NPCs of type None are zombies. (Its chunks are left out: see the report of job G.28.)
+			// Version 5: its NPCs of type None are zombies. Its chunks are left out: a column without chunk bits
+			// (all of them before version 6) is generated anew over its stored chunks, from a new random height.
 			lWorld = Downgrade(5);
 			lWorld.map2D.Clear();
 			lWorld.map2D_chunkBitArray.Clear();

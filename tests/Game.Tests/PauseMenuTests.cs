@@ -34,9 +34,8 @@ namespace Game.Tests
 		[Fact]
 		public void TheLoadListAndTheRenameDialogOfThePauseMenuGoBackToIt()
 		{
-			// A world loaded from its save, so that the load list holds it.
+			// A new world is saved at once, so the list holds it rather than deleting it.
 			NewWorld("Alpha");
-			Run("click ButtonPause", "click ButtonMainMenu", "click ButtonLoadGame", "click ButtonLoadWorld_Alpha", "frames 30");
 
 			Assert.Contains("[ButtonLoadWorld_Alpha]", Run("click ButtonPause", "click ButtonLoadGame", "screen"));
 			Assert.True(game.paused);

@@ -1,0 +1,104 @@
+// Job E.22 (helper COMBAT): fighting NPCs, with the player's weapons and with theirs.
+namespace Game.Tests
+{
+	using System.Linq;
+	using CraftingDead;
+	using Host;
+	using UnityEngine;
+	using Xunit;
+
+	public class FightNpcTests : CCombatTest
+	{
+		[Fact]
+		public void TheKnifeKillsAnAttackingZombieWhoseLootGoesToTheInventory()
+		{
+			NewWorldOnTheGround("Fight");
+			Run("click ButtonSlot2");
+			Assert.Contains("Holding StoneKnife", Run("where"));
+			CNpcBase lZombie = EnemyBeside(ENpcType.Zombie);
+			// The loot a prefab would hold: stone always, wood never.
+			CSerialized.Set(lZombie, "rewards", new[]
+			{
+				new SReward { type = EBlockType.Stone, amount = 2, probability = 1f },
+				new SReward { type = EBlockType.Wood, amount = 1, probability = 0f },
+			});
+			int lStone = Amount(EBlockType.Stone), lWood = Amount(EBlockType.Wood);
+
+			for (int i = 0; i < 10 && lZombie.alive; i++)
+			{
+				Face(lZombie);
+				Run("hold 1");
+			}
+
+			Assert.True(lZombie.dead);
+			Assert.True(game.playerManager.alive);
+			Assert.Equal(lStone + 2, Amount(EBlockType.Stone));
+			Assert.Equal(lWood, Amount(EBlockType.Wood));
+			// It fades out and goes back to the pool.
+			PlayUntil(() => !game.npcManager.GetNpcsByType<CNpcBase>(false).Contains(lZombie), 6f);
+			Assert.False(lZombie.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void AHitAnimalRunsForFiveSecondsAndThenStands()
+		{
+			NewWorldOnTheGround("Flee");
+			Run("click ButtonSlot2");
+			CNpcBase lSheep = SpawnNear(ENpcType.Sheep, 2f, true);
+			Run("frames 10");
+			Face(lSheep);
+
+			Run("tap");
+			Assert.True(lSheep.damageHandler.Health < 20);
+			Assert.Equal(EMovingState.Running, lSheep.movingState);
+			Run("frames 120");
+			Assert.Equal(EMovingState.Running, lSheep.movingState);
+			PlayUntil(() => lSheep.movingState == EMovingState.Standing, 2f);
+		}
+
+		[Fact]
+		public void AnArrowOfTheBowsTierHurtsTheNpcItHits()
+		{
+			NewWorldOnTheGround("Bow");
+			game.playerManager.AddItem(EBlockType.StoneArrow, 2);
+			Run("click ButtonSlot4");
+			Assert.Contains("Holding StoneBow", Run("where"));
+			CNpcBase lCow = SpawnNear(ENpcType.Cow, 5f, true);
+			Run("frames 10");
+
+			Face(lCow);
+			Run("tap", "frames 30");
+
+			Assert.Equal(1, Amount(EBlockType.StoneArrow));
+			Assert.True(lCow.damageHandler.Health < 20);
+		}
+
+		[Fact]
+		public void ASkeletonShootsArrowsAtThePlayer()
+		{
+			NewWorldOnTheGround("Archer");
+			// Within its bow's range it sees him whichever way it faces.
+			SpawnNear(ENpcType.Skeleton, 4f, true);
+
+			PlayUntil(() => game.playerManager.damageHandler.Health < 100, 8f);
+
+			// One stone arrow.
+			Assert.Equal(95, game.playerManager.damageHandler.Health);
+			Assert.Equal(EMovingState.Attacking, game.npcManager.GetNpcsByType(ENpcType.Skeleton, true).Single().movingState);
+		}
+
+		[Fact]
+		public void AnNpcThatLandsOnSpikesIsHurt()
+		{
+			NewWorldOnTheGround("Trap");
+			game.playerManager.AddItem(EBlockType.WoodSpikes, 1);
+			TakeInHand(EBlockType.WoodSpikes);
+			CPosition3 lCell = PlaceInFront(out int _);
+
+			CNpcBase lPig = game.npcManager.GenerateNPC(ENpcType.Pig, new Vector3(lCell.x, lCell.y + 2, lCell.z), false, false);
+			Run("frames 30");
+
+			Assert.True(lPig.damageHandler.Health < 20);
+		}
+	}
+}

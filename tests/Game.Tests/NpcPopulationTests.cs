@@ -1,0 +1,123 @@
+// Job E.23 (helper COMBAT): the NPC population of a world and the enemy waves of the nights.
+namespace Game.Tests
+{
+	using System;
+	using System.Collections.Generic;
+	using System.Linq;
+	using CraftingDead;
+	using UnityEngine;
+	using Xunit;
+
+	public class NpcPopulationTests : CCombatTest
+	{
+		private List<CNpcBase> npcs
+		{
+			get { return game.npcManager.GetNpcsByType<CNpcBase>(true).ToList(); }
+		}
+
+		[Fact]
+		public void NpcsAppearOnTheGroundAwayFromThePlayer()
+		{
+			NewWorld("Life");
+			// Besides those the terrain generator put on it.
+			List<CNpcBase> lFirst = npcs;
+
+			PlayUntil(() => npcs.Except(lFirst).Any(), 40f);
+
+			CNpcBase lNpc = npcs.Except(lFirst).First();
+			Assert.True(Vector3.Distance(lNpc.transform.position, game.playerTransform.position) > 7f);
+			// It stands on the block under it (the lowest empty cell of a column is where it is made).
+			Run("frames 30");
+			Vector3 lFeet = lNpc.transform.position;
+			Assert.NotNull(game.world.GetBlock(new CPosition3(Mathf.RoundToInt(lFeet.x), Mathf.RoundToInt(lFeet.y) - 1, Mathf.RoundToInt(lFeet.z))));
+			Assert.Equal(Mathf.RoundToInt(lFeet.y) - 0.5f, lFeet.y, 1);
+		}
+
+		[Fact]
+		public void ACreativeWorldGetsOnlyAnimals()
+		{
+			NewCreativeWorld("Farm");
+			// Besides those the terrain generator put on it (animals in any mode).
+			List<CNpcBase> lFirst = npcs;
+
+			PlayUntil(() => npcs.Except(lFirst).Count() >= 3, 90f);
+
+			Assert.All(npcs.Except(lFirst), pNpc => Assert.Equal(ENpcCategory.Friendly, CConfigNPC.GetCategory(pNpc.typeOfNpc)));
+		}
+
+		[Fact]
+		public void NoMoreNpcsAreMadeThanSevenTenthsOfTheChunks()
+		{
+			NewWorld("Crowd");
+			int lCap = (int)Math.Round(0.7 * game.levelGenerator.totalChunksCount);
+
+			for (int i = 0; i < 2 * lCap; i++)
+			{
+				TrySpawnNear(ENpcType.Sheep, 2f + i % 7);
+			}
+
+			Assert.Equal(lCap, game.npcManager.GetNpcsByType<CNpcBase>(false).Count());
+		}
+
+		[Fact]
+		public void AnNpcThatFellBelowTheWorldIsRemoved()
+		{
+			NewWorld("Void");
+			CNpcBase lCow = SpawnNear(ENpcType.Cow, 3f);
+
+			lCow.transform.position = new Vector3(500f, -2f, 500f);
+			PlayUntil(() => !npcs.Contains(lCow), 7f);
+		}
+
+		[Fact]
+		public void TheNightWaveComesForThePlayerAndTheMorningsSendItAway()
+		{
+			NewWorld("Wave");
+			// Only the wave on the world: the terrain generator's NPCs go.
+			npcs.ForEach(pNpc => pNpc.Remove());
+			CDayController lDay = game.dayController;
+			float lNight = lDay.totalSeconds * 21f / 24f, lMorning = lDay.totalSeconds * 7f / 24f;
+
+			// The clock as a saved world at 20:59 of day 1 would set it. Day 1 sends 2 enemies (one
+			// may find no room, or stand on ground not shown yet): the night is had again until one comes.
+			List<CNpcBase> lWave = npcs;
+			for (int i = 0; i < 3 && lWave.Count == 0; i++)
+			{
+				lDay.Init(lNight - 0.001f, true, 1);
+				Run("frames 5");
+				lWave = npcs;
+			}
+			Assert.InRange(lWave.Count, 1, 2);
+			Assert.All(lWave, pNpc => Assert.True(CConfigNPC.GetCategory(pNpc.typeOfNpc) == ENpcCategory.Enemy && Flat(pNpc).magnitude > 9f));
+			// In the night they come for him.
+			Run("frames 15");
+			List<CNpcBase> lFollowing = lWave.Where(pNpc => pNpc.movingState == EMovingState.Following).ToList();
+			Assert.NotEmpty(lFollowing);
+
+			// The morning of day 2 calls off those that follow him: they turn their backs on him and
+			// walk; the others go.
+			lDay.Init(lMorning - 0.001f, false, 1);
+			Run("frames 5");
+			Assert.Equal(2, lDay.dayCount);
+			Assert.True(new HashSet<CNpcBase>(npcs.Intersect(lWave)).SetEquals(lFollowing));
+			Assert.All(lFollowing, pNpc => Assert.True(pNpc.movingState == EMovingState.Walking && Facing(pNpc) < -0.5f));
+			// The next morning takes them away.
+			lDay.Init(lMorning - 0.001f, false, 2);
+			Run("frames 5");
+			Assert.Empty(npcs.Intersect(lWave));
+		}
+
+		/// <summary>From the player to the NPC, on the ground plane.</summary>
+		private Vector3 Flat(CNpcBase pNpc)
+		{
+			Vector3 lTo = pNpc.transform.position - game.playerTransform.position;
+			return new Vector3(lTo.x, 0f, lTo.z);
+		}
+
+		/// <summary>1 when the NPC looks straight at the player, -1 when straight away.</summary>
+		private float Facing(CNpcBase pNpc)
+		{
+			return -Vector3.Dot(pNpc.transform.forward, Flat(pNpc).normalized);
+		}
+	}
+}
