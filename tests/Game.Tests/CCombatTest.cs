@@ -82,6 +82,13 @@ namespace Game.Tests
 			return lEnemy;
 		}
 
+		/// <summary>Feet resting on the top of the block under them.</summary>
+		protected void AssertOnGround(Vector3 pFeet)
+		{
+			Assert.NotNull(game.world.GetBlock(new CPosition3(Mathf.RoundToInt(pFeet.x), Mathf.RoundToInt(pFeet.y) - 1, Mathf.RoundToInt(pFeet.z))));
+			Assert.Equal(Mathf.RoundToInt(pFeet.y) - 0.5f, pFeet.y, 1);
+		}
+
 		/// <summary>Turns the player to look at the NPC's body.</summary>
 		protected void Face(CNpcBase pNpc)
 		{

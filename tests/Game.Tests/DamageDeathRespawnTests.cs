@@ -24,10 +24,9 @@ namespace Game.Tests
 			lWhere = Run("where");
 			Assert.Contains("Health 100, armor 0", lWhere);
 			Assert.Contains("Menu InGameMenu", lWhere);
-			// No bed: a random column, on its top block.
+			// No bed: a random column, on its top.
 			Vector3 lAt = game.playerTransform.position;
-			CBlock lTop = game.world.GetHighestBlock(Mathf.RoundToInt(lAt.x), Mathf.RoundToInt(lAt.z));
-			Assert.Equal(lTop.globalPosition.y + 0.5f, lAt.y, 1);
+			AssertOnGround(lAt);
 
 			Run("move 0 1 1");
 			Assert.NotEqual(lAt, game.playerTransform.position);

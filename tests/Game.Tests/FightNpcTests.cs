@@ -63,7 +63,7 @@ namespace Game.Tests
 			game.playerManager.AddItem(EBlockType.StoneArrow, 2);
 			Run("click ButtonSlot4");
 			Assert.Contains("Holding StoneBow", Run("where"));
-			CNpcBase lCow = SpawnNear(ENpcType.Cow, 5f, true);
+			CNpcBase lCow = TrySpawnNear(ENpcType.Cow, 5f, true) ?? SpawnNear(ENpcType.Cow, 4f, true);
 			Run("frames 10");
 
 			Face(lCow);
@@ -95,7 +95,12 @@ namespace Game.Tests
 			TakeInHand(EBlockType.WoodSpikes);
 			CPosition3 lCell = PlaceInFront(out int _);
 
-			CNpcBase lPig = game.npcManager.GenerateNPC(ENpcType.Pig, new Vector3(lCell.x, lCell.y + 2, lCell.z), false, false);
+			// It is made just above them (where there is room) and falls.
+			CNpcBase lPig = null;
+			for (int y = lCell.y + 1; lPig == null && y < lCell.y + 4; y++)
+			{
+				lPig = game.npcManager.GenerateNPC(ENpcType.Pig, new Vector3(lCell.x, y + 0.2f, lCell.z), false, false);
+			}
 			Run("frames 30");
 
 			Assert.True(lPig.damageHandler.Health < 20);

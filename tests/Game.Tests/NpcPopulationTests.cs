@@ -28,9 +28,7 @@ namespace Game.Tests
 			Assert.True(Vector3.Distance(lNpc.transform.position, game.playerTransform.position) > 7f);
 			// It stands on the block under it (the lowest empty cell of a column is where it is made).
 			Run("frames 30");
-			Vector3 lFeet = lNpc.transform.position;
-			Assert.NotNull(game.world.GetBlock(new CPosition3(Mathf.RoundToInt(lFeet.x), Mathf.RoundToInt(lFeet.y) - 1, Mathf.RoundToInt(lFeet.z))));
-			Assert.Equal(Mathf.RoundToInt(lFeet.y) - 0.5f, lFeet.y, 1);
+			AssertOnGround(lNpc.transform.position);
 		}
 
 		[Fact]
@@ -97,7 +95,7 @@ namespace Game.Tests
 			// The morning of day 2 calls off those that follow him: they turn their backs on him and
 			// walk; the others go.
 			lDay.Init(lMorning - 0.001f, false, 1);
-			Run("frames 5");
+			Run("frames 1");
 			Assert.Equal(2, lDay.dayCount);
 			Assert.True(new HashSet<CNpcBase>(npcs.Intersect(lWave)).SetEquals(lFollowing));
 			Assert.All(lFollowing, pNpc => Assert.True(pNpc.movingState == EMovingState.Walking && Facing(pNpc) < -0.5f));
