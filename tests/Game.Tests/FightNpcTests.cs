@@ -44,7 +44,7 @@ namespace Game.Tests
 		{
 			NewWorldOnTheGround("Flee");
 			Run("click ButtonSlot2");
-			CNpcBase lSheep = SpawnNear(ENpcType.Sheep, 2f, true);
+			CNpcBase lSheep = TrySpawnNear(ENpcType.Sheep, 2f, true) ?? SpawnNear(ENpcType.Sheep, 3f, true);
 			Run("frames 10");
 			Face(lSheep);
 
