@@ -75,7 +75,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>Answers with a 1x1 PNG for the image and the document for anything else, until closed.</summary>
-		private static void Serve(HttpListener pServer, string pDocument)
+		internal static void Serve(HttpListener pServer, string pDocument)
 		{
 			try
 			{

@@ -36,7 +36,7 @@ namespace Game.Tests
 			server.Start();
 			string lDocument = "<xml><list><app><name>Other</name><bundleid>com.example.other</bundleid><urlMoreGames>" + root
 				+ "more</urlMoreGames><image>icon.png</image></app></list><settings>{\"minimalSecondsBetweenAds\":5,\"promoShowAfterAdd\":1}</settings></xml>";
-			Task.Run(() => Serve(lDocument));
+			Task.Run(() => MainMenuServicesTests.Serve(server, lDocument));
 			Environment.SetEnvironmentVariable(CPromoManager.C_URL_VARIABLE, root + "promo.xml");
 			Console.SetOut(log);
 		}
@@ -97,26 +97,6 @@ namespace Game.Tests
 				host.Frames(1);
 			}
 			return pCondition();
-		}
-
-		/// <summary>Answers with a 1x1 PNG for the image and the document for anything else, until closed.</summary>
-		private void Serve(string pDocument)
-		{
-			try
-			{
-				while (true)
-				{
-					HttpListenerContext lContext = server.GetContext();
-					byte[] lBody = lContext.Request.Url.AbsolutePath.EndsWith(".png")
-						? Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAAAAAA6fptVAAAACklEQVR4nGP4DwABAQEAsTj2FAAAAABJRU5ErkJggg==")
-						: Encoding.UTF8.GetBytes(pDocument);
-					lContext.Response.OutputStream.Write(lBody, 0, lBody.Length);
-					lContext.Response.Close();
-				}
-			}
-			catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is InvalidOperationException)
-			{
-			}
 		}
 
 		public new void Dispose()
