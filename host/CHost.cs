@@ -52,7 +52,7 @@ namespace Host
 		}
 
 		/// <summary>
-		/// Runs one typed action: click NAME, type NAME TEXT, toggle NAME on|off, slide NAME VALUE,
+		/// Runs one typed action: click NAME [POSITION], type NAME TEXT, toggle NAME on|off, slide NAME VALUE,
 		/// key KEYCODE, frames N, screen, quit.
 		/// </summary>
 		public void Execute(string pLine, TextWriter pOut)
@@ -125,10 +125,11 @@ namespace Host
 			}
 		}
 
-		/// <summary>Acts on an active, interactable control of the screen; false if there is none of that name.</summary>
+		/// <summary>Acts on an active, interactable control of the screen (a click's value: its 1-based position among those of that name); false if there is none.</summary>
 		private bool Act(string pAction, string pName, string pValue)
 		{
-			Selectable lControl = Find(pName);
+			int lPosition;
+			Selectable lControl = Find(pName, pAction == "click" && int.TryParse(pValue, out lPosition) ? lPosition : 1);
 			try
 			{
 				if (pAction == "click" && lControl is Button)
@@ -162,11 +163,11 @@ namespace Host
 			return true;
 		}
 
-		private Selectable Find(string pName)
+		private Selectable Find(string pName, int pPosition)
 		{
 			foreach (GameObject lRoot in sceneRoots)
 			{
-				Selectable lFound = Find(lRoot, pName);
+				Selectable lFound = Find(lRoot, pName, ref pPosition);
 				if (lFound != null)
 				{
 					return lFound;
@@ -175,20 +176,20 @@ namespace Host
 			return null;
 		}
 
-		private static Selectable Find(GameObject pObject, string pName)
+		private static Selectable Find(GameObject pObject, string pName, ref int pPosition)
 		{
 			if (pObject == null || !pObject.activeSelf)
 			{
 				return null;
 			}
 			Selectable lControl = pObject.GetComponent<Selectable>();
-			if (lControl != null && lControl.interactable && pObject.name == pName)
+			if (lControl != null && lControl.interactable && pObject.name == pName && --pPosition == 0)
 			{
 				return lControl;
 			}
 			foreach (Transform lChild in pObject.transform)
 			{
-				lControl = Find(lChild.gameObject, pName);
+				lControl = Find(lChild.gameObject, pName, ref pPosition);
 				if (lControl != null)
 				{
 					return lControl;

@@ -25,7 +25,9 @@ namespace Host
 			CMainMenuManager lManager = lCanvas.AddComponent<CMainMenuManager>();
 			CRateController lRate = Add<CRateController>(lCanvas, "menuManager", lManager);
 
-			GameObject lMain = Menu(lCanvas, "MainMenu", null);
+			// The main screen is the panels' parent but no menu of its own: back from a panel shows it with no menu open, where Escape quits.
+			GameObject lMain = Node(lCanvas, "MainMenu");
+			Add<CAddMenuComponent>(lMain, "nameMenu", string.Empty);
 			CUIMainMenu lMainUi = lMain.AddComponent<CUIMainMenu>();
 			Button lNewGame = Button(lMain, "ButtonNewGame", "MainMenu.NewGame", lMainUi.ButtonCreateNewWorldAction);
 			// Its pulse is off until the first-run arrow hint is done (CHelperMenuController).
@@ -96,7 +98,7 @@ namespace Host
 			Button(lRateMenu, "ButtonRate", "RateMenu.Rate", lRateUi.ButtonRate);
 			Button(lRateMenu, "ButtonLater", "RateMenu.Later", lRateUi.ButtonLater);
 
-			CSerialized.Set(lManager, "rateController", lRate, "menus", Array.ConvertAll(new[] { lMain, lCreate, lOptions, lLoad, lRemove, lRateMenu },
+			CSerialized.Set(lManager, "rateController", lRate, "menus", Array.ConvertAll(new[] { lCreate, lOptions, lLoad, lRemove, lRateMenu },
 				pMenu => pMenu.GetComponent<CAddMenuComponent>()));
 
 			GameObject lController = Root("MainGameController");

@@ -4,7 +4,8 @@ namespace SolvoTix
 {
 	/// <summary>
 	/// Pulses the object's scale to draw attention. The pulse starts when the component is enabled
-	/// and runs while it stays enabled; StopPulse ends it and restores the scale.
+	/// and runs while it stays enabled; StopPulse ends it and restores the scale, and it stays
+	/// stopped across disable and enable until StartPulse.
 	/// </summary>
 	public class CScaleAnimationComponent : MonoBehaviour
 	{
@@ -17,16 +18,21 @@ namespace SolvoTix
 		private float pulsesPerSecond = 1f;
 
 		private bool pulsing;
+		private bool stopped;
 		private float pulseTime;
 		private Vector3 originalScale;
 
 		private void OnEnable()
 		{
-			StartPulse();
+			if (!stopped)
+			{
+				StartPulse();
+			}
 		}
 
 		public void StartPulse()
 		{
+			stopped = false;
 			if (pulsing)
 			{
 				return;
@@ -38,6 +44,7 @@ namespace SolvoTix
 
 		public void StopPulse()
 		{
+			stopped = true;
 			if (!pulsing)
 			{
 				return;

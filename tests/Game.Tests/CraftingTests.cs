@@ -43,6 +43,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheSecondOfTheSameNamedPlanksRecipesMakesPlanksFromBigOak()
+		{
+			NewWorld("Craft");
+			game.playerManager.AddItem(EBlockType.BigOak, 1);
+			Run("click ButtonInventory", "click ButtonCraft", "click ButtonCraftTabBlock", "click ItemPlanksOak 2", "click ButtonCraftItem", Wait(3f));
+			Assert.Equal((0, 32), (Amount(EBlockType.BigOak), Amount(EBlockType.PlanksOak)));
+		}
+
+		[Fact]
 		public void ARecipeOfTheFurnaceCanBeCraftedOnlyNearOne()
 		{
 			NewWorld("Craft");

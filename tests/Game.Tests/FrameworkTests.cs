@@ -157,8 +157,11 @@ namespace Game.Tests
 			Assert.Equal((true, "New game"), (lBonus.GetComponent<Button>().interactable, lBonus.GetComponentInChildren<Text>().text));
 			Assert.True(lBonus.transform.localScale.x > 1f);
 
+			// Locked, then hidden and shown as a menu switch does, it stays still.
 			lBonus.ResetClickAction();
-			host.Frames(1);
+			lBonus.gameObject.SetActive(false);
+			lBonus.gameObject.SetActive(true);
+			host.Frames(5);
 			Assert.Equal((false, 1f), (lBonus.GetComponent<Button>().interactable, lBonus.transform.localScale.x));
 			Assert.StartsWith("00:59:5", lBonus.GetComponentInChildren<Text>().text);
 

@@ -17,6 +17,11 @@ namespace Game.Tests
 			Assert.Contains("No saved worlds", Run("click ButtonLoadGame", "screen"));
 			Assert.Contains("[ButtonOptions]", Run("key Escape", "screen"));
 
+			// Back on the main screen no menu is open: Escape quits.
+			Run("key Escape");
+			Assert.True(host.quit);
+
+			Restart();
 			Run("click ButtonExit");
 			Assert.True(host.quit);
 		}
