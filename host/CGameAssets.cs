@@ -29,7 +29,15 @@ namespace Host
 				GameObject lModel = new GameObject(lName);
 				lModel.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = lName };
 				lModel.AddComponent<MeshRenderer>();
-				lModel.AddComponent<CGameObjectComponent>();
+				// CBlock turns an open door's model about its CGameObjectDoor pivot.
+				if (lName == "Door")
+				{
+					lModel.AddComponent<CGameObjectDoor>();
+				}
+				else
+				{
+					lModel.AddComponent<CGameObjectComponent>();
+				}
 				Resources.Register("Prefabs/" + lName, lModel);
 			}
 		}

@@ -83,6 +83,10 @@ namespace Host
 			CUILoadingBlockMenu lLoadUi = Add<CUILoadingBlockMenu>(lLoad, "loadButtonPrefab", LoadButtonPrefab(lCanvas),
 				"containerTransform", (RectTransform)lList.transform, "scrollBarGameObject", lScroll, "emptyInfoBlock", lEmpty);
 			lScroll.onValueChanged.AddListener(lLoadUi.ScrollBarValueChanged);
+			// The two buttons beside the scrollbar move it up and down by a tenth.
+			CScrollbarButton lScrollButtons = Add<CScrollbarButton>(lScroll.gameObject, "scrollBar", lScroll);
+			Button(lLoad, "ButtonScrollUp", null, () => lScrollButtons.OnScrollButtonClick(false));
+			Button(lLoad, "ButtonScrollDown", null, () => lScrollButtons.OnScrollButtonClick(true));
 			Button(lLoad, "ButtonBack", "Menu.Back", lLoadUi.CloseMenu);
 
 			GameObject lRemove = Menu(lCanvas, "RemoveSaveMapMenu", lLoad);

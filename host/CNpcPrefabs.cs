@@ -27,7 +27,8 @@ namespace Host
 		/// <summary>
 		/// One NPC: body collider, renderer, Rigidbody, Animator and the behaviour of its kind.
 		/// The stats are the inspector values of the prefab: all kinds share one set, enemies add
-		/// their attack (the archer shoots from farther).
+		/// their attack (the archer shoots from farther). Animals drop raw meat and hide, enemies
+		/// a half heart and a little rock.
 		/// </summary>
 		private static GameObject Prefab(GameObject pPrefabs, ENpcType pType, Material pMaterial)
 		{
@@ -67,7 +68,8 @@ namespace Host
 			}
 			CSerialized.Set(lBehaviour, "npcType", pType, "maxHealth", (short)20, "walkMovement", 0.03f, "runMovement", 0.06f, "baseSpeedAnim", 1f,
 				"runningSpeedAnim", 1f, "jumpSpeed", 1.1f, "size", new CPosition3(1, 1, 1), "raycastPivot", new Vector3(0f, 0.5f, 0.5f),
-				"meshRenderer", lRenderer, "mainCollider", lBody, "rewards", new SReward[0]);
+				"meshRenderer", lRenderer, "mainCollider", lBody,
+				"rewards", lBehaviour is CEnemyNpc ? Rewards(EBlockType.HalfHeart, EBlockType.LittleRock) : Rewards(EBlockType.ITEM_MEAT_RAW, EBlockType.HIDE));
 			if (pType != ENpcType.ZombieBee)
 			{
 				CSerialized.Set(lBehaviour, "movingType", EMovingType.FourLegs);
@@ -83,6 +85,12 @@ namespace Host
 				lNpc.GetComponent<Animator>().SetStateClip("Attack", lAttack);
 			}
 			return lNpc;
+		}
+
+		/// <summary>One of each item, always.</summary>
+		private static SReward[] Rewards(params EBlockType[] pTypes)
+		{
+			return System.Array.ConvertAll(pTypes, pType => new SReward { type = pType, amount = 1, probability = 1f });
 		}
 	}
 }

@@ -1,7 +1,8 @@
-// A prefab button's click call, as the prefab file stores it: a target and a method name.
+// A prefab button's click calls, as the prefab file stores them: a target and a method name, then the click sound.
 namespace Host
 {
 	using System;
+	using CraftingDead;
 	using UnityEngine;
 	using UnityEngine.Events;
 	using UnityEngine.UI;
@@ -10,6 +11,7 @@ namespace Host
 	/// Instantiate points target at the clone's own component; Awake then wires the clone's
 	/// button to it.
 	/// </summary>
+	[RequireComponent(typeof(CPlayClickSound))]
 	public class CPrefabClick : MonoBehaviour
 	{
 		[SerializeField]
@@ -23,6 +25,7 @@ namespace Host
 			Button lButton = GetComponent<Button>();
 			lButton.onClick = new Button.ButtonClickedEvent();
 			lButton.onClick.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, method));
+			lButton.onClick.AddListener(GetComponent<CPlayClickSound>().PlayButtonSound);
 		}
 	}
 }

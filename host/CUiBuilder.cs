@@ -1,6 +1,7 @@
 // Builds in code the UI objects a scene file would hold: panels, labels and controls, wired as the scene wires them.
 namespace Host
 {
+	using CraftingDead;
 	using SolvoTix;
 	using UnityEngine;
 	using UnityEngine.Events;
@@ -57,6 +58,7 @@ namespace Host
 		{
 			GameObject lNode = Node(pParent, pName);
 			Button lButton = lNode.AddComponent<Button>();
+			Add<CButtonSound>(lNode, "sound", CPrefabs.clickSound);
 			if (pKey != null)
 			{
 				Label(lNode, "Text", pKey);
@@ -83,6 +85,7 @@ namespace Host
 			GameObject lNode = Node(pParent, pName);
 			Toggle lToggle = lNode.AddComponent<Toggle>();
 			lToggle.isOn = pOn;
+			Add<CToogleSound>(lNode, "sound", CPrefabs.clickSound);
 			Label(lNode, "Label", pKey);
 			return lToggle;
 		}

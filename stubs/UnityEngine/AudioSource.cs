@@ -3,13 +3,15 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// Plays nothing audible; holds its settings. After Play it counts as playing until Stop or,
-	/// unless it loops, until its clip's length has passed in game time.
+	/// unless it loops, until its clip's length has passed in game time; a one-shot counts as
+	/// playing for its clip's length too.
 	/// </summary>
 	public sealed class AudioSource : Behaviour
 	{
 		private bool started;
 		private float startTime;
 		private AnimationCurve customRolloff;
+		private float oneShotEnd;
 
 		public AudioClip clip { get; set; }
 
@@ -26,6 +28,9 @@ namespace UnityEngine
 		{
 			get
 			{
+				if (Time.time < oneShotEnd)
+					return true;
+
 				if (!started)
 					return false;
 
@@ -42,11 +47,14 @@ namespace UnityEngine
 		public void Stop()
 		{
 			started = false;
+			oneShotEnd = 0f;
 		}
 
-		/// <summary>A one-shot plays over the clip and does not change isPlaying.</summary>
+		/// <summary>A one-shot plays over the clip.</summary>
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
+			if (clip != null)
+				oneShotEnd = System.Math.Max(oneShotEnd, Time.time + clip.length);
 		}
 
 		/// <summary>Only the custom rolloff curve is held.</summary>

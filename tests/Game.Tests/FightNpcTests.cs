@@ -3,7 +3,6 @@ namespace Game.Tests
 {
 	using System.Linq;
 	using CraftingDead;
-	using Host;
 	using UnityEngine;
 	using Xunit;
 
@@ -16,13 +15,7 @@ namespace Game.Tests
 			Run("click ButtonSlot2");
 			Assert.Contains("Holding StoneKnife", Run("where"));
 			CNpcBase lZombie = EnemyBeside(ENpcType.Zombie);
-			// The loot a prefab would hold: stone always, wood never.
-			CSerialized.Set(lZombie, "rewards", new[]
-			{
-				new SReward { type = EBlockType.Stone, amount = 2, probability = 1f },
-				new SReward { type = EBlockType.Wood, amount = 1, probability = 0f },
-			});
-			int lStone = Amount(EBlockType.Stone), lWood = Amount(EBlockType.Wood);
+			int lHeart = Amount(EBlockType.HalfHeart), lRock = Amount(EBlockType.LittleRock);
 
 			for (int i = 0; i < 10 && lZombie.alive; i++)
 			{
@@ -32,8 +25,10 @@ namespace Game.Tests
 
 			Assert.True(lZombie.dead);
 			Assert.True(game.playerManager.alive);
-			Assert.Equal(lStone + 2, Amount(EBlockType.Stone));
-			Assert.Equal(lWood, Amount(EBlockType.Wood));
+			// An enemy's drops, shown by the item toast.
+			Assert.Equal(lHeart + 1, Amount(EBlockType.HalfHeart));
+			Assert.Equal(lRock + 1, Amount(EBlockType.LittleRock));
+			Assert.Contains("+1", Run("screen"));
 			// It fades out and goes back to the pool.
 			PlayUntil(() => !game.npcManager.GetNpcsByType<CNpcBase>(false).Contains(lZombie), 6f);
 			Assert.False(lZombie.gameObject.activeSelf);

@@ -4,6 +4,7 @@ namespace Game.Tests
 	using System.IO;
 	using System.Linq;
 	using UnityEngine;
+	using UnityEngine.UI;
 	using Xunit;
 
 	public class LoadWorldListTests : CInGameTest
@@ -34,6 +35,17 @@ namespace Game.Tests
 			Assert.True(game.world.EditorLoadMap);
 			Assert.Equal("Map", game.world.worldName);
 			Assert.True(Vector3.Distance(lPlayer, game.playerTransform.position) < 0.01f);
+		}
+
+		[Fact]
+		public void TheScrollButtonsMoveTheListsScrollbarByATenth()
+		{
+			host.Boot();
+			Run("click ButtonLoadGame", "click ButtonScrollUp", "click ButtonScrollUp");
+			Scrollbar lScroll = Object.FindObjectOfType<Scrollbar>();
+			Assert.Equal(0.2f, lScroll.value, 3);
+			Run("click ButtonScrollDown");
+			Assert.Equal(0.1f, lScroll.value, 3);
 		}
 
 		/// <summary>The list's own log of the save it deletes is expected.</summary>
