@@ -161,7 +161,7 @@ namespace CraftingDead
 				world.StartGenerate(true);
 			}
 			bool isSave = !world.EditorLoadMap;
-			bool newWorld = !load || !CStorage.WorldExistOnDisk(worldName, isSave);
+			bool newWorld = !load || !System.IO.File.Exists((isSave ? CStorage.saveFolderName : CStorage.mapFolderName) + "/" + worldName + "/world");
 
 			// 1. Load the world, or create a new one.
 			storage.SetWorldName(worldName, isSave);

@@ -6,12 +6,13 @@ using System.IO;
 namespace UnityEngine
 {
 	/// <summary>
-	/// Assets by path: those the host registers, text files under &lt;dataPath&gt;/Resources as TextAsset, and
-	/// ScriptableObjects stored as &lt;path&gt;.json of their serialized fields. Anything else is null.
+	/// Assets by path: those the host registers, text files under &lt;dataPath&gt;/Resources as TextAsset (read
+	/// again when the file changed), and ScriptableObjects stored as &lt;path&gt;.json of their serialized fields.
+	/// Anything else is null.
 	/// </summary>
 	public static class Resources
 	{
-		static readonly string[] textExtensions = { ".txt", ".json", ".bytes", ".csv", ".xml" };
+		static readonly string[] textExtensions = { ".bytes", ".txt", ".json", ".csv", ".xml" };
 		static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
@@ -37,7 +38,7 @@ namespace UnityEngine
 			if (!scriptable && !systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
 			string file = FindFile(path, scriptable ? new[] { ".json" } : textExtensions);
 			if (file == null) return null;
-			string key = file + "|" + systemTypeInstance.FullName;
+			string key = file + "|" + systemTypeInstance.FullName + (scriptable ? "" : "|" + File.GetLastWriteTimeUtc(file).Ticks);
 			if (loaded.TryGetValue(key, out asset) && asset) return asset;
 			if (scriptable)
 			{

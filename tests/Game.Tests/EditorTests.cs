@@ -1,6 +1,7 @@
 // Jobs J.40-J.42 (helper EDITOR): the POI and map editors' save and load, and the map test scene.
 namespace Game.Tests
 {
+	using System;
 	using System.IO;
 	using CraftingDead;
 	using UnityEngine;
@@ -36,6 +37,36 @@ namespace Game.Tests
 			{
 				File.Delete(lFile);
 			}
+		}
+
+		[Fact]
+		public void APoiSavedAgainAfterItWasLoadedLoadsAsLastSaved()
+		{
+			InPoiEditorOnACopy(() =>
+			{
+				Run("click ButtonSlot2", "look 0 -60", "tap", "click ButtonPause", "click ButtonSave", "type InputPoiName MyHut", "click ButtonCreateNew", "click ButtonYes");
+				Run("click ButtonPause", "click ButtonLoad", "click ButtonLoadWorldPoi_MyHut", "look 90 -60", "tap");
+				Assert.True(LookedAt(out EBlockType lType, out CPosition3 lSecond));
+				Run("click ButtonPause", "click ButtonSave", "click ButtonSavePOI_MyHut", "click ButtonYes");
+				Run("click ButtonPause", "click ButtonLoad", "click ButtonLoadWorldPoi_MyHut");
+				Assert.Equal(lType, game.world.GetBlock(lSecond)?.type);
+			});
+		}
+
+		[Fact]
+		public void AShippedPoiSavedOverInThePoiEditorLoadsAsSaved()
+		{
+			InPoiEditorOnACopy(() =>
+			{
+				Run("click ButtonSlot2", "look 0 -60", "tap");
+				Assert.True(LookedAt(out EBlockType lType, out CPosition3 lBrick));
+				Run("click ButtonPause", "click ButtonSave", "click ButtonSavePOI_MiniWood", "click ButtonYes");
+				// A shipped POI loads as shipped, over the brick; then the saved MiniWood loads as saved.
+				Run("click ButtonPause", "click ButtonLoad", "click ButtonLoadWorldPoi_Well");
+				Assert.Equal(EBlockType.Cobblestone, game.world.GetBlock(lBrick)?.type);
+				Run("click ButtonPause", "click ButtonLoad", "click ButtonLoadWorldPoi_MiniWood");
+				Assert.Equal(lType, game.world.GetBlock(lBrick)?.type);
+			});
 		}
 
 		[Fact]
@@ -76,6 +107,39 @@ namespace Game.Tests
 			Assert.Equal("de_dust2", game.world.worldName);
 			Assert.Equal(lType, game.world.GetBlock(lBrick).type);
 			Assert.Equal(EBlockType.Sand, game.world.GetBlock(new CPosition3(-32, 0, 32)).type);
+		}
+
+		[Fact]
+		public void AMapTestSceneLeftUnsavedStartsAsANewMapAgain()
+		{
+			debug.MapNameCS = "nosuchmap";
+			Play(CCraftingDead.mainCSGameSceneName);
+			Restart(CCraftingDead.mainCSGameSceneName);
+			Assert.Contains("Health 100", Run("where"));
+		}
+
+		/// <summary>Plays in the POI editor on a copy of the data files (DATA_PATH), so that its saves leave the shipped POIs as they are.</summary>
+		private void InPoiEditorOnACopy(Action pTest)
+		{
+			string lResources = Path.Combine(Application.dataPath, "Resources");
+			string lData = Path.Combine(Application.persistentDataPath, "Data");
+			foreach (string lFile in Directory.GetFiles(lResources, "*", SearchOption.AllDirectories))
+			{
+				string lCopy = Path.Combine(lData, "Resources", Path.GetRelativePath(lResources, lFile));
+				Directory.CreateDirectory(Path.GetDirectoryName(lCopy));
+				File.Copy(lFile, lCopy);
+			}
+			Environment.SetEnvironmentVariable("DATA_PATH", lData);
+			try
+			{
+				debug.gameMode = CCraftingDead.EGameMode.EditorPoi;
+				Play(CCraftingDead.mainGameSceneName);
+				pTest();
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("DATA_PATH", null);
+			}
 		}
 	}
 }
