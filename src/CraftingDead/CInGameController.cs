@@ -312,7 +312,8 @@ namespace CraftingDead
 
 		/// <summary>
 		/// Called by the player at the end of Respawn: moves him to the respawn point (last bed,
-		/// else a random top block), makes the ground there and lets him move again.
+		/// else a random top block), makes the ground there, sets him up as respawned (the
+		/// selected item back in hand) and lets him move again.
 		/// </summary>
 		public void OnRespawned()
 		{
@@ -326,6 +327,7 @@ namespace CraftingDead
 				}
 			}
 			npcManager.IgnorePlayerFor(C_RESPAWN_IGNORE_TIME);
+			playerManager.Init(true);
 			SetPauseMovement(false);
 		}
 

@@ -539,6 +539,9 @@ namespace CraftingDead
 
 			fpsController.ActivateGravity();
 			CheckHeartButton();
+			// A player saved dead is loaded dead, into the death menu.
+			if (dead)
+				OnPlayerDead();
 		}
 
 		public void Freeze()

@@ -1,17 +1,25 @@
 // Job E.21 (helper COMBAT): the player takes damage, dies and respawns.
 namespace Game.Tests
 {
+	using System;
 	using CraftingDead;
 	using UnityEngine;
 	using Xunit;
 
-	public class DamageDeathRespawnTests : CCombatTest
+	/// <summary>On land with no trees, POIs or enemies but the zombie that a test makes.</summary>
+	public class DamageDeathRespawnTests : CCombatTest, IDisposable
 	{
+		public DamageDeathRespawnTests()
+		{
+			Switches(true);
+		}
+
 		[Fact]
 		public void AZombieBesideThePlayerKillsHimAndHeRespawnsOnTheGround()
 		{
 			NewWorldOnTheGround("Death");
-			EnemyBeside(ENpcType.Zombie);
+			Run("click ButtonSlot2");
+			ZombieInReach();
 
 			PlayUntil(() => game.playerManager.damageHandler.Health < 100, 5f);
 			Assert.Equal(90, game.playerManager.damageHandler.Health);
@@ -24,8 +32,9 @@ namespace Game.Tests
 			lWhere = Run("where");
 			Assert.Contains("Health 100, armor 0", lWhere);
 			Assert.Contains("Menu InGameMenu", lWhere);
+			Assert.Contains("Holding StoneKnife", lWhere);
 			// No bed: a random column, on its top.
-			Vector3 lAt = game.playerTransform.position;
+			Vector3 lAt = Landed();
 			AssertOnGround(lAt);
 
 			Run("move 0 1 1");
@@ -44,9 +53,8 @@ namespace Game.Tests
 
 			// He drops onto them.
 			game.playerTransform.position = new Vector3(lCell.x, lCell.y + 1f, lCell.z);
-			Run("frames 15");
+			PlayUntil(() => game.playerManager.damageHandler.Health < 100, 2f);
 
-			Assert.True(game.playerManager.damageHandler.Health < 100);
 			Assert.True(lSpikes.health < lSpikesHealth);
 		}
 
@@ -56,14 +64,75 @@ namespace Game.Tests
 			NewWorldOnTheGround("Again");
 			// A new world is listed once it is saved: on the way out.
 			Run("click ButtonPause", "click ButtonMainMenu", "click ButtonLoadGame", "click ButtonLoadWorld_Again", "frames 30");
-			EnemyBeside(ENpcType.Zombie);
-			PlayUntil(() => game.playerManager.dead, 20f);
+			KilledByAZombie();
 
 			Run("click ButtonLoadGame", "click ButtonLoadWorld_Again", "frames 30");
 
 			string lWhere = Run("where");
 			Assert.Contains("Health 100", lWhere);
 			Assert.Contains("Menu InGameMenu", lWhere);
+		}
+
+		[Fact]
+		public void AWorldLeftFromTheDeathMenuLoadsIntoItAndHeRespawns()
+		{
+			NewWorldOnTheGround("Dead");
+			KilledByAZombie();
+
+			Run("click ButtonMainMenu", "click ButtonLoadGame", "click ButtonLoadWorld_Dead", "frames 30");
+			string lWhere = Run("where");
+			Assert.Contains("Health 0", lWhere);
+			Assert.Contains("Menu DeathMenu", lWhere);
+
+			Run("click ButtonRespawn");
+			Vector3 lAt = Landed();
+			lWhere = Run("where", "move 0 1 1");
+			Assert.Contains("Health 100", lWhere);
+			Assert.Contains("Menu InGameMenu", lWhere);
+			Assert.NotEqual(lAt, game.playerTransform.position);
+		}
+
+		void IDisposable.Dispose()
+		{
+			try
+			{
+				Dispose();
+			}
+			finally
+			{
+				Switches(false);
+			}
+		}
+
+		/// <summary>The debug asset's switches for trees, POIs and enemies.</summary>
+		private static void Switches(bool pOff)
+		{
+			CConfigDebug.Instance.noGenerateTrees = pOff;
+			CConfigDebug.Instance.noGeneratePOI = pOff;
+			CConfigDebug.Instance.noGenerateEnemies = pOff;
+		}
+
+		/// <summary>A zombie beside the player on his ground, facing him: within its damage range, where it attacks at once.</summary>
+		private void ZombieInReach()
+		{
+			CConfigDebug.Instance.noGenerateEnemies = false;
+			CNpcBase lZombie = SpawnNear(ENpcType.Zombie, 1f, true);
+			CConfigDebug.Instance.noGenerateEnemies = true;
+			lZombie.SetLookingDirection(game.playerTransform.position);
+		}
+
+		/// <summary>Where the player comes to rest: a respawn on a plant's top drops him through it.</summary>
+		private Vector3 Landed()
+		{
+			Vector3 lAt = Vector3.zero;
+			PlayUntil(() => lAt == (lAt = game.playerTransform.position), 3f);
+			return lAt;
+		}
+
+		private void KilledByAZombie()
+		{
+			ZombieInReach();
+			PlayUntil(() => game.playerManager.dead, 20f);
 		}
 	}
 }
