@@ -194,9 +194,8 @@ namespace CraftingDead
 		private void OnPlayerUnderWorld()
 		{
 			var position = transform.position;
-			// The cast truncates toward zero, so negative coordinates round up, for example -0.7
-			// gives 0.
-			var block = world.GetHighestBlock((int)position.x, (int)position.z);
+			// Blocks sit at whole coordinates, so the column under the player is the rounded one.
+			var block = world.GetHighestBlock(Mathf.RoundToInt(position.x), Mathf.RoundToInt(position.z));
 
 			if (block != null)
 			{

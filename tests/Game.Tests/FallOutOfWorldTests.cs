@@ -6,7 +6,7 @@ namespace Game.Tests
 	using UnityEngine;
 	using Xunit;
 
-	public class FallOutOfWorldTests : CPlayerActionTest
+	public class FallOutOfWorldTests : CCombatTest
 	{
 		[Fact]
 		public void APlayerBelowTheWorldIsPutBackOnTheGround()
@@ -37,6 +37,29 @@ namespace Game.Tests
 			Assert.Equal(lBed.x, lPlayer.x);
 			Assert.Equal(lBed.z, lPlayer.z);
 			Assert.InRange(lPlayer.y, lBed.y, lBed.y + 1.5f);
+		}
+
+		[Fact]
+		public void APlayerJustPastTheSandMapsEdgeIsRescuedAndDoesNotFallAgain()
+		{
+			host.Boot(CCraftingDead.mainCSGameSceneName);
+			PlayUntil(() => !game.loadingScreen.gameObject.activeSelf, 20f);
+			// The sand map's top blocks are at x -32..32, y 31: x 32.9 is over the empty column 33.
+			game.playerTransform.position = new Vector3(32.9f, 31.5f, 0f);
+
+			PlayUntil(() => OnTheMap(game.playerTransform.position), 5f);
+			Vector3 lRescued = game.playerTransform.position;
+			Run("frames 60");
+			Vector3 lPlayer = game.playerTransform.position;
+			Assert.True(OnTheMap(lPlayer));
+			Assert.Equal(lRescued.x, lPlayer.x);
+			Assert.Equal(lRescued.z, lPlayer.z);
+		}
+
+		/// <summary>Standing on the sand map's top.</summary>
+		private static bool OnTheMap(Vector3 pFeet)
+		{
+			return System.Math.Abs(pFeet.x) < 32.5f && System.Math.Abs(pFeet.z) < 32.5f && System.Math.Abs(pFeet.y - 31.5f) < 0.1f;
 		}
 
 		/// <summary>The game logs the respawn as an error.</summary>
