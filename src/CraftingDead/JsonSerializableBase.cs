@@ -32,8 +32,8 @@ namespace CraftingDead
             catch (System.Exception ex)
             {
                 CDebug.LogError(ex.Message);
-                // Logs and then throws again, so callers get the exception rather than null.
-                throw;
+                // Callers take null as a file that can not be loaded.
+                return null;
             }
         }
 
