@@ -214,9 +214,9 @@ namespace CraftingDead
             this.allProcessedChunks2D.Clear();
             for (int i = 0, imax = save.map2D.Count; i < imax; i++)
             {
-                // Saves older than version 6 hold no per-height bits, so every column loads with
-                // all bits cleared.
-                this.allProcessedChunks2D.Add(save.map2D[i], (CBitField64)(save.version >= 6 ? save.map2D_chunkBitArray[i] : 0ul));
+                // Saves older than version 6 hold no per-height bits, so every height of their
+                // columns is loaded; an empty mask would have the column generated again.
+                this.allProcessedChunks2D.Add(save.map2D[i], (CBitField64)(save.version >= 6 ? save.map2D_chunkBitArray[i] : ulong.MaxValue));
             }
 
             if (save.version >= 4)

@@ -41,21 +41,22 @@ namespace Game.Tests
 			Assert.Equal(lBed, Assert.Single(game.world.bedPositions));
 			Run("click ButtonPause", "click ButtonMainMenu");
 
-			// Version 5: its NPCs of type None are zombies. Its chunks are left out: a column without chunk bits
-			// (all of them before version 6) is generated anew over its stored chunks, from a new random height.
-			lWorld = Downgrade(5);
-			lWorld.map2D.Clear();
-			lWorld.map2D_chunkBitArray.Clear();
-			lWorld.Save(Path.Combine(folder, "world"));
-			foreach (string lChunk in Directory.GetFiles(folder, "chunk_*"))
-			{
-				File.Delete(lChunk);
-			}
+			// Version 5: no chunk bits, so its columns load from all their stored chunks: a block mined in it
+			// stays mined and no new plants stand on its ground. Its NPCs of type None are zombies.
+			Run("click ButtonLoadGame", "click ButtonLoadWorld_Old", "frames 30", "look 0 -90");
+			Assert.True(LookedAt(out EBlockType _, out CPosition3 lMined));
+			Run("hold 3", "click ButtonPause", "click ButtonMainMenu");
+			Downgrade(5).Save(Path.Combine(folder, "world"));
+			CPosition3 lColumn = CWorld.GetClosestChunkPosition(lMined);
+			int lStored = Directory.GetFiles(folder, "chunk_" + lColumn.x + ",*," + lColumn.z).Sum(pFile => CSerializedChunk.Load(pFile, false).k.Count);
 			SerializedNPCs lNpcs = SerializedNPCs.Load(Path.Combine(folder, "NPC"));
-			// Above the highest terrain, as that is generated anew.
+			// Above the highest terrain.
 			lNpcs.npcs.Add(new CSerializedNPC { type = ENpcType.None, health = 20, position = new Vector3(3f, 70f, 0f), rotation = Quaternion.identity });
 			lNpcs.Save(Path.Combine(folder, "NPC"));
 			Run("click ButtonLoadGame", "click ButtonLoadWorld_Old", "frames 30");
+			Assert.Null(game.world.GetBlock(lMined));
+			Assert.Equal(lStored, Enumerable.Range(0, 64).Select(pY => game.world.GetChunkByChunkPosition(new CPosition3(lColumn.x, pY * 10, lColumn.z)))
+				.Where(pChunk => pChunk).Sum(pChunk => pChunk.currentBlocks.Count));
 			Assert.Single(game.npcManager.GetNpcsByType(ENpcType.Zombie, false).ToList());
 		}
 
