@@ -5,7 +5,7 @@ namespace Game.Tests
 	using UnityEngine;
 	using Xunit;
 
-	public class AutosaveTests : CInGameTest
+	public class AutosaveTests : CPlayerActionTest
 	{
 		/// <summary>The scene's autosave period (CMainGameScene), in frames, and a little more.</summary>
 		private const int C_PERIOD_FRAMES = 120 * 30 + 60;
@@ -14,9 +14,7 @@ namespace Game.Tests
 		public void TheAutosaveWaitsOutPausesAndLeavesAWorldThatLoadsAfterTheAppIsKilled()
 		{
 			// Creative: no enemies push the player about.
-			host.Boot();
-			Run("click ButtonOptions", "slide SliderRenderDistance 1", "key Escape", "click ButtonNewGame", "type InputWorldName Auto",
-				"toggle ToggleCreative on", "click ButtonStart", "frames 30");
+			NewCreativeWorld("Auto");
 			// The NPC file is the last of the three the autosave writes; the new world's own save wrote it first.
 			string lNpcFile = Path.Combine(Application.persistentDataPath, "Saves", "Auto", "NPC");
 			System.DateTime lWritten = File.GetLastWriteTimeUtc(lNpcFile);
@@ -35,7 +33,7 @@ namespace Game.Tests
 
 			// Killed without the save of the way out: the autosave is what is left.
 			Restart();
-			Run("click ButtonLoadGame", "click ButtonLoadWorld_Auto", "frames 30");
+			Load("Auto");
 			Assert.True(Vector3.Distance(lPlayer, game.playerTransform.position) < 0.01f);
 		}
 	}

@@ -97,15 +97,5 @@ namespace Game.Tests
 			float lPitch = MathF.Atan2(lTo.y, MathF.Sqrt(lTo.x * lTo.x + lTo.z * lTo.z)) * 180f / MathF.PI;
 			Run(FormattableString.Invariant($"look {lYaw:0.#} {lPitch:0.#}"));
 		}
-
-		/// <summary>Plays on, a third of a second at a time, until the condition holds; at most pSeconds.</summary>
-		protected void PlayUntil(Func<bool> pCondition, float pSeconds)
-		{
-			for (int i = 0; i < pSeconds * 3f && !pCondition(); i++)
-			{
-				Run("frames 10");
-			}
-			Assert.True(pCondition());
-		}
 	}
 }

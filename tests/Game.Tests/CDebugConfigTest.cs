@@ -1,22 +1,11 @@
-// Set-up for the tests that play with the debug configuration changed in memory (helper EDITOR); the shipped asset stays as it is.
+// Set-up for the tests that play with the debug configuration changed in memory (helper EDITOR), starting in a scene; CInGameTest puts the asset back.
 namespace Game.Tests
 {
-	using System;
-	using CraftingDead;
 	using Host;
 	using UnityEngine;
 
-	public abstract class CDebugConfigTest : CInGameTest, IDisposable
+	public abstract class CDebugConfigTest : CInGameTest
 	{
-		/// <summary>The asset's fields as loaded; they are put back after the test.</summary>
-		private readonly string shipped = JsonUtility.ToJson(CConfigDebug.Instance);
-
-		/// <summary>The debug configuration that the next boot reads.</summary>
-		protected static CConfigDebug debug
-		{
-			get { return CConfigDebug.Instance; }
-		}
-
 		/// <summary>Starts the app in a scene, as the editor plays the scene open in it, and plays until its level is made.</summary>
 		protected void Play(string pScene)
 		{
@@ -34,18 +23,6 @@ namespace Game.Tests
 			Engine.Reset();
 			host = new CHost();
 			Play(pScene);
-		}
-
-		void IDisposable.Dispose()
-		{
-			try
-			{
-				Dispose();
-			}
-			finally
-			{
-				JsonUtility.FromJsonOverwrite(shipped, CConfigDebug.Instance);
-			}
 		}
 	}
 }

@@ -7,9 +7,20 @@ namespace Game.Tests
 	using System.Text.RegularExpressions;
 	using CraftingDead;
 	using SolvoTix;
+	using UnityEngine;
+	using Xunit;
 
-	public abstract class CInGameTest : CEngineTest
+	public abstract class CInGameTest : CEngineTest, IDisposable
 	{
+		/// <summary>The debug asset's fields as loaded; a test may change them in memory, they are put back after it.</summary>
+		private readonly string shipped = JsonUtility.ToJson(CConfigDebug.Instance);
+
+		/// <summary>The debug configuration that the next boot reads.</summary>
+		protected static CConfigDebug debug
+		{
+			get { return CConfigDebug.Instance; }
+		}
+
 		/// <summary>The game's own error logs of data it lacks: block data and a start inventory that does not hold the hot bar's items.</summary>
 		private static readonly Regex dataGaps = new Regex(@"^Error: .*( neni definovany v CConfigBlocks\.| neni v CConfigBlocks\.| je v spodnom panelu \(BackpackItems\), ale nie je v inventari)");
 
@@ -26,6 +37,29 @@ namespace Game.Tests
 				"click ButtonNewGame", "type InputWorldName " + pName, "click ButtonStart", "frames 30", "click ButtonOK");
 		}
 
+		/// <summary>Loads the world from the main menu's load list.</summary>
+		protected void Load(string pName)
+		{
+			Run("click ButtonLoadGame", "click ButtonLoadWorld_" + pName);
+			WaitLoaded();
+		}
+
+		/// <summary>Plays on until the world is loaded and shown.</summary>
+		protected void WaitLoaded()
+		{
+			PlayUntil(() => !game.loadingScreen.gameObject.activeSelf, 10f);
+		}
+
+		/// <summary>Plays on, a third of a second at a time, until the condition holds; at most pSeconds.</summary>
+		protected void PlayUntil(Func<bool> pCondition, float pSeconds)
+		{
+			for (int i = 0; i < pSeconds * 3f && !pCondition(); i++)
+			{
+				Run("frames 10");
+			}
+			Assert.True(pCondition());
+		}
+
 		/// <summary>The block in the middle of the screen, as the status line tells it; false when it is none.</summary>
 		protected bool LookedAt(out EBlockType pType, out CPosition3 pCell)
 		{
@@ -33,6 +67,44 @@ namespace Game.Tests
 			pType = lMatch.Success ? Enum.Parse<EBlockType>(lMatch.Groups[1].Value) : EBlockType.None;
 			pCell = lMatch.Success ? new CPosition3(Int(lMatch, 2), Int(lMatch, 3), Int(lMatch, 4)) : CPosition3.zero;
 			return lMatch.Success;
+		}
+
+		/// <summary>
+		/// Makes the three cells in front of the player (towards pYaw, a multiple of 90) ground at his
+		/// feet's level with room for a two-cell object above, as the build rule asks, and aims at the
+		/// ground two cells ahead; returns the cell a tap builds in.
+		/// </summary>
+		protected CPosition3 AimAtGroundAhead(int pYaw)
+		{
+			CPosition3 lFeet = game.playerTransform.position;
+			CPosition3 lAhead = Quaternion.Euler(0f, pYaw, 0f) * Vector3.forward;
+			for (int i = 1; i <= 3; i++)
+			{
+				CPosition3 lCell = lFeet + lAhead * i;
+				game.world.CreateBlock(EBlockType.Stone, lCell + CPosition3.down, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
+				for (int y = 0; y < 3; y++)
+				{
+					game.world.RemoveBlock(lCell + CPosition3.up * y, ESource.PlayerOrNPC);
+				}
+			}
+			CPosition3 lTarget = lFeet + lAhead * 2;
+			LookAt(lTarget.ToVector3() + new Vector3(0f, -0.6f, 0f));
+			return lTarget;
+		}
+
+		/// <summary>Turns the view to the centre of the cell.</summary>
+		protected void LookAt(CPosition3 pCell)
+		{
+			LookAt(pCell.ToVector3());
+		}
+
+		/// <summary>Turns the view to the point.</summary>
+		protected void LookAt(Vector3 pPoint)
+		{
+			Vector3 lDelta = pPoint - Camera.main.transform.position;
+			double lYaw = Math.Atan2(lDelta.x, lDelta.z) * Mathf.Rad2Deg;
+			double lPitch = Math.Atan2(lDelta.y, Math.Sqrt(lDelta.x * lDelta.x + lDelta.z * lDelta.z)) * Mathf.Rad2Deg;
+			Run(string.Format(CultureInfo.InvariantCulture, "look {0} {1}", lYaw, lPitch));
 		}
 
 		protected int Amount(EBlockType pType)
@@ -43,6 +115,18 @@ namespace Game.Tests
 		protected override string Unexpected(string pErrors)
 		{
 			return string.Join("\n", pErrors.Split('\n').Where(pLine => !dataGaps.IsMatch(pLine.TrimEnd('\r'))));
+		}
+
+		void IDisposable.Dispose()
+		{
+			try
+			{
+				Dispose();
+			}
+			finally
+			{
+				JsonUtility.FromJsonOverwrite(shipped, CConfigDebug.Instance);
+			}
 		}
 
 		private static int Int(Match pMatch, int pGroup)

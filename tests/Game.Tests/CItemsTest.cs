@@ -5,6 +5,7 @@ namespace Game.Tests
 	using System.Collections.Generic;
 	using CraftingDead;
 	using UnityEngine;
+	using Xunit;
 
 	public abstract class CItemsTest : CInGameTest
 	{
@@ -14,22 +15,13 @@ namespace Game.Tests
 			return "frames " + (int)Math.Ceiling(pSeconds * 30f);
 		}
 
-		/// <summary>
-		/// Puts the item from the inventory's blocks tab into the selected hot bar slot and places it
-		/// in front of the player, turning where the ground in front would put it into him.
-		/// </summary>
+		/// <summary>Puts the item from the inventory's blocks tab into the selected hot bar slot and places it on the ground made level in front.</summary>
 		protected void Place(EBlockType pType)
 		{
 			Run("click ButtonInventory", "click ButtonBlocks", "click Item" + pType, "click ButtonBack");
-			int lBefore = Amount(pType);
-			for (int lTry = 0; lTry < 16 && Amount(pType) == lBefore; lTry++)
-			{
-				Run("look " + (lTry * 45) + " " + (lTry < 8 ? "-50" : "-35"), "tap");
-			}
-			if (Amount(pType) == lBefore)
-			{
-				throw new InvalidOperationException("Nowhere to place " + pType);
-			}
+			CPosition3 lCell = AimAtGroundAhead(0);
+			Run("tap");
+			Assert.Equal(pType, game.world.GetBlock(lCell)?.type);
 		}
 
 		/// <summary>The list tile of that name under the cross menu: a recipe or a furnace item.</summary>

@@ -20,7 +20,8 @@ namespace Game.Tests
 			Run("click ItemStone", "click ButtonBack");
 			Assert.Equal(0, Amount(EBlockType.Stone));
 
-			Run("click ButtonPause", "click ButtonMainMenu", "click ButtonLoadGame", "click ButtonLoadWorld_Chest", "frames 30");
+			Run("click ButtonPause", "click ButtonMainMenu");
+			Load("Chest");
 			Assert.Equal(0, Amount(EBlockType.Stone));
 			Run("tap", "click ItemStone", "click ButtonBack");
 			Assert.Equal(30, Amount(EBlockType.Stone));

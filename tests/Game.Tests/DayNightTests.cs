@@ -1,7 +1,6 @@
 // Job F.24 (helper TIMEPERSIST): the day/night cycle, its clock, environment and the time kept in the world file.
 namespace Game.Tests
 {
-	using System;
 	using CraftingDead;
 	using UnityEngine;
 	using Xunit;
@@ -18,7 +17,7 @@ namespace Game.Tests
 			NewWorld("Clock");
 			Assert.Contains("Day 1", Run("screen"));
 
-			PlayUntil(() => game.dayController.isNight);
+			PlayUntil(() => game.dayController.isNight, 20f);
 			string lScreen = Run("screen");
 			Assert.Contains("21:", lScreen);
 			Assert.Contains("Night 1", lScreen);
@@ -34,20 +33,11 @@ namespace Game.Tests
 			Assert.Contains("Night 1", Run("screen"));
 
 			// The night goes past midnight; the morning is day 2.
-			PlayUntil(() => game.dayController.isDay);
+			PlayUntil(() => game.dayController.isDay, 20f);
 			Assert.Contains("Day 2", Run("screen"));
 			Assert.Equal(2, game.dayController.dayCount);
 			Assert.True(RenderSettings.fogColor.b > 0.5f);
 		}
 
-		/// <summary>Plays on until the condition holds, at most 20 s.</summary>
-		private void PlayUntil(Func<bool> pCondition)
-		{
-			for (int i = 0; i < 60 && !pCondition(); i++)
-			{
-				Run("frames 10");
-			}
-			Assert.True(pCondition());
-		}
 	}
 }

@@ -44,7 +44,8 @@ namespace Game.Tests
 
 			// Loading marks the help shown: a survival game started after it shows none.
 			Restart();
-			Run("click ButtonLoadGame", "click ButtonLoadWorld_Creative", "frames 30", "click ButtonPause", "click ButtonMainMenu",
+			Load("Creative");
+			Run("click ButtonPause", "click ButtonMainMenu",
 				"click ButtonNewGame", "type InputWorldName Survival", "click ButtonStart", "frames 30");
 			Assert.Equal(CraftingDead.CCraftingDead.EGameMode.SurvivalMode, game.gameMode);
 			Assert.Equal("InGameMenu", game.inGameManager.GetActualMenu());

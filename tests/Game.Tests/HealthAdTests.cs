@@ -22,26 +22,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AfterAVideoThatLeavesHimHurtTheButtonWaitsTwentySeconds()
+		public void AfterAVideoTheButtonWaitsTwentySecondsAlsoWhenHeIsHurtAgainAfterItHealedHim()
 		{
 			NewWorld("Hurt");
 			Hit(80);
 			Run("click ButtonHealthAd");
 			Assert.Equal(70, game.playerManager.damageHandler.Health);
 			Assert.Contains("Nothing to click named 'ButtonHealthAd'", Run("click ButtonHealthAd"));
-			Run("frames 600");
-			Run("click ButtonHealthAd");
+			Run("frames 600", "click ButtonHealthAd");
 			Assert.Equal(100, game.playerManager.damageHandler.Health);
-		}
 
-		[Fact]
-		public void TheButtonComesBackWhenHeIsHurtAgainAfterAVideoHealedHim()
-		{
-			NewWorld("Hurt");
 			Hit(30);
-			Run("click ButtonHealthAd");
-			Hit(30);
-			Assert.Contains("[ButtonHealthAd]", Run("screen"));
+			string lSeen = Run("screen", "click ButtonHealthAd");
+			Assert.Contains("[ButtonHealthAd]", lSeen);
+			Assert.Contains("Nothing to click named 'ButtonHealthAd'", lSeen);
 			Run("frames 600", "click ButtonHealthAd");
 			Assert.Equal(100, game.playerManager.damageHandler.Health);
 		}

@@ -5,14 +5,12 @@ namespace Game.Tests
 	using UnityEngine;
 	using Xunit;
 
-	public class HudHelpersTests : CInGameTest
+	public class HudHelpersTests : CPlayerActionTest
 	{
 		[Fact]
 		public void ThePauseGivesBackTheHudAsItWasAndAPlacedBedShowsOnTheCompass()
 		{
-			host.Boot();
-			Run("click ButtonOptions", "slide SliderRenderDistance 1", "key Escape", "click ButtonNewGame", "type InputWorldName Hud",
-				"toggle ToggleCreative on", "click ButtonStart", "frames 30");
+			NewCreativeWorld("Hud");
 			GameObject lBedIcon = Object.FindObjectOfType<CCompass>().transform.Find("BedIcon").gameObject;
 			Assert.False(lBedIcon.activeSelf);
 
@@ -21,14 +19,10 @@ namespace Game.Tests
 			string lScreen = Run("click ButtonBackToGame", "screen");
 			Assert.Contains("[ButtonInventory]", lScreen);
 			Assert.DoesNotContain("[ButtonRotateLeft]", lScreen);
-			Run("click ButtonInventory", "click ItemBedWood", "click ButtonBack", "click ButtonPause", "click ButtonBackToGame");
-			Assert.Contains("[ButtonRotateLeft]", Run("screen"));
+			TakeInHand(EBlockType.BedWood);
+			Assert.Contains("[ButtonRotateLeft]", Run("click ButtonPause", "click ButtonBackToGame", "screen"));
 
-			for (int lYaw = 0; lYaw < 360 && game.world.bedPositions.Count == 0; lYaw += 90)
-			{
-				Run("look " + lYaw + " -50", "tap");
-			}
-			Assert.Single(game.world.bedPositions);
+			Assert.Equal(PlaceInFront(out int _), Assert.Single(game.world.bedPositions));
 			Assert.Contains("Respawn point was set.", Run("screen"));
 			Assert.True(lBedIcon.activeSelf);
 		}

@@ -19,7 +19,8 @@ namespace Game.Tests
 			Run("tap");
 			Assert.True(game.world.IsDoorOpen(lDoor));
 
-			Run("click ButtonPause", "click ButtonMainMenu", "frames 30", "click ButtonLoadGame", "click ButtonLoadWorld_Doors", "frames 30");
+			Run("click ButtonPause", "click ButtonMainMenu");
+			Load("Doors");
 			Assert.Equal(EBlockType.DoorIron, game.world.GetBlock(lDoor).type);
 			Assert.True(game.world.IsDoorOpen(lDoor));
 		}

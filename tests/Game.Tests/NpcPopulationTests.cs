@@ -18,6 +18,7 @@ namespace Game.Tests
 		[Fact]
 		public void NpcsAppearOnTheGroundAwayFromThePlayer()
 		{
+			OpenGround();
 			NewWorld("Life");
 			// Besides those the terrain generator put on it.
 			List<CNpcBase> lFirst = npcs;
@@ -34,6 +35,7 @@ namespace Game.Tests
 		[Fact]
 		public void ACreativeWorldGetsOnlyAnimals()
 		{
+			OpenGround();
 			NewCreativeWorld("Farm");
 			// Besides those the terrain generator put on it (animals in any mode).
 			List<CNpcBase> lFirst = npcs;
@@ -70,6 +72,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheNightWaveComesForThePlayerAndTheMorningsSendItAway()
 		{
+			OpenGround();
 			NewWorld("Wave");
 			// Only the wave on the world: the terrain generator's NPCs go.
 			npcs.ForEach(pNpc => pNpc.Remove());
@@ -103,6 +106,16 @@ namespace Game.Tests
 			lDay.Init(lMorning - 0.001f, false, 2);
 			Run("frames 5");
 			Assert.Empty(npcs.Intersect(lWave));
+		}
+
+		/// <summary>
+		/// No trees and POIs on the next world: the tops of its columns are ground, where NPCs are made, about
+		/// as high as the player's (a night's wave is within the enemies' sight).
+		/// </summary>
+		private static void OpenGround()
+		{
+			debug.noGenerateTrees = true;
+			debug.noGeneratePOI = true;
 		}
 
 		/// <summary>From the player to the NPC, on the ground plane.</summary>

@@ -7,7 +7,7 @@ namespace Game.Tests
 	using UnityEngine;
 	using Xunit;
 
-	public class OldSaveTests : CInGameTest
+	public class OldSaveTests : CPlayerActionTest
 	{
 		private string folder
 		{
@@ -17,14 +17,9 @@ namespace Game.Tests
 		[Fact]
 		public void OldSavesLoadTextChunksGetTheirBedsBackAndTurnNoneNpcsIntoZombies()
 		{
-			host.Boot();
-			Run("click ButtonOptions", "slide SliderRenderDistance 1", "key Escape", "click ButtonNewGame", "type InputWorldName Old",
-				"toggle ToggleCreative on", "click ButtonStart", "frames 30", "click ButtonInventory", "click ItemBedWood", "click ButtonBack");
-			for (int lYaw = 0; lYaw < 360 && game.world.bedPositions.Count == 0; lYaw += 90)
-			{
-				Run("look " + lYaw + " -50", "tap");
-			}
-			CPosition3 lBed = Assert.Single(game.world.bedPositions);
+			NewCreativeWorld("Old");
+			TakeInHand(EBlockType.BedWood);
+			CPosition3 lBed = PlaceInFront(out int _);
 			Run("click ButtonPause", "click ButtonMainMenu");
 
 			// Version 8: text chunks (chunk_version 0) and no bed list.
@@ -35,7 +30,7 @@ namespace Game.Tests
 			{
 				File.WriteAllText(lChunk, JsonUtility.ToJson(CSerializedChunk.Load(lChunk, true)));
 			}
-			Run("click ButtonLoadGame", "click ButtonLoadWorld_Old", "frames 30");
+			Load("Old");
 			Assert.Equal(8, game.world.version);
 			Assert.Equal(EBlockType.BedWood, game.world.GetBlock(lBed).type);
 			Assert.Equal(lBed, Assert.Single(game.world.bedPositions));

@@ -1,4 +1,4 @@
-// Placing and rotating (helper MINEBUILD), beside BuildingTests: rotation modes, multi-cell objects, where nothing is built, building over a plant.
+// Placing and rotating (helper MINEBUILD): rotation modes, multi-cell objects, where nothing is built, building over a plant.
 namespace Game.Tests
 {
 	using CraftingDead;

@@ -20,9 +20,9 @@ namespace Game.Tests
 			Run("look 0 -90", "hold 10");
 			Assert.True(LookedAt(out EBlockType lType, out CPosition3 lCell));
 			Run("click ButtonPause", "click ButtonMainMenu");
-			string lScreen = Run("click ButtonLoadGame", "screen");
-			Assert.DoesNotContain("Before", lScreen);
-			Run("click ButtonLoadWorld_After", "frames 30");
+			Assert.DoesNotContain("Before", Run("click ButtonLoadGame", "screen"));
+			Run("click ButtonLoadWorld_After");
+			WaitLoaded();
 			Assert.True(LookedAt(out EBlockType lTypeAfter, out CPosition3 lCellAfter));
 			Assert.Equal(lCell, lCellAfter);
 			Assert.Equal(lType, lTypeAfter);

@@ -14,9 +14,10 @@ namespace Game.Tests
 			Assert.True(LookedAt(out EBlockType lType, out CPosition3 lCell));
 			Vector3 lPlayer = game.playerTransform.position;
 
-			Run("click ButtonPause", "click ButtonMainMenu", "frames 30");
+			Run("click ButtonPause", "click ButtonMainMenu");
 			Assert.Contains("[ButtonLoadWorld_Keep]", Run("click ButtonLoadGame", "screen"));
-			Run("click ButtonLoadWorld_Keep", "frames 30");
+			Run("click ButtonLoadWorld_Keep");
+			WaitLoaded();
 
 			Assert.True(Vector3.Distance(lPlayer, game.playerTransform.position) < 0.01f);
 			Assert.True(LookedAt(out EBlockType lTypeAfter, out CPosition3 lCellAfter));

@@ -19,7 +19,7 @@ namespace Game.Tests
 			// Loaded in a later run, while the picker shows the first pack, it keeps its own.
 			Run("click ButtonPause", "click ButtonMainMenu");
 			Restart();
-			Run("click ButtonLoadGame", "click ButtonLoadWorld_Savanna", "frames 30");
+			Load("Savanna");
 			Assert.Equal(CTexturePackManager.ETexturePack.Normal, CCraftingDead.Instance.selectedTexturePack);
 			AssertDrawnIn("Savanna");
 		}
