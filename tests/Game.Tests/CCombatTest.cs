@@ -12,11 +12,13 @@ namespace Game.Tests
 		private static readonly EBlockType[] ground = { EBlockType.Grass, EBlockType.Ground, EBlockType.Sand, EBlockType.SnowGround };
 
 		/// <summary>
-		/// A new survival world, with the player on open ground: when he starts on a tree top he is
-		/// put on the nearest column whose top is ground.
+		/// A new survival world without trees and POIs, with the player on open ground: when he starts
+		/// on a plant he is put on the nearest column whose top is ground.
 		/// </summary>
 		protected void NewWorldOnTheGround(string pName)
 		{
+			debug.noGenerateTrees = true;
+			debug.noGeneratePOI = true;
 			NewWorld(pName);
 			Vector3 lPlayer = game.playerTransform.position;
 			for (int lRadius = 0; lRadius < 8; lRadius++)

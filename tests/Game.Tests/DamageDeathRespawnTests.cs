@@ -1,17 +1,16 @@
 // Job E.21 (helper COMBAT): the player takes damage, dies and respawns.
 namespace Game.Tests
 {
-	using System;
 	using CraftingDead;
 	using UnityEngine;
 	using Xunit;
 
-	/// <summary>On land with no trees, POIs or enemies but the zombie that a test makes.</summary>
-	public class DamageDeathRespawnTests : CCombatTest, IDisposable
+	/// <summary>No enemies but the zombie that a test makes.</summary>
+	public class DamageDeathRespawnTests : CCombatTest
 	{
 		public DamageDeathRespawnTests()
 		{
-			Switches(true);
+			debug.noGenerateEnemies = true;
 		}
 
 		[Fact]
@@ -92,32 +91,12 @@ namespace Game.Tests
 			Assert.NotEqual(lAt, game.playerTransform.position);
 		}
 
-		void IDisposable.Dispose()
-		{
-			try
-			{
-				Dispose();
-			}
-			finally
-			{
-				Switches(false);
-			}
-		}
-
-		/// <summary>The debug asset's switches for trees, POIs and enemies.</summary>
-		private static void Switches(bool pOff)
-		{
-			CConfigDebug.Instance.noGenerateTrees = pOff;
-			CConfigDebug.Instance.noGeneratePOI = pOff;
-			CConfigDebug.Instance.noGenerateEnemies = pOff;
-		}
-
 		/// <summary>A zombie beside the player on his ground, facing him: within its damage range, where it attacks at once.</summary>
 		private void ZombieInReach()
 		{
-			CConfigDebug.Instance.noGenerateEnemies = false;
+			debug.noGenerateEnemies = false;
 			CNpcBase lZombie = SpawnNear(ENpcType.Zombie, 1f, true);
-			CConfigDebug.Instance.noGenerateEnemies = true;
+			debug.noGenerateEnemies = true;
 			lZombie.SetLookingDirection(game.playerTransform.position);
 		}
 

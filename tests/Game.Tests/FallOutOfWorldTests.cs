@@ -6,7 +6,7 @@ namespace Game.Tests
 	using UnityEngine;
 	using Xunit;
 
-	public class FallOutOfWorldTests : CCombatTest
+	public class FallOutOfWorldTests : CPlayerActionTest
 	{
 		[Fact]
 		public void APlayerBelowTheWorldIsPutBackOnTheGround()
@@ -43,7 +43,7 @@ namespace Game.Tests
 		public void APlayerJustPastTheSandMapsEdgeIsRescuedAndDoesNotFallAgain()
 		{
 			host.Boot(CCraftingDead.mainCSGameSceneName);
-			PlayUntil(() => !game.loadingScreen.gameObject.activeSelf, 20f);
+			WaitLoaded();
 			// The sand map's top blocks are at x -32..32, y 31: x 32.9 is over the empty column 33.
 			game.playerTransform.position = new Vector3(32.9f, 31.5f, 0f);
 
