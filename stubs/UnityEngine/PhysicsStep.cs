@@ -110,6 +110,15 @@ namespace UnityEngine
 				pBody.transform.position += pStep * (Math.Max(0f, lHit.distance - C_CONTACT) / lDistance);
 				if (pOwn != null && !pContacts.Contains((lHit.collider, pOwn)))
 					pContacts.Add((pOwn, lHit.collider));
+				// The others it stops against there too (a block's box in its chunk's mesh, say): the engine sends a collision for each.
+				if (pOwn != null && pOwn.GetShape(out PhysicsQuery.Shape lShape))
+				{
+					foreach (Collider lOther in PhysicsQuery.OverlapBox(lShape.Shrunk(C_CONTACT).Moved(pStep / lDistance * (2f * C_CONTACT)), -1, QueryTriggerInteraction.Ignore))
+					{
+						if (lOther.attachedRigidbody != pBody && !pContacts.Contains((lOther, pOwn)))
+							pContacts.Add((pOwn, lOther));
+					}
+				}
 				return true;
 			}
 
