@@ -62,10 +62,11 @@ namespace Game.Tests
 		{
 			NewWorldOnTheGround("Again");
 			// A new world is listed once it is saved: on the way out.
-			Run("click ButtonPause", "click ButtonMainMenu", "click ButtonLoadGame", "click ButtonLoadWorld_Again", "frames 30");
+			Run("click ButtonPause", "click ButtonMainMenu");
+			Load("Again");
 			KilledByAZombie();
 
-			Run("click ButtonLoadGame", "click ButtonLoadWorld_Again", "frames 30");
+			Load("Again");
 
 			string lWhere = Run("where");
 			Assert.Contains("Health 100", lWhere);
@@ -78,7 +79,8 @@ namespace Game.Tests
 			NewWorldOnTheGround("Dead");
 			KilledByAZombie();
 
-			Run("click ButtonMainMenu", "click ButtonLoadGame", "click ButtonLoadWorld_Dead", "frames 30");
+			Run("click ButtonMainMenu");
+			Load("Dead");
 			string lWhere = Run("where");
 			Assert.Contains("Health 0", lWhere);
 			Assert.Contains("Menu DeathMenu", lWhere);

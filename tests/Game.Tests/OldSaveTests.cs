@@ -38,7 +38,8 @@ namespace Game.Tests
 
 			// Version 5: no chunk bits, so its columns load from all their stored chunks: a block mined in it
 			// stays mined and no new plants stand on its ground. Its NPCs of type None are zombies.
-			Run("click ButtonLoadGame", "click ButtonLoadWorld_Old", "frames 30", "look 0 -90");
+			Load("Old");
+			Run("look 0 -90");
 			Assert.True(LookedAt(out EBlockType _, out CPosition3 lMined));
 			Run("hold 3", "click ButtonPause", "click ButtonMainMenu");
 			Downgrade(5).Save(Path.Combine(folder, "world"));
@@ -48,7 +49,7 @@ namespace Game.Tests
 			// Above the highest terrain.
 			lNpcs.npcs.Add(new CSerializedNPC { type = ENpcType.None, health = 20, position = new Vector3(3f, 70f, 0f), rotation = Quaternion.identity });
 			lNpcs.Save(Path.Combine(folder, "NPC"));
-			Run("click ButtonLoadGame", "click ButtonLoadWorld_Old", "frames 30");
+			Load("Old");
 			Assert.Null(game.world.GetBlock(lMined));
 			Assert.Equal(lStored, Enumerable.Range(0, 64).Select(pY => game.world.GetChunkByChunkPosition(new CPosition3(lColumn.x, pY * 10, lColumn.z)))
 				.Where(pChunk => pChunk).Sum(pChunk => pChunk.currentBlocks.Count));
