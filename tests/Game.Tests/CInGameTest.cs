@@ -70,21 +70,25 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// Makes the three cells in front of the player (towards pYaw, a multiple of 90) ground at his
-		/// feet's level with room for a two-cell object above, as the build rule asks, and aims at the
-		/// ground two cells ahead; returns the cell a tap builds in.
+		/// Makes the ground in front of the player (towards pYaw, a multiple of 90), three cells long and
+		/// wide, level with his feet with room above for a two-cell object or an NPC, as the build rule asks, and
+		/// aims at it two cells ahead; returns the cell a tap builds in.
 		/// </summary>
 		protected CPosition3 AimAtGroundAhead(int pYaw)
 		{
-			CPosition3 lFeet = game.playerTransform.position;
+			CPosition3 lFeet = game.playerTransform.position + new Vector3(0f, 0.5f, 0f);
 			CPosition3 lAhead = Quaternion.Euler(0f, pYaw, 0f) * Vector3.forward;
+			CPosition3 lSide = Quaternion.Euler(0f, pYaw + 90, 0f) * Vector3.forward;
 			for (int i = 1; i <= 3; i++)
 			{
-				CPosition3 lCell = lFeet + lAhead * i;
-				game.world.CreateBlock(EBlockType.Stone, lCell + CPosition3.down, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
-				for (int y = 0; y < 3; y++)
+				for (int j = -1; j <= 1; j++)
 				{
-					game.world.RemoveBlock(lCell + CPosition3.up * y, ESource.PlayerOrNPC);
+					CPosition3 lCell = lFeet + lAhead * i + lSide * j;
+					game.world.CreateBlock(EBlockType.Stone, lCell + CPosition3.down, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
+					for (int y = 0; y < 4; y++)
+					{
+						game.world.RemoveBlock(lCell + CPosition3.up * y, ESource.PlayerOrNPC);
+					}
 				}
 			}
 			CPosition3 lTarget = lFeet + lAhead * 2;

@@ -1,6 +1,7 @@
 namespace Game.Tests
 {
 	using System.IO;
+	using CraftingDead;
 	using UnityEngine;
 	using Xunit;
 
@@ -19,8 +20,9 @@ namespace Game.Tests
 					Assert.NotNull(game.world.GetHighestBlock(x, z));
 				}
 			}
-			// He stands on the top of his column, not in the air and not in the ground.
-			Assert.Equal(game.world.GetHighestBlockHeight(Mathf.RoundToInt(lPlayer.x), Mathf.RoundToInt(lPlayer.z)) + 0.5f, lPlayer.y, 1);
+			// He stands on the top of his column (in a plant on it: that is built over), not in the air and not in the ground.
+			CBlock lTop = game.world.GetHighestBlock(Mathf.RoundToInt(lPlayer.x), Mathf.RoundToInt(lPlayer.z));
+			Assert.Equal(lTop.globalPosition.y - (CConfigBlocks.GetBlockData(lTop.type).rebuildable ? 0.5f : -0.5f), lPlayer.y, 1);
 			Assert.Contains("Day 1", Run("screen"));
 			foreach (string lFile in new[] { "ok", "world", "player", "NPC" })
 			{
