@@ -53,6 +53,8 @@ namespace Game.Tests
 			TakeInHand(EBlockType.Stone);
 			Vector3 lFeet = game.playerTransform.position + Vector3.down;
 			CPosition3 lGround = new CPosition3(Mathf.RoundToInt(lFeet.x), Mathf.RoundToInt(lFeet.y), Mathf.RoundToInt(lFeet.z));
+			// No plant in his cell: a plant is built over.
+			game.world.RemoveBlock(lGround + CPosition3.up, ESource.PlayerOrNPC);
 			LookAt(lGround);
 			Assert.True(LookedAt(out EBlockType _, out CPosition3 lAimed));
 			Assert.Equal(lGround, lAimed);
