@@ -60,6 +60,14 @@ namespace Game.Tests
 			Assert.True(pCondition());
 		}
 
+		/// <summary>Where the player comes to rest (a start or respawn on a plant's top drops him through it).</summary>
+		protected Vector3 Landed()
+		{
+			Vector3 lAt = Vector3.zero;
+			PlayUntil(() => lAt == (lAt = game.playerTransform.position), 3f);
+			return lAt;
+		}
+
 		/// <summary>The block in the middle of the screen, as the status line tells it; false when it is none.</summary>
 		protected bool LookedAt(out EBlockType pType, out CPosition3 pCell)
 		{

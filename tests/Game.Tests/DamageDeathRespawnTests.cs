@@ -102,14 +102,6 @@ namespace Game.Tests
 			lZombie.SetLookingDirection(game.playerTransform.position);
 		}
 
-		/// <summary>Where the player comes to rest: a respawn on a plant's top drops him through it.</summary>
-		private Vector3 Landed()
-		{
-			Vector3 lAt = Vector3.zero;
-			PlayUntil(() => lAt == (lAt = game.playerTransform.position), 3f);
-			return lAt;
-		}
-
 		private void KilledByAZombie()
 		{
 			ZombieInReach();

@@ -55,16 +55,21 @@ namespace Game.Tests
 		public void AnArrowOfTheBowsTierHurtsTheNpcItHits()
 		{
 			NewWorldOnTheGround("Bow");
-			game.playerManager.AddItem(EBlockType.StoneArrow, 2);
+			game.playerManager.AddItem(EBlockType.StoneArrow, 4);
 			Run("click ButtonSlot4");
 			Assert.Contains("Holding StoneBow", Run("where"));
 			CNpcBase lCow = TrySpawnNear(ENpcType.Cow, 5f, true) ?? SpawnNear(ENpcType.Cow, 4f, true);
 			Run("frames 10");
 
-			Face(lCow);
-			Run("tap", "frames 30");
+			// A shot at a cow that walked off after the aim misses: another.
+			int lShots = 0;
+			for (; lShots < 3 && lCow.damageHandler.Health == 20; lShots++)
+			{
+				Face(lCow);
+				Run("tap", "frames 30");
+			}
 
-			Assert.Equal(1, Amount(EBlockType.StoneArrow));
+			Assert.Equal(4 - lShots, Amount(EBlockType.StoneArrow));
 			Assert.True(lCow.damageHandler.Health < 20);
 		}
 

@@ -13,7 +13,7 @@ namespace Game.Tests
 		public void TheListDeletesIncompleteSavesAndMapsAndLoadsAMapFromTheMapsFolder()
 		{
 			NewWorld("Kept");
-			Vector3 lPlayer = game.playerTransform.position;
+			Vector3 lPlayer = Landed();
 			Run("click ButtonPause", "click ButtonMainMenu");
 			string lSaves = Path.Combine(Application.persistentDataPath, "Saves");
 			string lMaps = Path.Combine(Application.persistentDataPath, "Maps");
@@ -31,7 +31,8 @@ namespace Game.Tests
 			Assert.False(Directory.Exists(Path.Combine(lSaves, "Broken")));
 			Assert.False(Directory.Exists(Path.Combine(lMaps, "Unmarked")));
 
-			Run("click ButtonLoadWorld_Map", "frames 30");
+			Run("click ButtonLoadWorld_Map");
+			WaitLoaded();
 			Assert.True(game.world.EditorLoadMap);
 			Assert.Equal("Map", game.world.worldName);
 			Assert.True(Vector3.Distance(lPlayer, game.playerTransform.position) < 0.01f);

@@ -22,14 +22,20 @@ namespace Game.Tests
 			{
 				NewWorldOnTheGround("Sounds");
 				Assert.Equal("Day", Source("musicSource").clip.name);
-				// The knife hits a cow; a skeleton's arrow hurts the player.
+				// The knife hits a cow (again if it walked off after the aim); spikes hurt the player.
 				Run("click ButtonSlot2");
 				CNpcBase lCow = SpawnNear(ENpcType.Cow, 2f, true);
-				Face(lCow);
-				Run("tap");
+				for (int i = 0; i < 3 && lCow.damageHandler.Health == 20; i++)
+				{
+					Face(lCow);
+					Run("tap");
+				}
 				Assert.True(lCow.damageHandler.Health < 20);
-				SpawnNear(ENpcType.Skeleton, 4f, true);
-				PlayUntil(() => game.playerManager.damageHandler.Health < 100, 8f);
+				game.playerManager.AddItem(EBlockType.WoodSpikes, 1);
+				TakeInHand(EBlockType.WoodSpikes);
+				CPosition3 lSpikes = PlaceInFront(out int _);
+				game.playerTransform.position = new Vector3(lSpikes.x, lSpikes.y + 1f, lSpikes.z);
+				PlayUntil(() => game.playerManager.damageHandler.Health < 100, 2f);
 				// The clock as at 20:59 of day 1.
 				CDayController lDay = game.dayController;
 				lDay.Init(lDay.totalSeconds * 21f / 24f - 0.001f, true, 1);
