@@ -91,6 +91,14 @@ namespace Game.Tests
 			Assert.Equal(Mathf.RoundToInt(pFeet.y) - 0.5f, pFeet.y, 1);
 		}
 
+		/// <summary>Wooden spikes placed on the ground in front of the player; returns their cell.</summary>
+		protected CPosition3 SpikesInFront()
+		{
+			game.playerManager.AddItem(EBlockType.WoodSpikes, 1);
+			TakeInHand(EBlockType.WoodSpikes);
+			return PlaceInFront(out int _);
+		}
+
 		/// <summary>Turns the player to look at the NPC's body.</summary>
 		protected void Face(CNpcBase pNpc)
 		{

@@ -44,9 +44,7 @@ namespace Game.Tests
 		public void SpikesHurtThePlayerWhoStepsOnThemAndWearOut()
 		{
 			NewWorldOnTheGround("Spikes");
-			game.playerManager.AddItem(EBlockType.WoodSpikes, 1);
-			TakeInHand(EBlockType.WoodSpikes);
-			CPosition3 lCell = PlaceInFront(out int _);
+			CPosition3 lCell = SpikesInFront();
 			CBlock lSpikes = game.world.GetBlock(lCell);
 			short lSpikesHealth = lSpikes.health;
 

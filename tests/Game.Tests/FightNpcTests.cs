@@ -91,9 +91,7 @@ namespace Game.Tests
 		public void AnNpcThatLandsOnSpikesIsHurt()
 		{
 			NewWorldOnTheGround("Trap");
-			game.playerManager.AddItem(EBlockType.WoodSpikes, 1);
-			TakeInHand(EBlockType.WoodSpikes);
-			CPosition3 lCell = PlaceInFront(out int _);
+			CPosition3 lCell = SpikesInFront();
 
 			// It is made just above them (where there is room) and falls.
 			CNpcBase lPig = null;

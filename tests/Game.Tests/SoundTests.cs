@@ -31,9 +31,7 @@ namespace Game.Tests
 					Run("tap");
 				}
 				Assert.True(lCow.damageHandler.Health < 20);
-				game.playerManager.AddItem(EBlockType.WoodSpikes, 1);
-				TakeInHand(EBlockType.WoodSpikes);
-				CPosition3 lSpikes = PlaceInFront(out int _);
+				CPosition3 lSpikes = SpikesInFront();
 				game.playerTransform.position = new Vector3(lSpikes.x, lSpikes.y + 1f, lSpikes.z);
 				PlayUntil(() => game.playerManager.damageHandler.Health < 100, 2f);
 				// The clock as at 20:59 of day 1.
