@@ -80,7 +80,7 @@ namespace Game.Tests
 		/// <summary>
 		/// Makes the ground in front of the player (towards pYaw, a multiple of 90), three cells long and
 		/// wide, level with his feet with room above for a two-cell object or an NPC, as the build rule asks, and
-		/// aims at it two cells ahead; returns the cell a tap builds in.
+		/// aims at it two cells ahead, with no NPC near; returns the cell a tap builds in.
 		/// </summary>
 		protected CPosition3 AimAtGroundAhead(int pYaw)
 		{
@@ -97,6 +97,14 @@ namespace Game.Tests
 					{
 						game.world.RemoveBlock(lCell + CPosition3.up * y, ESource.PlayerOrNPC);
 					}
+				}
+			}
+			// An NPC that walks in would take the tap.
+			foreach (CNpcBase lNpc in game.npcManager.GetNpcsByType<CNpcBase>(false).ToList())
+			{
+				if (Vector3.Distance(lNpc.transform.position, game.playerTransform.position) < 8f)
+				{
+					lNpc.Remove();
 				}
 			}
 			CPosition3 lTarget = lFeet + lAhead * 2;
