@@ -15,11 +15,11 @@ namespace Game.Tests
 		/// A new survival world without trees and POIs, with the player on open ground: when he starts
 		/// on a plant he is put on the nearest column whose top is ground.
 		/// </summary>
-		protected void NewWorldOnTheGround(string pName)
+		protected void NewWorldOnTheGround(string pName, int pRenderDistance = 1)
 		{
 			debug.noGenerateTrees = true;
 			debug.noGeneratePOI = true;
-			NewWorld(pName);
+			NewWorld(pName, pRenderDistance);
 			Vector3 lPlayer = game.playerTransform.position;
 			for (int lRadius = 0; lRadius < 8; lRadius++)
 			{
@@ -64,13 +64,36 @@ namespace Game.Tests
 				{
 					continue;
 				}
-				CNpcBase lNpc = game.npcManager.GenerateNPC(pType, new Vector3(x, lTop.globalPosition.y + 1, z), false, false);
+				CNpcBase lNpc = Generate(pType, new Vector3(x, lTop.globalPosition.y + 1, z));
 				if (lNpc != null)
 				{
 					return lNpc;
 				}
 			}
 			return null;
+		}
+
+		/// <summary>The NPC made two cells in front of the player, amid the ground made level there (AimAtGroundAhead): no step stops an arrow.</summary>
+		protected CNpcBase SpawnAhead(ENpcType pType)
+		{
+			CNpcBase lNpc = Generate(pType, AimAtGroundAhead(0).ToVector3());
+			Assert.True(lNpc != null, "No room for a " + pType);
+			return lNpc;
+		}
+
+		/// <summary>The NPC made by the game's NPC manager at pAt, also in a world that makes none of its own (debug.noGenerateEnemies).</summary>
+		protected CNpcBase Generate(ENpcType pType, Vector3 pAt)
+		{
+			bool lNone = debug.noGenerateEnemies;
+			debug.noGenerateEnemies = false;
+			try
+			{
+				return game.npcManager.GenerateNPC(pType, pAt, false, false);
+			}
+			finally
+			{
+				debug.noGenerateEnemies = lNone;
+			}
 		}
 
 		/// <summary>
@@ -97,6 +120,17 @@ namespace Game.Tests
 			game.playerManager.AddItem(EBlockType.WoodSpikes, 1);
 			TakeInHand(EBlockType.WoodSpikes);
 			return PlaceInFront(out int _);
+		}
+
+		/// <summary>Taps at the NPC until it is hurt, at most three times: one that walked off after the aim is missed.</summary>
+		protected void Hit(CNpcBase pNpc)
+		{
+			short lHealth = pNpc.damageHandler.Health;
+			for (int i = 0; i < 3 && pNpc.damageHandler.Health == lHealth; i++)
+			{
+				Face(pNpc);
+				Run("tap");
+			}
 		}
 
 		/// <summary>Turns the player to look at the NPC's body.</summary>

@@ -29,11 +29,11 @@ namespace Game.Tests
 			get { return CSingleton<CInGameController>.Instance; }
 		}
 
-		/// <summary>Boots, sets the smallest render distance, starts a new survival world and closes the first-start help.</summary>
-		protected void NewWorld(string pName)
+		/// <summary>Boots, sets the render distance (in chunks, the smallest by default), starts a new survival world and closes the first-start help.</summary>
+		protected void NewWorld(string pName, int pRenderDistance = 1)
 		{
 			host.Boot();
-			Run("click ButtonOptions", "slide SliderRenderDistance 1", "key Escape",
+			Run("click ButtonOptions", "slide SliderRenderDistance " + pRenderDistance, "key Escape",
 				"click ButtonNewGame", "type InputWorldName " + pName, "click ButtonStart", "frames 30", "click ButtonOK");
 		}
 

@@ -94,9 +94,7 @@ namespace Game.Tests
 		/// <summary>A zombie beside the player on his ground, facing him: within its damage range, where it attacks at once.</summary>
 		private void ZombieInReach()
 		{
-			debug.noGenerateEnemies = false;
 			CNpcBase lZombie = SpawnNear(ENpcType.Zombie, 1f, true);
-			debug.noGenerateEnemies = true;
 			lZombie.SetLookingDirection(game.playerTransform.position);
 		}
 

@@ -6,8 +6,14 @@ namespace Game.Tests
 	using UnityEngine;
 	using Xunit;
 
+	/// <summary>No NPCs but those a test makes: another one in the way would take a hit, an arrow or a bump.</summary>
 	public class FightNpcTests : CCombatTest
 	{
+		public FightNpcTests()
+		{
+			debug.noGenerateEnemies = true;
+		}
+
 		[Fact]
 		public void TheKnifeKillsAnAttackingZombieWhoseLootGoesToTheInventory()
 		{
@@ -37,13 +43,13 @@ namespace Game.Tests
 		[Fact]
 		public void AHitAnimalRunsForFiveSecondsAndThenStands()
 		{
-			NewWorldOnTheGround("Flee");
+			// It runs some 15 m: two chunks of ground around the player's, whichever way it goes.
+			NewWorldOnTheGround("Flee", 2);
 			Run("click ButtonSlot2");
 			CNpcBase lSheep = TrySpawnNear(ENpcType.Sheep, 2f, true) ?? SpawnNear(ENpcType.Sheep, 3f, true);
 			Run("frames 10");
-			Face(lSheep);
 
-			Run("tap");
+			Hit(lSheep);
 			Assert.True(lSheep.damageHandler.Health < 20);
 			Assert.Equal(EMovingState.Running, lSheep.movingState);
 			Run("frames 120");
@@ -58,7 +64,7 @@ namespace Game.Tests
 			game.playerManager.AddItem(EBlockType.StoneArrow, 4);
 			Run("click ButtonSlot4");
 			Assert.Contains("Holding StoneBow", Run("where"));
-			CNpcBase lCow = TrySpawnNear(ENpcType.Cow, 5f, true) ?? SpawnNear(ENpcType.Cow, 4f, true);
+			CNpcBase lCow = SpawnAhead(ENpcType.Cow);
 			Run("frames 10");
 
 			// A shot at a cow that walked off after the aim misses: another.
@@ -78,7 +84,7 @@ namespace Game.Tests
 		{
 			NewWorldOnTheGround("Archer");
 			// Within its bow's range it sees him whichever way it faces.
-			SpawnNear(ENpcType.Skeleton, 4f, true);
+			SpawnAhead(ENpcType.Skeleton);
 
 			PlayUntil(() => game.playerManager.damageHandler.Health < 100, 8f);
 
@@ -97,7 +103,7 @@ namespace Game.Tests
 			CNpcBase lPig = null;
 			for (int y = lCell.y + 1; lPig == null && y < lCell.y + 4; y++)
 			{
-				lPig = game.npcManager.GenerateNPC(ENpcType.Pig, new Vector3(lCell.x, y + 0.2f, lCell.z), false, false);
+				lPig = Generate(ENpcType.Pig, new Vector3(lCell.x, y + 0.2f, lCell.z));
 			}
 			Run("frames 30");
 

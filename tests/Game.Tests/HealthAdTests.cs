@@ -6,8 +6,14 @@ namespace Game.Tests
 	using UnityEngine;
 	using Xunit;
 
+	/// <summary>No enemies: only a test's own hits hurt the player.</summary>
 	public class HealthAdTests : CInGameTest
 	{
+		public HealthAdTests()
+		{
+			debug.noGenerateEnemies = true;
+		}
+
 		[Fact]
 		public void AHurtPlayerGetsFiftyHealthForAVideoAndTheButtonGoesAtFullHealth()
 		{

@@ -22,14 +22,10 @@ namespace Game.Tests
 			{
 				NewWorldOnTheGround("Sounds");
 				Assert.Equal("Day", Source("musicSource").clip.name);
-				// The knife hits a cow (again if it walked off after the aim); spikes hurt the player.
+				// The knife hits a cow; spikes hurt the player.
 				Run("click ButtonSlot2");
 				CNpcBase lCow = SpawnNear(ENpcType.Cow, 2f, true);
-				for (int i = 0; i < 3 && lCow.damageHandler.Health == 20; i++)
-				{
-					Face(lCow);
-					Run("tap");
-				}
+				Hit(lCow);
 				Assert.True(lCow.damageHandler.Health < 20);
 				CPosition3 lSpikes = SpikesInFront();
 				game.playerTransform.position = new Vector3(lSpikes.x, lSpikes.y + 1f, lSpikes.z);
