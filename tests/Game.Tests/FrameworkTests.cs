@@ -110,7 +110,11 @@ namespace Game.Tests
 			lCamera.SetActive(true);
 
 			lShaker.StartCoroutine(lShaker.Shake(1f, 20f, 0.25f));
-			host.Frames(5);
+			// The noise may be level where the shake's random start puts it: it moves within a third of the shake.
+			for (int i = 0; i < 10 && lCamera.transform.localPosition == Vector3.zero; i++)
+			{
+				host.Frames(1);
+			}
 			Assert.NotEqual(Vector3.zero, lCamera.transform.localPosition);
 			lCamera.transform.localPosition += Vector3.up;
 			host.Frames(30);
