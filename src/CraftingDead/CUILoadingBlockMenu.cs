@@ -119,6 +119,11 @@ namespace CraftingDead
                 {
                     Destroy(button);
                 }
+                // The container gives back the 120 of each row, so the next OnEnable starts from
+                // its first height.
+                Vector2 lSize = containerTransform.sizeDelta;
+                lSize.y -= 120F * ((buttons.Count + 1) / 2);
+                containerTransform.sizeDelta = lSize;
                 // Setting the list to null marks that there are no buttons, which is the state
                 // OnEnable leaves after finding no worlds.
                 buttons = null;
@@ -195,21 +200,20 @@ namespace CraftingDead
                 float y = startPosition.y - (pStartIndex / 2) * BUTTON_HEIGHT;
                 lButton.transform.localPosition = new Vector3(x, y);
 
-                // Zvysim velikost containeru
-                if (pStartIndex % 2 == 0)
-                {
-                    // The container still grows by 120 on every even target slot here, so it keeps
-                    // getting taller when buttons are removed.
-                    Vector2 lSize = containerTransform.sizeDelta;
-                    lSize.y += 120F;
-                    containerTransform.sizeDelta = lSize;
-                    // Prepocitam si posun containera, abych mohl skrolovat
-                    containerAnchoredY = System.Math.Max(lSize.y - 240F - containerAnchoredDeltaY, 0F);
-                }
-
                 lButton.GetComponent<CUILoadGameButton>().ButtonIndex -= 1;
                 buttons[pStartIndex] = lButton;
                 pStartIndex++;
+            }
+            // Zmensim velikost containeru
+            if (pStartIndex % 2 == 0)
+            {
+                // The last slot, now empty, was alone in its row, so the container loses that
+                // row's 120.
+                Vector2 lSize = containerTransform.sizeDelta;
+                lSize.y -= 120F;
+                containerTransform.sizeDelta = lSize;
+                // Prepocitam si posun containera, abych mohl skrolovat
+                containerAnchoredY = System.Math.Max(lSize.y - 240F - containerAnchoredDeltaY, 0F);
             }
             // After the shift, the last slot holds a duplicate of the button before it, so only
             // that entry is dropped.

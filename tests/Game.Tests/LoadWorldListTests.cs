@@ -49,6 +49,17 @@ namespace Game.Tests
 			Assert.Equal(0.1f, lScroll.value, 3);
 		}
 
+		[Fact]
+		public void TheListOpenedAgainScrollsOverTheSameHeight()
+		{
+			NewWorld("Kept");
+			Run("click ButtonPause", "click ButtonMainMenu", "click ButtonLoadGame");
+			RectTransform lContainer = Object.FindObjectOfType<CraftingDead.CUILoadingBlockMenu>().containerTransform;
+			float lHeight = lContainer.sizeDelta.y;
+			Run("click ButtonBack", "click ButtonLoadGame");
+			Assert.Equal(lHeight, lContainer.sizeDelta.y);
+		}
+
 		/// <summary>The list's own log of the save it deletes is expected.</summary>
 		protected override string Unexpected(string pErrors)
 		{
