@@ -2,6 +2,7 @@
 namespace Game.Tests
 {
 	using CraftingDead;
+	using UnityEngine;
 	using Xunit;
 
 	public class ChestTests : CItemsTest
@@ -40,6 +41,21 @@ namespace Game.Tests
 			Run("click ButtonInventory", "click ItemStone", "click ButtonBack");
 			Assert.Contains("Holding Stone (30)", Run("where"));
 			Assert.Empty(game.world.currentChest.items);
+		}
+
+		[Fact]
+		public void ThePlayerStandsWhileTheChestIsOpenAndWalksAgainAfterIt()
+		{
+			NewWorld("Chest");
+			game.crossMenu.inventoryManager.AddItem(EBlockType.Chest);
+			Place(EBlockType.Chest);
+			Run("tap");
+			Vector3 lStanding = game.playerTransform.position;
+			Run("move 0 -1 1");
+			Assert.Equal(lStanding, game.playerTransform.position);
+
+			Run("click ButtonBack");
+			Assert.False(game.firstPersonController.movementPaused);
 		}
 	}
 }
