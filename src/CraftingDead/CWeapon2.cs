@@ -45,8 +45,8 @@ namespace CraftingDead
 		}
 
 		/// <summary>
-		/// The shared mesh is an asset-wide mesh, so the active offset is taken back off to restore
-		/// it for others.
+		/// The shared mesh is an asset-wide mesh, so the shift from cell 0 that Init made is taken
+		/// back off to restore it for others.
 		/// </summary>
 		private void OnDestroy()
 		{
@@ -56,7 +56,7 @@ namespace CraftingDead
 				var count = uv.Length;
 
 				for (var i = 0; i < count; ++i)
-					uv[i] -= offsetUV[activeMaterial];
+					uv[i] -= offsetUV[activeMaterial] - offsetUV[0];
 
 				meshRenderer.sharedMesh.uv = uv;
 			}
