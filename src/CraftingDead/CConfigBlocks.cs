@@ -1051,11 +1051,16 @@ namespace CraftingDead {
 
                 // The sprite and texture are read and their instance IDs taken only so that any
                 // work these getters do happens here during Init, not on the first lookup in play.
-                // The results are discarded on purpose.
+                // The results are discarded on purpose; a null one (Placeholder's sprite, or a
+                // failed load the getter logged) is skipped.
                 var sprite = blockData.sprite;
-                sprite.GetInstanceID();
+                if (sprite != null) {
+                    sprite.GetInstanceID();
+                }
                 var texture = blockData.texture;
-                texture.GetInstanceID();
+                if (texture != null) {
+                    texture.GetInstanceID();
+                }
 
                 // The is-test also matches any subclass of CGameObjectBlockData.
                 if (blockData is CGameObjectBlockData) {
