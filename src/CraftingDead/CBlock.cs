@@ -323,8 +323,7 @@ namespace CraftingDead
                     else
                     {
                         block = CInGameController.Instance.world.GetBlock(gPos + CPosition3.left, true);
-                        // Unlike the other three sides, this one does not test hasEmptySpaces.
-                        if (block != null && block.gameObjectComponent == null && aimedPos == gPos + CPosition3.left)
+                        if (block != null && block.gameObjectComponent == null && !block.hasEmptySpaces && aimedPos == gPos + CPosition3.left)
                         {
                             // left positive -45
                             this.directions.blockRotationZ = ERotation.R315;
