@@ -97,6 +97,11 @@ namespace CraftingDead
         int adShownCnt;
 
         /// <summary>
+        /// An ad coroutine waits for the interstitial to load; no second one starts meanwhile.
+        /// </summary>
+        bool adWaitingForLoad;
+
+        /// <summary>
         /// Is game in area it can start.
         /// </summary>
         public bool alreadyInGame;
@@ -220,10 +225,8 @@ namespace CraftingDead
         /// </summary>
         public void StopDisplayingAds()
         {
+            // lastAdTime is kept, so a later start goes on with the wait loaded or saved before.
             state = EState.Disabled;
-            // Stopping resets lastAdTime to 0, so the next start waits the full startAfterTime
-            // again.
-            lastAdTime = 0;
 
             HideBanner();
         }
@@ -401,13 +404,15 @@ namespace CraftingDead
         {
             CInGameController gameController = CSingleton<CInGameController>.Instance;
             // No interstitial is shown while the game is paused or in a menu that does not pause
-            // the game.
-            if (gameController.paused || gameController.inGameManager.IsInNotPausedMenu) { yield break; }
+            // the game, nor while an earlier one still waits to load.
+            if (gameController.paused || gameController.inGameManager.IsInNotPausedMenu || adWaitingForLoad) { yield break; }
             
+            adWaitingForLoad = true;
             while (!adMob.isLoaded)
             {
                 yield return null;
             }
+            adWaitingForLoad = false;
 
             CUICommercialBreak commercialScreen = gameController.commercialBreakScreen;
 
