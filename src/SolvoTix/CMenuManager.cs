@@ -21,8 +21,8 @@ namespace SolvoTix
 
 
 		/// <summary>
-		/// Animations still running in the current switch; canSwitchMenu stays false until it
-		/// reaches zero.
+		/// Hides and shows still running in the current switch, animated or not; canSwitchMenu
+		/// stays false until it reaches zero.
 		/// </summary>
 		private int                 activeAnimations;
 		private Action<string>      screenGoogleAnalyticsMenuAction;
@@ -192,9 +192,9 @@ namespace SolvoTix
 			ReturnHideMenu( hideComp );
 
 			// Play resumes only when the modal returns to a top-level menu, one whose own parent
-			// is null.
+			// is null, or to no menu at all.
 			if( hideComp.modalWindow
-				&& showComp != null && showComp.parentMenu == null )
+				&& ( showComp == null || showComp.parentMenu == null ) )
 			{
 				SetPause( false );
 			}
@@ -212,6 +212,8 @@ namespace SolvoTix
 			}
 
 			canSwitchMenu                   = false;
+			// One count is held until every menu is hidden, so instant hides cannot unlock early.
+			activeAnimations++;
 
 			// Additive counting sums every registered menu, including ones already hidden, since
 			// each still reports completion.
@@ -219,11 +221,13 @@ namespace SolvoTix
 			{
 				CountActiveAnimations( comp, null, true );
 				HideMenu( comp );
-				if( comp.modalWindow && comp.parentMenu != null && comp.parentMenu.parentMenu == null )
+				if( comp.modalWindow && ( comp.parentMenu == null || comp.parentMenu.parentMenu == null ) )
 				{
 					SetPause( false );
 				}
 			}
+
+			OnMenuActionFinished();
 		}
 
 
@@ -231,7 +235,7 @@ namespace SolvoTix
 		{
 			activeAnimations--;
 
-			// Clamped because hidden or non-counted menus can report extra completions.
+			// Clamped so that an extra completion cannot push it below zero.
 			if( activeAnimations < 0 )
 			{
 				activeAnimations = 0;
@@ -357,12 +361,13 @@ namespace SolvoTix
 				activeAnimations = 0;
 			}
 
-			if( pMenuBase1 != null && pMenuBase1.animatedMenuComponent != null )
+			// A menu without animation counts too, as it reports completion at once.
+			if( pMenuBase1 != null )
 			{
 				activeAnimations++;
 			}
 
-			if( pMenuBase2 != null && pMenuBase2.animatedMenuComponent != null )
+			if( pMenuBase2 != null )
 			{
 				activeAnimations++;
 			}
