@@ -44,8 +44,13 @@ namespace SolvoTix
 
             RenderTexture.active = renderTexture;
 
-            activeCamera.targetTexture = null;
+            // The camera stays on its texture, so later renders do not go to the screen.
+            activeCamera.targetTexture = renderTexture;
             RenderTexture.active = null;
+        }
+
+        void OnDestroy () {
+            Destroy ( renderTexture );
         }
     }
 }

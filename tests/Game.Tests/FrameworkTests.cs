@@ -262,6 +262,21 @@ namespace Game.Tests
 			Assert.Equal(-1f, lCamera.transform.forward.y, 3);
 		}
 
+		[Fact]
+		public void ThePreloaderKeepsTheCameraOnItsTextureForLaterObjects()
+		{
+			GameObject lCamera = Root("PreloadCamera");
+			Camera lView = lCamera.AddComponent<Camera>();
+			CAssetGPULoader lLoader = lCamera.AddComponent<CAssetGPULoader>();
+			lCamera.SetActive(true);
+			RenderTexture lTexture = lView.targetTexture;
+
+			lLoader.PreLoadObject(new GameObject("First"));
+			lLoader.PreLoadObject(new GameObject("Second"));
+			Assert.NotNull(lTexture);
+			Assert.Same(lTexture, lView.targetTexture);
+		}
+
 		private static int ActiveChildren(GameObject pParent)
 		{
 			int lCount = 0;
