@@ -85,7 +85,7 @@ namespace SolvoTix
 
             // Prefers the registered parent and otherwise falls back to the most recently opened
             // menu.
-            if ( menuDatabase.ContainsKey ( actualMenu.GetEnumParentId () ) ) {
+            if ( actualMenu != null && menuDatabase.ContainsKey ( actualMenu.GetEnumParentId () ) ) {
                 actualMenu = menuDatabase [ actualMenu.GetEnumParentId() ];
                 Debug.Log ( "actualMenu = " +actualMenu);
             } else if ( openMenus.Count > 0 ) {

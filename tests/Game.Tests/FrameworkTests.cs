@@ -277,6 +277,15 @@ namespace Game.Tests
 			Assert.Same(lTexture, lView.targetTexture);
 		}
 
+		[Fact]
+		public void ClosingWithNoMenuShownLeavesTheMenuStackAlone()
+		{
+			CMenuManager2 lManager = Root("Menus").AddComponent<CMenuManager2>();
+
+			lManager.CloseActualMenu();
+			Assert.Null(lManager.actualMenu);
+		}
+
 		private static int ActiveChildren(GameObject pParent)
 		{
 			int lCount = 0;
