@@ -32,10 +32,10 @@ namespace SolvoTix
 			if (UnityEngine.QualitySettings.vSyncCount != vSyncCount)
 				UnityEngine.QualitySettings.vSyncCount = vSyncCount;
 
-			// Texture maps onto a negative master texture limit: Ultra (3) gives 3 - 4 + 1 = 0,
-			// full resolution, and Low (0) gives -3.
-			if (UnityEngine.QualitySettings.masterTextureLimit != ((int)Texture - Enum.GetNames(typeof(ETextureQuality)).Length + 1))
-				UnityEngine.QualitySettings.masterTextureLimit = (int)Texture - Enum.GetNames(typeof(ETextureQuality)).Length + 1;
+			// Texture maps onto the master texture limit (mip levels dropped): Ultra (3) gives
+			// 4 - 1 - 3 = 0, full resolution, and Low (0) gives 3, an eighth.
+			if (UnityEngine.QualitySettings.masterTextureLimit != (Enum.GetNames(typeof(ETextureQuality)).Length - 1 - (int)Texture))
+				UnityEngine.QualitySettings.masterTextureLimit = Enum.GetNames(typeof(ETextureQuality)).Length - 1 - (int)Texture;
 
 			if (UnityEngine.QualitySettings.anisotropicFiltering != AnisotropicFiltering)
 				UnityEngine.QualitySettings.anisotropicFiltering = AnisotropicFiltering;
@@ -103,8 +103,8 @@ namespace SolvoTix
 
 		private void AppyShadowsQuality(EShadowsQuality pQuality)
 		{
-			// Each level sets distance, cascade count and resolution together; any value outside
-			// the enum throws.
+			// Each level sets distance, cascade count (0, 2 or 4 only) and resolution together;
+			// any value outside the enum throws.
 			switch (pQuality) {
 			case EShadowsQuality.None:
 				UnityEngine.QualitySettings.shadowDistance = 0f;
@@ -118,17 +118,17 @@ namespace SolvoTix
 				break;
 			case EShadowsQuality.Medium:
 				UnityEngine.QualitySettings.shadowDistance = 20f;
-				UnityEngine.QualitySettings.shadowCascades = 5;
+				UnityEngine.QualitySettings.shadowCascades = 2;
 				UnityEngine.QualitySettings.shadowResolution = UnityEngine.ShadowResolution.Medium;
 				break;
 			case EShadowsQuality.Height:
 				UnityEngine.QualitySettings.shadowDistance = 50f;
-				UnityEngine.QualitySettings.shadowCascades = 10;
+				UnityEngine.QualitySettings.shadowCascades = 4;
 				UnityEngine.QualitySettings.shadowResolution = UnityEngine.ShadowResolution.High;
 				break;
 			case EShadowsQuality.Ultra:
 				UnityEngine.QualitySettings.shadowDistance = 100f;
-				UnityEngine.QualitySettings.shadowCascades = 15;
+				UnityEngine.QualitySettings.shadowCascades = 4;
 				UnityEngine.QualitySettings.shadowResolution = UnityEngine.ShadowResolution.VeryHigh;
 				break;
 			default:

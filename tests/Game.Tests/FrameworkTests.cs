@@ -286,6 +286,32 @@ namespace Game.Tests
 			Assert.Null(lManager.actualMenu);
 		}
 
+		[Fact]
+		public void LowerTextureQualityDropsMoreOfTheTextureResolution()
+		{
+			CSettingsDataVideoBase lVideo = new CSettingsDataVideoBase { Width = Screen.width, Height = Screen.height, FullScreen = Screen.fullScreen };
+			int[] lLimits = new int[4];
+			for (int i = 0; i < lLimits.Length; i++)
+			{
+				lVideo.Texture = (CSettingsDataVideoBase.ETextureQuality)i;
+				lVideo.Apply();
+				lLimits[i] = QualitySettings.masterTextureLimit;
+			}
+			Assert.Equal(new[] { 3, 2, 1, 0 }, lLimits);
+		}
+
+		[Fact]
+		public void EveryShadowQualitySetsACascadeCountTheEngineTakes()
+		{
+			CSettingsDataVideoBase lVideo = new CSettingsDataVideoBase { Width = Screen.width, Height = Screen.height, FullScreen = Screen.fullScreen };
+			foreach (CSettingsDataVideoBase.EShadowsQuality lQuality in Enum.GetValues(typeof(CSettingsDataVideoBase.EShadowsQuality)))
+			{
+				lVideo.Shadows = lQuality;
+				lVideo.Apply();
+				Assert.Contains(QualitySettings.shadowCascades, new[] { 0, 2, 4 });
+			}
+		}
+
 		private static int ActiveChildren(GameObject pParent)
 		{
 			int lCount = 0;
