@@ -117,9 +117,9 @@ namespace SolvoTix
 
         /// <summary>
         /// This reports whether any flash, arrow or splat is still visible, letting callers decide
-        /// whether to keep drawing.
+        /// whether to keep drawing. A mirrored splat has a negative width.
         /// </summary>
-        public bool AnyEffectActive => painColor.a > 0f || arrowColor.a > 0f || splatRect.width > 0f;
+        public bool AnyEffectActive => painColor.a > 0f || arrowColor.a > 0f || splatRect.width != 0f;
 
         private void Awake()
         {
@@ -195,8 +195,9 @@ namespace SolvoTix
                     GUI.color = arrowColor;
                     GUI.DrawTexture(new Rect(pivotPoint.x, pivotPoint.y, arrowSize, arrowSize), arrows.arrowTexture);
                     // The matrix is restored so the rotation does not carry over to the next arrow
-                    // or to other GUI drawing.
+                    // or to other GUI drawing, and the color for the same reason.
                     GUI.matrix = matrix;
+                    GUI.color = whiteColor;
                 }
             }
         }
@@ -214,6 +215,7 @@ namespace SolvoTix
             }
             GUI.color = splatColor;
             GUI.DrawTexture(splatRect, death.deathTexture);
+            GUI.color = whiteColor;
         }
 
         /// <summary>

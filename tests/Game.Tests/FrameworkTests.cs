@@ -312,6 +312,23 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void ADeathSplatIsAnActiveEffectMirroredOrNot()
+		{
+			GameObject lHud = Root("PainHud");
+			SolvoTix.CPainHUD lPainHud = lHud.AddComponent<SolvoTix.CPainHUD>();
+			lHud.SetActive(true);
+
+			// Half the deaths mirror the splat: forty take both sides all but surely.
+			for (int i = 0; i < 40; i++)
+			{
+				lPainHud.DeadStart();
+				Assert.True(lPainHud.AnyEffectActive);
+			}
+			lPainHud.DeadStop();
+			Assert.False(lPainHud.AnyEffectActive);
+		}
+
 		private static int ActiveChildren(GameObject pParent)
 		{
 			int lCount = 0;
