@@ -63,7 +63,7 @@ namespace SolvoTix
         /// </summary>
         protected virtual void RefreshQuality()
         {
-            Debug.Log( "Setting quality = " + currentQualityText );
+            Debug.Log( "Setting quality = " + currentQualityIndex );
         }
     }
 }

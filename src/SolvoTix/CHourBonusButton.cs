@@ -86,6 +86,15 @@ namespace SolvoTix
 			ResetTimer();
 		}
 
+		private void OnDestroy()
+		{
+			// The translation singleton outlives the button, so the handler leaves with it.
+			if( !CSingleton<CTranslation>.IsNull )
+			{
+				CSingleton<CTranslation>.Instance.OnLanguageChanged -= OnLanguageChanged;
+			}
+		}
+
 		private void OnLanguageChanged( CTranslation pT )
 		{
 			finalText = CSingleton<CTranslation>.Instance.GetText( finalTextId );

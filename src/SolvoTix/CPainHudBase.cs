@@ -156,9 +156,8 @@ namespace SolvoTix
         {           
             var currentCam = GetCameraTransform();
 
-            // This loop runs forward while RemoveInflictor deletes from the list, so the entry
-            // right after a removed one is skipped until the next frame.
-            for (int i = 0; i < inflictors.Count; i++)
+            // This loop runs backwards, because RemoveInflictor takes entries out of the list.
+            for (int i = inflictors.Count - 1; i >= 0; i--)
             {
                 var inflictor = inflictors[i];
                 // Arrows are recycled once their source is destroyed or inactive, or once

@@ -86,7 +86,7 @@ namespace SolvoTix {
         private IEnumerator Loop ( float pFadeSpeed, System.Action pAction, System.Action pActionChapterOne = null, bool pUseTimesSale = false ) {
 
             // The timer is fetched only for the scaled path. With pUseTimesSale, raw
-            // Time.deltaTime is used and pFadeSpeed is ignored.
+            // Time.deltaTime is used instead.
             CTimer timer = null;
 
             if ( !pUseTimesSale ) {
@@ -98,7 +98,7 @@ namespace SolvoTix {
 
                 // The per-frame step is deltaTime / pFadeSpeed. At 0.4 and a 0.0167 s frame, alpha
                 // moves about 0.042, so a full sweep takes roughly 0.4 s.
-                float time = pUseTimesSale ? Time.deltaTime : timer.deltaTime / pFadeSpeed;
+                float time = ( pUseTimesSale ? Time.deltaTime : timer.deltaTime ) / pFadeSpeed;
 
                 //Rozdelenie switch-om typov Fade
 
