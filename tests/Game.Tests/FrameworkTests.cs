@@ -262,6 +262,73 @@ namespace Game.Tests
 			Assert.Equal(-1f, lCamera.transform.forward.y, 3);
 		}
 
+		[Fact]
+		public void ThePreloaderKeepsTheCameraOnItsTextureForLaterObjects()
+		{
+			GameObject lCamera = Root("PreloadCamera");
+			Camera lView = lCamera.AddComponent<Camera>();
+			CAssetGPULoader lLoader = lCamera.AddComponent<CAssetGPULoader>();
+			lCamera.SetActive(true);
+			RenderTexture lTexture = lView.targetTexture;
+
+			lLoader.PreLoadObject(new GameObject("First"));
+			lLoader.PreLoadObject(new GameObject("Second"));
+			Assert.NotNull(lTexture);
+			Assert.Same(lTexture, lView.targetTexture);
+		}
+
+		[Fact]
+		public void ClosingWithNoMenuShownLeavesTheMenuStackAlone()
+		{
+			CMenuManager2 lManager = Root("Menus").AddComponent<CMenuManager2>();
+
+			lManager.CloseActualMenu();
+			Assert.Null(lManager.actualMenu);
+		}
+
+		[Fact]
+		public void LowerTextureQualityDropsMoreOfTheTextureResolution()
+		{
+			CSettingsDataVideoBase lVideo = new CSettingsDataVideoBase { Width = Screen.width, Height = Screen.height, FullScreen = Screen.fullScreen };
+			int[] lLimits = new int[4];
+			for (int i = 0; i < lLimits.Length; i++)
+			{
+				lVideo.Texture = (CSettingsDataVideoBase.ETextureQuality)i;
+				lVideo.Apply();
+				lLimits[i] = QualitySettings.masterTextureLimit;
+			}
+			Assert.Equal(new[] { 3, 2, 1, 0 }, lLimits);
+		}
+
+		[Fact]
+		public void EveryShadowQualitySetsACascadeCountTheEngineTakes()
+		{
+			CSettingsDataVideoBase lVideo = new CSettingsDataVideoBase { Width = Screen.width, Height = Screen.height, FullScreen = Screen.fullScreen };
+			foreach (CSettingsDataVideoBase.EShadowsQuality lQuality in Enum.GetValues(typeof(CSettingsDataVideoBase.EShadowsQuality)))
+			{
+				lVideo.Shadows = lQuality;
+				lVideo.Apply();
+				Assert.Contains(QualitySettings.shadowCascades, new[] { 0, 2, 4 });
+			}
+		}
+
+		[Fact]
+		public void ADeathSplatIsAnActiveEffectMirroredOrNot()
+		{
+			GameObject lHud = Root("PainHud");
+			SolvoTix.CPainHUD lPainHud = lHud.AddComponent<SolvoTix.CPainHUD>();
+			lHud.SetActive(true);
+
+			// Half the deaths mirror the splat: forty take both sides all but surely.
+			for (int i = 0; i < 40; i++)
+			{
+				lPainHud.DeadStart();
+				Assert.True(lPainHud.AnyEffectActive);
+			}
+			lPainHud.DeadStop();
+			Assert.False(lPainHud.AnyEffectActive);
+		}
+
 		private static int ActiveChildren(GameObject pParent)
 		{
 			int lCount = 0;
