@@ -138,11 +138,11 @@ namespace CraftingDead
                 int minX = Math.Abs(chunk.position.x < -chunkVisibility
                     ? chunk.position.x + chunkVisibility
                     : 0);
-                int maxX = Math.Abs(chunk.position.x + 10 > chunkVisibility ? minX + (chunkVisibility - chunk.position.x) : 10);
+                int maxX = chunk.position.x + 10 > chunkVisibility ? minX + (chunkVisibility - chunk.position.x) : 10;
                 int minZ = Math.Abs(chunk.position.z < -chunkVisibility
                     ? chunk.position.z + chunkVisibility
                     : 0);
-                int maxZ = Math.Abs(chunk.position.z + 10 > chunkVisibility ? minZ + (chunkVisibility - chunk.position.z) : 10);
+                int maxZ = chunk.position.z + 10 > chunkVisibility ? minZ + (chunkVisibility - chunk.position.z) : 10;
 
                 for(int i = minX; i < maxX; i++)
                 {
@@ -151,7 +151,7 @@ namespace CraftingDead
                         CBlock b = chunk.GetBlock(i, 0, j);
                         if(b == null || b.type != EBlockType.Grass)
                         {
-                            controller.world.CreateBlock(EBlockType.Atom, i, 0, j,
+                            controller.world.CreateBlock(EBlockType.Atom, chunk.position.x + i, chunk.position.y, chunk.position.z + j,
                                 SDirectionInfo.defaultDirection, ESource.PoiGenerator);
                         }
                     }

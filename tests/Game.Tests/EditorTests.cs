@@ -70,6 +70,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void LoadingAPoiFillsTheGroundHolesNearTheOriginAndLeavesTheGrassElsewhere()
+		{
+			debug.gameMode = CCraftingDead.EGameMode.EditorPoi;
+			Play(CCraftingDead.mainGameSceneName);
+			CPosition3 lHole = new CPosition3(-2, 0, -2);
+			LookAt(lHole);
+			Run("click ButtonSlot1", "hold 3");
+			Assert.Null(game.world.GetBlock(lHole));
+
+			Run("click ButtonPause", "click ButtonLoad", "click ButtonLoadWorldPoi_Well");
+			Assert.Equal(EBlockType.Atom, game.world.GetBlock(lHole)?.type);
+			Assert.Equal(EBlockType.Grass, game.world.GetBlock(new CPosition3(8, 0, 8))?.type);
+			Assert.Equal(EBlockType.Grass, game.world.GetBlock(new CPosition3(30, 0, 30))?.type);
+		}
+
+		[Fact]
 		public void AMapSavedInTheMapEditorIsListedAndLoadsBackWithoutLaterChanges()
 		{
 			Play(CCraftingDead.mainCSGameSceneName);
