@@ -747,12 +747,14 @@ namespace CraftingDead
         }
 
         /// <summary>
-        /// Binary is chosen when a .bytes file exists on disk, but the data is then read through
-        /// Resources.Load.
+        /// Text is chosen only when a .txt file and no .bytes file exists on disk; without either
+        /// (a built player has no Resources folder on disk) it is binary, as POIs are saved. The
+        /// data is then read through Resources.Load.
         /// </summary>
         public static CSerializedPoi LoadPoi(string pPoiName)
         {
-            bool binnary = System.IO.File.Exists(CStorage.savePOIFolderName + pPoiName + ".bytes");
+            bool binnary = System.IO.File.Exists(CStorage.savePOIFolderName + pPoiName + ".bytes")
+                || !System.IO.File.Exists(CStorage.savePOIFolderName + pPoiName + ".txt");
             return CSerializedPoi.Load(CStorage.savePOIResourcesFolderName + pPoiName, binnary);
         }
 

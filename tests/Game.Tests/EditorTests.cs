@@ -86,6 +86,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ABinaryPoiPackedInTheResourcesLoadsWithoutItsFileOnDisk()
+		{
+			// A built player has its POIs packed, with no Resources folder on disk: records of 21 bytes, the bounds and one block.
+			string lData = string.Empty;
+			foreach (int[] lRecord in new[] { new[] { 1, 2, 3, 0 }, new[] { 1, 2, 3, 0 }, new[] { 1, 2, 3, (int)EBlockType.DirtBrick } })
+			{
+				lData += (char)lRecord[0] + "\0\0\0" + (char)lRecord[1] + "\0\0\0" + (char)lRecord[2] + "\0\0\0" + (char)lRecord[3] + new string('\0', 8);
+			}
+			Resources.Register(CStorage.savePOIResourcesFolderName + "PackedPoi", new TextAsset(lData));
+			Assert.False(File.Exists(CStorage.savePOIFolderName + "PackedPoi.bytes"));
+
+			CSerializedPoi lPoi = CStorage.LoadPoi("PackedPoi");
+			Assert.Equal(new CPosition3(1, 2, 3), lPoi._k[2]);
+			Assert.Equal(EBlockType.DirtBrick, lPoi._v[2].t);
+		}
+
+		[Fact]
 		public void AMapSavedInTheMapEditorIsListedAndLoadsBackWithoutLaterChanges()
 		{
 			Play(CCraftingDead.mainCSGameSceneName);
