@@ -47,7 +47,7 @@ namespace CraftingDead {
 						actualGenerator = CConfigTerrain.GetRandomBiomeGenerator(actualGenerator.generatorType);
 						if(actualGenerator == null) {
 							SolvoTix.CDebug.LogError("Spatne definovane biomy (EBiomeType) - nedostatecny pocet");
-							return GetGenerator(EBiomeType.Field);
+							return actualGenerator = GetGenerator(EBiomeType.Field);
 						}
 					}
 				}
