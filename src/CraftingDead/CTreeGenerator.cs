@@ -67,20 +67,20 @@ namespace CraftingDead
         //Methods
         private Tuple<int, int> GetTreeType()
         {
-            // Each branch draws a fresh Random.value, so the medium chance is not exactly 0.25.
-            if(UnityEngine.Random.value <= smallTreeProbability)
+            // One draw for both branches, so the medium chance is 0.25.
+            float random = UnityEngine.Random.value;
+            if(random <= smallTreeProbability)
             {
                 return treeTypes[UnityEngine.Random.Range(0, 5)];
             }
-            else if(UnityEngine.Random.value <= (smallTreeProbability + mediumTreeProbability))
+            else if(random <= (smallTreeProbability + mediumTreeProbability))
             {
                 return treeTypes[UnityEngine.Random.Range(5, 8)];
             }
             else
             {
-                // Item1 of the last entry (12) is used as the exclusive upper index 13, so large
-                // trees come from indices 8-12, not the whole tail.
-                int maxValue = treeTypes[treeTypes.Length - 1].Item1;
+                // Large trees come from the whole tail, indices 8 to the last.
+                int maxValue = treeTypes.Length - 1;
                 return treeTypes[UnityEngine.Random.Range(8, maxValue + 1)];
             }
         }
