@@ -68,10 +68,10 @@ namespace CraftingDead {
 			for(int posX = pChunkPos.x; posX < posXIterator; posX++) {
 				for(int posZ = pChunkPos.z; posZ < posZIterator; posZ++) {
 					y = terrainGenerator.GetRandomHeight(posX, posZ);
-					// The surface lies below this chunk, so the column stays empty here.
-					if(y < chunkPosY) continue;
-					z = chunkPosY;
 					bool isPoiTerrain = generatedPoi && poiRect.Contains(new Vector2(posX, posZ));
+					// The surface lies below this chunk, so the column stays empty here, except under the POI.
+					if(y < chunkPosY && !isPoiTerrain) continue;
+					z = chunkPosY;
 					// Columns under the POI are levelled to the POI height instead of following
 					// the noise.
 					if(isPoiTerrain) MinHeight = poiHeight;

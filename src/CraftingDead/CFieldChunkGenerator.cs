@@ -58,10 +58,10 @@ namespace CraftingDead {
 			for(int posX = pChunkPos.x; posX < posXIterator; posX++) {
 				for(int posZ = pChunkPos.z; posZ < posZIterator; posZ++) {
 					y = terrainGenerator.GetRandomHeight(posX, posZ);
-					// The surface is below this chunk, so the column stays empty here.
-					if(y < chunkPosY) continue;
-					z = chunkPosY;
 					bool isPoiTerrain = generatedPoi && poiRect.Contains(new Vector2(posX, posZ));
+					// The surface is below this chunk, so the column stays empty here, except under the POI.
+					if(y < chunkPosY && !isPoiTerrain) continue;
+					z = chunkPosY;
 					if(isPoiTerrain) MinHeight = poiHeight;
 					else MinHeight = System.Math.Min(y, maxTerrainGenerateRange1);
 					if(isSurfaceChunk) {
@@ -87,7 +87,7 @@ namespace CraftingDead {
 							world.CreateBlock(EBlockType.Rock, posX, posY, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
 						}
 						if(z <= MinHeight) {
-							EBlockType type = y <= max && world.GetBlock(new CPosition3(posX, MinHeight+1, posZ)) == null ? EBlockType.Grass : EBlockType.Ground;
+							EBlockType type = y < max && world.GetBlock(new CPosition3(posX, MinHeight+1, posZ)) == null ? EBlockType.Grass : EBlockType.Ground;
 							world.CreateBlock(type, posX, MinHeight, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
 						}
 					}

@@ -57,10 +57,10 @@ namespace CraftingDead {
 			for(int posX = pChunkPos.x; posX < posXIterator; posX++) {
 				for(int posZ = pChunkPos.z; posZ < posZIterator; posZ++) {
 					y = terrainGenerator.GetRandomHeight(posX, posZ);
-					// The surface is below this chunk, so nothing is placed.
-					if(y < chunkPosY) continue;
-					z = chunkPosY;
 					bool isPoiTerrain = generatedPoi && poiRect.Contains(new Vector2(posX, posZ));
+					// The surface is below this chunk, so nothing is placed, except under the POI.
+					if(y < chunkPosY && !isPoiTerrain) continue;
+					z = chunkPosY;
 					if(isPoiTerrain) MinHeight = poiHeight;
 					else MinHeight = System.Math.Min(y, maxTerrainGenerateRange1);
 					if(isSurfaceChunk) {
@@ -86,7 +86,7 @@ namespace CraftingDead {
 						if(z <= MinHeight) {
 							// The surface is SnowGround when the block above is empty, otherwise
 							// Ground.
-							EBlockType type = y <= max && world.GetBlock(new CPosition3(posX, MinHeight+1, posZ)) == null ? EBlockType.SnowGround : EBlockType.Ground;
+							EBlockType type = y < max && world.GetBlock(new CPosition3(posX, MinHeight+1, posZ)) == null ? EBlockType.SnowGround : EBlockType.Ground;
 							world.CreateBlock(type, posX, MinHeight, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
 						}
 					}
