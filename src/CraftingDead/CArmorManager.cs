@@ -140,6 +140,16 @@ namespace CraftingDead
         return;
       }
 
+      // The last unit of a worn piece is gone, so its slot is emptied and the armor counted again.
+      for (int i = 0; i < this.playerArmor.Length; i++)
+      {
+        if (this.playerArmor[i].Type == pArmor)
+        {
+          this.playerArmor[i].Reset();
+          this.RecalculateArmor();
+        }
+      }
+
       this.UnloadItemPrefab(pArmor);
       this.needToReloadGUI = true;
     }

@@ -37,5 +37,17 @@ namespace Game.Tests
 			Assert.Contains("[ItemStoneHelmetBottom]", lScreen);
 			Assert.Contains("[ItemStoneHelmetTop]", lScreen);
 		}
+
+		[Fact]
+		public void AWornHelmetWhoseLastPieceLeavesTheInventoryComesOff()
+		{
+			NewWorld("Armor");
+			game.crossMenu.inventoryManager.AddItem(EBlockType.StoneHelmetBottom);
+			Run("click ButtonInventory", "click ButtonArmor", "click ItemAStoneHelmetBottom");
+
+			game.crossMenu.inventoryManager.RemoveItem(EBlockType.StoneHelmetBottom);
+			Assert.Contains("armor 0", Run("where"));
+			Assert.Equal(EBlockType.None, Tile<CArmorItemComponent>("WornHelmet").Type);
+		}
 	}
 }
