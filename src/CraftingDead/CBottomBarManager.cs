@@ -326,8 +326,8 @@ namespace CraftingDead
             if (System.Array.IndexOf(barItems, pType) == -1)
                 return;
 
-            // When the stack runs out the player holds nothing; LoadGuiItem then empties the slot.
-            if (inventoryManager.GetItemAmount(pType) == 0)
+            // When the held stack runs out the player holds nothing; LoadGuiItem then empties the slot.
+            if (inventoryManager.GetItemAmount(pType) == 0 && SelectedItemType == pType)
             {
                 playerManager.SelectItem(EBlockType.None);
             }
@@ -338,10 +338,12 @@ namespace CraftingDead
         {
             for (int i = 0; i < C_BOTTOMBAR_ITEMS; i++)
             {
+                barItems[i] = EBlockType.None;
                 barItemImages[i].sprite = null;
                 barItemCounters[i].text = string.Empty;
+                LoadGuiItem(i);
             }
-            // Slot types are kept; only the icons and counts are cleared before selecting slot 0.
+            // Every slot is emptied and hidden before slot 0 is selected.
             SelectItem(0);
         }
 

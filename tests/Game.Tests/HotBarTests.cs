@@ -24,6 +24,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnotherSlotRunningOutLeavesTheHeldItemInTheHand()
+		{
+			NewWorld("Slots");
+			Run("click ButtonSlot2");
+
+			game.playerManager.RemoveItem(game.bottomBar.BackpackItems[3], 1);
+			Assert.Contains("Holding StoneKnife (1)", Run("where"));
+		}
+
+		[Fact]
+		public void RemovingAllItemsEmptiesEverySlot()
+		{
+			NewWorld("Slots");
+
+			game.bottomBar.RemoveAllItems();
+			Assert.Contains("Holding None", Run("click ButtonSlot2", "where"));
+		}
+
+		[Fact]
 		public void AHeldTorchLightsAroundThePlayerUntilItIsPutAway()
 		{
 			NewWorld("Torch");
