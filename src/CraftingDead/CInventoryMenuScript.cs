@@ -318,14 +318,12 @@ namespace CraftingDead
                     return;
                 }
             }
-            // An update for an item whose tile is equipped moves the tile back to the active list.
+            // An equipped tile keeps its place in the inactive list; only its amount changes.
             foreach (CInventoryItemComponent inventoryItem in inventoryItemListInactive)
             {
                 if (inventoryItem.type == pType)
                 {
                     inventoryItem.ChangeAmountText(pAmount);
-                    inventoryItemListInactive.Remove(inventoryItem);
-                    inventoryItemList.Add(inventoryItem);
                     return;
                 }
             }

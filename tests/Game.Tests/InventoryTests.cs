@@ -36,5 +36,17 @@ namespace Game.Tests
 			Assert.Contains("[ItemStoneKnife]", Run("screen"));
 			Assert.Contains("Holding None", Run("where"));
 		}
+
+		[Fact]
+		public void AWornPieceThatGainsAnotherStaysOutOfTheBlocksTabWhenWornAgain()
+		{
+			NewWorld("Inventory");
+			game.crossMenu.inventoryManager.AddItem(EBlockType.StoneHelmetBottom);
+			Run("click ButtonInventory", "click ButtonArmor", "click ItemAStoneHelmetBottom");
+			game.crossMenu.inventoryManager.AddItem(EBlockType.StoneHelmetBottom);
+
+			Run("click WornHelmet", "click ItemAStoneHelmetBottom", "click ButtonBlocks");
+			Assert.DoesNotContain("[ItemStoneHelmetBottom]", Run("screen"));
+		}
 	}
 }
