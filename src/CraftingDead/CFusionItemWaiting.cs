@@ -56,9 +56,11 @@ namespace CraftingDead
         public void SetItem(CFusionItemWaiting item)
         {
             actualUsingEnergy = item.actualUsingEnergy;
-            // The destination takes the source's list by reference; the source is then reset
-            // without clearing it, so the shared list is not emptied.
+            neededEnergyOnPiece = item.neededEnergyOnPiece;
+            // The destination takes over the source's list and the source gets a new one, so the
+            // two slots never share their fuel.
             InsertedEnergy = item.InsertedEnergy;
+            item.InsertedEnergy = new LinkedList<SResource>();
             ProductType = item.ProductType;
 
             base.SetItem(item);
@@ -92,12 +94,12 @@ namespace CraftingDead
                 int energyOnBlock;
                 SResource blockResource = InsertedEnergy.First.Value;
                 CConfigFusion.fusionEnergy.TryGetValue(blockResource.blockType, out energyOnBlock);
-                actualUsingEnergy += energyOnBlock;
 
                 // SResource is copied out of the list, so the lowered amount is written back by
-                // replacing the first node.
+                // replacing the first node; a used-up entry gives no energy and is dropped.
                 if (blockResource.amount > 0)
                 {
+                    actualUsingEnergy += energyOnBlock;
                     blockResource.amount--;
                     InsertedEnergy.RemoveFirst();
                     InsertedEnergy.AddFirst(blockResource);

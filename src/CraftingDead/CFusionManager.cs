@@ -791,7 +791,7 @@ namespace CraftingDead
                     }
                     if (sameItem)
                     {
-                        productListItem.AddMultiplier(fusionEnergyResource.blockType, fusionEnergyMultiplier, fusionProductMultiplier);
+                        productListItem.AddMultiplier(fusionEnergyResource.blockType, fusionEnergyResource.amount, fusionProductMultiplier);
                     }
                     else
                     {
@@ -907,6 +907,7 @@ namespace CraftingDead
                     CFusionItemWaiting item = productList[i].GetComponent<CFusionItemWaiting>();
                     Coroutine timer = playerManager.StartCoroutine(FusionCoroutine(item.ProduceTime));
                     item.SetTimer(timer);
+                    item.FuseItem();
                 }
             }
         }

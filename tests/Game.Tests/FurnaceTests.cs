@@ -48,5 +48,59 @@ namespace Game.Tests
 			Run(Wait(10f));
 			Assert.Equal(0, Amount(EBlockType.Iron));
 		}
+
+		[Fact]
+		public void APieceAddedToARunningJobBurnsItsOwnFuelOnce()
+		{
+			NewWorld("Smelt");
+			Place(EBlockType.Furnace);
+			Run("tap", "click ButtonFusion", "click ItemIron", "click ButtonFusionTabEnergy", "click ItemWood", "click ButtonFuse",
+				"click ButtonFusionTabResource", "click ItemIron", "click ButtonFuse");
+
+			PlayUntil(() => Amount(EBlockType.Iron) == 2, 25f);
+			Assert.Equal(98, Amount(EBlockType.Wood));
+		}
+
+		[Fact]
+		public void ACancelledJobGetsBackTheFuelOfPiecesAddedToIt()
+		{
+			NewWorld("Smelt");
+			Place(EBlockType.Furnace);
+			Run("tap", "click ButtonFusion", "click ItemIron", "click ButtonFusionTabEnergy", "click ItemWood", "click ButtonFuse",
+				"click ButtonFusionTabResource", "click ItemIron", "click ItemIron", "click ButtonFuse");
+			Assert.Equal(97, Amount(EBlockType.Wood));
+
+			// The first piece has burned its wood as it started.
+			Run("click ButtonFusionWaiting1");
+			Assert.Equal(30, Amount(EBlockType.Stone));
+			Assert.Equal(99, Amount(EBlockType.Wood));
+		}
+
+		[Fact]
+		public void AJobMovedUpTheQueueBurnsItsFuel()
+		{
+			NewWorld("Smelt");
+			Place(EBlockType.Furnace);
+			Run("tap", "click ButtonFusion", "click ItemIron", "click ButtonFusionTabEnergy", "click ItemWood", "click ButtonFuse",
+				"click ButtonFusionTabResource", "click ItemGold", "click ButtonFuse");
+
+			PlayUntil(() => Amount(EBlockType.Gold) == 1, 20f);
+			Assert.Equal(1, Amount(EBlockType.Iron));
+			Assert.Equal(100 - 3, Amount(EBlockType.Wood));
+		}
+
+		[Fact]
+		public void AJobQueuedBehindAMovedOneKeepsItsOwnFuel()
+		{
+			NewWorld("Smelt");
+			Place(EBlockType.Furnace);
+			Run("tap", "click ButtonFusion", "click ItemIron", "click ButtonFusionTabEnergy", "click ItemWood", "click ButtonFuse",
+				"click ButtonFusionTabResource", "click ItemGold", "click ItemGold", "click ButtonFuse");
+			PlayUntil(() => Amount(EBlockType.Iron) == 1, 15f);
+
+			// Gold moved to the first slot; the iron queued now and cancelled gets back only its own wood.
+			Run("click ItemIron", "click ButtonFuse", "click ButtonFusionWaiting2");
+			Assert.Equal(100 - 1 - 2 - 2, Amount(EBlockType.Wood));
+		}
 	}
 }
