@@ -741,15 +741,15 @@ namespace CraftingDead
             CheckFusionButton();
         }
 
-        // try to activate items that was unactive before fusioning start
+        // try to activate items of the shown tab that was unactive before fusioning start
         private void CheckFusionItems()
         {
             foreach (CFusionItemComponent item in fusionItemList)
             {
-                if (!item.IsActive)
+                if (!item.IsActive && CConfigFusion.CheckFusionItemTab(item.Type, selectedIndex))
                 {
-                    // try to activate item
-                    if (CheckFusionItem(item.Type))
+                    // try to activate item; away from the furnace it stays unusable
+                    if (CheckFusionItem(item.Type, selectedIndex) && IsNearFurnace)
                     {
                         item.transform.GetComponent<Image>().sprite = itemActive;
                         item.SetActive(true, true);

@@ -102,5 +102,31 @@ namespace Game.Tests
 			Run("click ItemIron", "click ButtonFuse", "click ButtonFusionWaiting2");
 			Assert.Equal(100 - 1 - 2 - 2, Amount(EBlockType.Wood));
 		}
+
+		[Fact]
+		public void ACancelOnTheFuelTabShowsNoMaterialOfTheOtherTab()
+		{
+			NewWorld("Smelt");
+			Place(EBlockType.Furnace);
+			Run("tap", "click ButtonFusion", "click ItemIron", "click ButtonFusionTabEnergy", "click ItemWood", "click ButtonFuse");
+
+			Run("click ButtonFusionWaiting1");
+			Assert.DoesNotContain("[ItemDiamond]", Run("screen"));
+		}
+
+		[Fact]
+		public void ACancelAwayFromTheFurnaceLeavesTheMaterialsUnusable()
+		{
+			NewWorld("Smelt");
+			Place(EBlockType.Furnace);
+			Assert.True(LookedAt(out EBlockType lType, out CPosition3 lFurnace));
+			Run("tap", "click ButtonFusion", "click ItemIron", "click ButtonFusionTabEnergy", "click ItemWood", "click ButtonFuse",
+				"click ButtonFusionTabResource", "click ButtonBack");
+
+			game.world.RemoveBlock(lFurnace, ESource.PlayerOrNPC);
+			Run("click ButtonInventory", "click ButtonFusion", "click ButtonFusionWaiting1");
+			Assert.Equal(30, Amount(EBlockType.Stone));
+			Assert.False(Tile<CFusionItemComponent>("ItemIron").IsActive);
+		}
 	}
 }
