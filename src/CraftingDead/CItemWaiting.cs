@@ -62,7 +62,7 @@ namespace CraftingDead
       this.ProduceTime = pProduct.produceTime;
       this.itemIcon.sprite = CConfigBlocks.GetBlockSprite(pProduct.product.blockType);
 
-      int vedlejsiCislo = (int)((time - (int)time)*100);
+      int vedlejsiCislo = Mathf.RoundToInt((this.ProduceTime - (int)this.ProduceTime)*100);
       this.timeText.text = ((int)this.ProduceTime).ToString("00") + ":" + vedlejsiCislo.ToString("00");
 
       // The multiplier is written only for an empty slot; later additions go through
