@@ -193,6 +193,8 @@ namespace CraftingDead
             {
                 RecycleChunk(chunksToRemove[i]);
             }
+
+            chunksToRemove.Clear();
         }
 
         public void RecycleChunk(CChunk chunk)

@@ -1,6 +1,8 @@
 // Job B.8 (helper EDITOR): the world streamed around the player: chunks far behind go, chunks ahead come.
 namespace Game.Tests
 {
+	using System.Collections.Generic;
+	using System.Linq;
 	using CraftingDead;
 	using UnityEngine;
 	using Xunit;
@@ -30,6 +32,26 @@ namespace Game.Tests
 				Assert.InRange(lChunk.position.z - lHere.z, -20, 20);
 				Assert.InRange(lChunk.position.x - lHere.x, -20, 20);
 			}
+		}
+
+		[Fact]
+		public void ChunksRecycledAllAtOnceAreNotRecycledAgainWhenThePlayerMovesOn()
+		{
+			debug.flyMode = true;
+			debug.noGenerateTrees = true;
+			debug.noGeneratePOI = true;
+			NewWorld("Again");
+			game.chunkRecycler.RecycleAllChunks();
+
+			Run("look 0 89", "move 0 1 3", "look 0 0", "move 0 1 5", "frames 60");
+
+			// Each chunk is listed once, under its own position.
+			Assert.NotEmpty(game.world.currentChunks);
+			foreach (KeyValuePair<CPosition3, CChunk> lPair in game.world.currentChunks)
+			{
+				Assert.Equal(lPair.Key * 10, lPair.Value.position);
+			}
+			Assert.Equal(game.world.currentChunks.Count, game.world.currentChunks.Values.Distinct().Count());
 		}
 	}
 }
