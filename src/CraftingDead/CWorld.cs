@@ -206,8 +206,8 @@ namespace CraftingDead
             {
                 MinWorldSizeChunks = save.minWorldSize;
                 MaxWorldSizeChunks = save.maxWorldSize;
-                MinWorldSizeBlocks = save.minWorldSize * save.chunkSize;
-                MaxWorldSizeBlocks = save.maxWorldSize * save.chunkSize;
+                MinWorldSizeBlocks = save.minWorldSize * this.chunkSize;
+                MaxWorldSizeBlocks = save.maxWorldSize * this.chunkSize;
                 WorldSizeBlocks = MaxWorldSizeBlocks - MinWorldSizeBlocks;
             }
 

@@ -56,6 +56,21 @@ namespace Game.Tests
 			Assert.Single(game.npcManager.GetNpcsByType(ENpcType.Zombie, false).ToList());
 		}
 
+		[Fact]
+		public void ASaveWithNoChunkSizeLoadsItsChunks()
+		{
+			NewCreativeWorld("Old");
+			CPosition3 lFeet = game.playerTransform.position;
+			Run("click ButtonPause", "click ButtonMainMenu");
+			CSerializedWorld lWorld = CSerializedWorld.Load(Path.Combine(folder, "world"));
+			lWorld.chunkSize = 0;
+			lWorld.Save(Path.Combine(folder, "world"));
+
+			Load("Old");
+			Assert.Equal(game.world.MaxWorldSizeChunks * 10, game.world.MaxWorldSizeBlocks);
+			Assert.NotNull(game.world.GetHighestBlock(lFeet.x - 10, lFeet.z - 10));
+		}
+
 		private CSerializedWorld Downgrade(int pVersion)
 		{
 			CSerializedWorld lWorld = CSerializedWorld.Load(Path.Combine(folder, "world"));
