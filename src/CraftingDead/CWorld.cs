@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using SolvoTix;
 
@@ -87,11 +88,16 @@ namespace CraftingDead
         {
             get
             {
+                // With no loaded chunk that has blocks, the player's own position is returned.
+                if (!currentChunks.Values.Any(pChunk => !pChunk.empty))
+                {
+                    return playerTransform.position;
+                }
+
                 CChunk randomChunk;
                 do
                 {
-                    // This keeps looping until it finds a non-empty chunk, so it never ends if
-                    // every loaded chunk is empty or none are loaded.
+                    // This keeps looping until it finds a non-empty chunk, which exists here.
                     randomChunk = currentChunks.RandomValue();
                 } while (randomChunk.empty);
 
@@ -934,8 +940,8 @@ namespace CraftingDead
                 }
             }
 
-            // The fallback is a random column in a loaded chunk that has blocks, raised to stand
-            // on top of the highest block there.
+            // The fallback is a random column in a loaded chunk that has blocks (else the player's
+            // own position), raised to stand on top of the highest block there.
             if (!isPointFound)
             {
                 respawnPoint = this.randomExistingPositionOnTop.ToVector3();

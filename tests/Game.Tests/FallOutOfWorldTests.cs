@@ -1,7 +1,9 @@
 // Falling out of the world (helper MINEBUILD): back onto the ground, or a respawn where there is none.
 namespace Game.Tests
 {
+	using System;
 	using System.Linq;
+	using System.Threading.Tasks;
 	using CraftingDead;
 	using UnityEngine;
 	using Xunit;
@@ -54,6 +56,28 @@ namespace Game.Tests
 			Assert.True(OnTheMap(lPlayer));
 			Assert.Equal(lRescued.x, lPlayer.x);
 			Assert.Equal(lRescued.z, lPlayer.z);
+		}
+
+		[Fact]
+		public async Task APlayerFallingFromAPoiLevelMinedBareRespawnsWhereHeFellAndTheGameGoesOn()
+		{
+			debug.gameMode = CCraftingDead.EGameMode.EditorPoi;
+			host.Boot(CCraftingDead.mainGameSceneName);
+			WaitLoaded();
+			Vector3 lStart = game.playerTransform.position;
+			foreach (CChunk lChunk in game.world.currentChunks.Values)
+			{
+				foreach (CPosition3 lCell in lChunk.currentBlocks.Keys.ToList())
+				{
+					game.world.RemoveBlock(lChunk.position + lCell, ESource.PlayerOrNPC);
+				}
+			}
+
+			// No ground anywhere to respawn on: the frames still run (a hang would stop them).
+			Task lFrames = Task.Run(() => Run("frames 30"));
+			Assert.Same(lFrames, await Task.WhenAny(lFrames, Task.Delay(TimeSpan.FromMinutes(2))));
+			Assert.Equal((float)Math.Round(lStart.x), game.playerTransform.position.x);
+			Assert.Equal((float)Math.Round(lStart.z), game.playerTransform.position.z);
 		}
 
 		/// <summary>Standing on the sand map's top.</summary>
