@@ -68,9 +68,15 @@ namespace CraftingDead
             int count = chunks.Count;
 
             // The sphere array is rebuilt on every add or remove, and is sized to the current
-            // number of chunks.
+            // number of chunks; each sphere encloses its chunk.
             spheres = new BoundingSphere[count];
+            for (int i = 0; i < count; i++)
+            {
+                spheres[i].position = chunks[i].center;
+                spheres[i].radius = 8.67f;
+            }
             localCullingGroup.SetBoundingSpheres(spheres);
+            localCullingGroup.SetBoundingSphereCount(count);
         }
 
         void CullingEvent(CullingGroupEvent pEvent)

@@ -19,10 +19,10 @@ namespace CraftingDead
             localCullingGroup = new CullingGroup();
 
             BoundingSphere bounds;
-            // The sphere centres on a block offset 5,5,5 from the transform with radius 5, so it
-            // assumes a chunk ten units across starting at the transform.
-            bounds.position = this.transform.position + new Vector3(5, 5, 5);
-            bounds.radius = 5;
+            // Blocks are centred on whole coordinates, so the chunk spans -0.5..9.5 from the
+            // transform; the sphere is centred in it and reaches its corners (5 * sqrt(3)).
+            bounds.position = this.transform.position + new Vector3(4.5f, 4.5f, 4.5f);
+            bounds.radius = 8.67f;
 
             localCullingGroup.onStateChanged = CullingEvent;
 

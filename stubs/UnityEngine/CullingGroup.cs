@@ -24,6 +24,10 @@ namespace UnityEngine
 			spheres = array ?? new BoundingSphere[0];
 		}
 
+		public void SetBoundingSphereCount(int count)
+		{
+		}
+
 		public void Dispose()
 		{
 			spheres = new BoundingSphere[0];
