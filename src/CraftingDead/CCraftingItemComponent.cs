@@ -89,7 +89,7 @@ namespace CraftingDead
       CConfigCrafting.craftingCombosProducts.TryGetValue(pCraftCombo, out product);
       this.ProductTime = product.produceTime;
       // The decimal part of the time shown as hundredths, e.g. 5.25 shows "05:25".
-      var lefttime = (int)((product.produceTime - (int)product.produceTime) * 100);
+      var lefttime = Mathf.RoundToInt((product.produceTime - (int)product.produceTime) * 100);
       this.productTime.text = ((int)product.produceTime).ToString("00") + ":" + lefttime.ToString("00");
 
       switch (CConfigCrafting.GetComboSource(pCraftCombo))
