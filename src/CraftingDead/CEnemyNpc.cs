@@ -132,7 +132,7 @@ namespace CraftingDead
 			var rightRayOffset = transform.right * 0.05f;
 
 			var xzPlayerDir = playerManager.bottomPosition - transform.position;
-			if (npcType != ENpcType.Skeleton && xzPlayerDir.y < -1.5f && xzPlayerDir.y > size.y)
+			if (npcType != ENpcType.Skeleton && (xzPlayerDir.y < -1.5f || xzPlayerDir.y > size.y))
 				hit = CUtility.emptyHit;
 			else if ((Vector3.Cross(transform.forward, xzPlayerDir.normalized)).y*Mathf.Rad2Deg < maxAngle)
 			{

@@ -94,6 +94,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AZombieBelowCannotHitThePlayerOnAPillar()
+		{
+			NewWorldOnTheGround("Pillar");
+			AimAtGroundAhead(0);
+			// Two blocks of bedrock (no zombie breaks it) where he stands, and he on them; the zombie beside them.
+			CPosition3 lFeet = game.playerTransform.position + new Vector3(0f, 0.5f, 0f);
+			for (int y = 0; y < 5; y++)
+			{
+				game.world.RemoveBlock(lFeet + CPosition3.up * y, ESource.PlayerOrNPC);
+				if (y < 2)
+				{
+					game.world.CreateBlock(EBlockType.Bedrock, lFeet + CPosition3.up * y, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
+				}
+			}
+			game.playerTransform.position += new Vector3(0f, 2f, 0f);
+			CNpcBase lZombie = Generate(ENpcType.Zombie, (lFeet + CPosition3.forward).ToVector3());
+			lZombie.SetLookingDirection(game.playerTransform.position);
+
+			Run("frames 90");
+
+			Assert.True(lZombie.alive);
+			Assert.Equal(100, game.playerManager.damageHandler.Health);
+		}
+
+		[Fact]
 		public void AnNpcThatLandsOnSpikesIsHurt()
 		{
 			NewWorldOnTheGround("Trap");
