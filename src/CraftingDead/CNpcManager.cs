@@ -373,7 +373,7 @@ namespace CraftingDead
 
 							if (Array.IndexOf(spawningBlocks, downBlock.type) >= 0)
 							{
-								pPosition.y = wp.y + 1;
+								pPosition.y = downBlock.globalPosition.y + 1;
 								break;
 							}
 

@@ -108,6 +108,27 @@ namespace Game.Tests
 			Assert.Empty(npcs.Intersect(lWave));
 		}
 
+		[Fact]
+		public void AWaveEnemyUnderAFloatingBlockIsMadeOnTheGroundBelowIt()
+		{
+			OpenGround();
+			NewWorld("Ledge");
+			Vector3 lPlayer = game.playerTransform.position;
+			CBlock lTop = game.world.GetHighestBlock(Mathf.RoundToInt(lPlayer.x) + 3, Mathf.RoundToInt(lPlayer.z));
+			// Grass (a plant may top the column).
+			CPosition3 lGround = lTop.globalPosition;
+			game.world.RemoveBlock(lGround, ESource.PlayerOrNPC);
+			game.world.CreateBlock(EBlockType.Grass, lGround, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
+			// A block it may not stand on, three above the ground: a wave puts its enemy on the top block of a column.
+			CPosition3 lStone = lGround + CPosition3.up * 3;
+			game.world.CreateBlock(EBlockType.Stone, lStone, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
+
+			CNpcBase lZombie = game.npcManager.GenerateNPC(ENpcType.Zombie, (lStone + CPosition3.up).ToVector3(), false, true, true);
+
+			Assert.NotNull(lZombie);
+			Assert.Equal(lGround.y + 1, lZombie.transform.position.y);
+		}
+
 		/// <summary>
 		/// No trees and POIs on the next world: the tops of its columns are ground, where NPCs are made, about
 		/// as high as the player's (a night's wave is within the enemies' sight).
