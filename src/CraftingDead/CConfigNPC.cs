@@ -208,6 +208,7 @@ namespace CraftingDead
 				case ENpcType.Chicken:
 				case ENpcType.Pig:
 				case ENpcType.Doe:
+				case ENpcType.Camel:
 					return ENpcCategory.Friendly;
 
 				case ENpcType.ZombieFatBoy:

@@ -46,6 +46,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void EveryAnimalThatABiomeMakesCountsAsFriendly()
+		{
+			// The camel of the desert too: a creative world gets only animals.
+			foreach (ENpcType[] lTypes in CConfigNPC.npcCategoriesData[ENpcCategory.Friendly].Values)
+			{
+				Assert.All(lTypes, pType => Assert.Equal(ENpcCategory.Friendly, CConfigNPC.GetCategory(pType)));
+			}
+		}
+
+		[Fact]
 		public void NoMoreNpcsAreMadeThanSevenTenthsOfTheChunks()
 		{
 			NewWorld("Crowd");
