@@ -46,6 +46,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheTerrainMakesEnemiesAsWellAsAnimals()
+		{
+			OpenGround();
+			NewWorld("Wild");
+			Vector3 lPlayer = game.playerTransform.position;
+			int x = Mathf.RoundToInt(lPlayer.x) + 9, z = Mathf.RoundToInt(lPlayer.z);
+			// Grass (a plant may top the column), out of the 8 around the player kept free.
+			CPosition3 lGround = game.world.GetHighestBlock(x, z).globalPosition;
+			game.world.RemoveBlock(lGround, ESource.PlayerOrNPC);
+			game.world.CreateBlock(EBlockType.Grass, lGround, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
+
+			// As a new chunk's generator makes them, one at a time: each goes before the next.
+			HashSet<ENpcCategory> lMade = new HashSet<ENpcCategory>();
+			for (int i = 0; i < 30; i++)
+			{
+				CNpcBase lNpc = game.npcManager.GenerateRandomNpcOnBlock(x, lGround.y, z);
+				lMade.Add(CConfigNPC.GetCategory(lNpc.typeOfNpc));
+				lNpc.Remove();
+			}
+
+			Assert.Contains(ENpcCategory.Enemy, lMade);
+			Assert.Contains(ENpcCategory.Friendly, lMade);
+		}
+
+		[Fact]
 		public void EveryAnimalThatABiomeMakesCountsAsFriendly()
 		{
 			// The camel of the desert too: a creative world gets only animals.
