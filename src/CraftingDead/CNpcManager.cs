@@ -411,6 +411,8 @@ namespace CraftingDead
 				}
 				else
 				{
+					// It waits, as a ground NPC does, for a chunk of its column to be shown.
+					npcToActivate.Add(new CPosition2(CWorld.GetClosestChunkCoord(pPosition.x), CWorld.GetClosestChunkCoord(pPosition.z)), npc);
 					poolId.gameObject.SetActive(false);
 				}
 			}

@@ -71,6 +71,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ABeeMadeOverGroundNotMadeYetComesWhenThePlayerGetsThere()
+		{
+			debug.flyMode = true;
+			OpenGround();
+			NewWorld("Hive");
+			// Four columns off, high in the air: no ground is made there yet.
+			Vector3 lThere = game.playerTransform.position + new Vector3(0f, 0f, 40f);
+			lThere.y = 70f;
+			CNpcBase lBee = game.npcManager.GenerateNPC(ENpcType.ZombieBee, lThere, false, false);
+			Assert.False(lBee.gameObject.activeSelf);
+
+			// He is put in the next column: the columns around his are made.
+			game.playerTransform.position = lThere + new Vector3(10f, 0f, 0f);
+			PlayUntil(() => lBee.gameObject.activeSelf, 10f);
+		}
+
+		[Fact]
 		public void EveryAnimalThatABiomeMakesCountsAsFriendly()
 		{
 			// The camel of the desert too: a creative world gets only animals.
