@@ -603,6 +603,7 @@ namespace CraftingDead
             {
                 for (var idx = 0; idx < arrows.Count; idx++)
                     arrows[idx].gameObject.SetActive(false);
+                arrows.Clear();
             }
         }
 
