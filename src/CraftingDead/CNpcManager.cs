@@ -508,7 +508,7 @@ namespace CraftingDead
 				var npc = npcList[i];
 				var t = npc.transform;
 				Vector3 p = t.position;
-				if (p.x >= pChunkPos.x && p.x < endPos.x && p.z > pChunkPos.z && p.z < endPos.z && p.y >= pChunkPos.y)
+				if (p.x >= pChunkPos.x && p.x < endPos.x && p.z >= pChunkPos.z && p.z < endPos.z && p.y >= pChunkPos.y)
 				{
 					npc.Remove();
 				}
