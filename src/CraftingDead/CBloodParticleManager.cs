@@ -53,6 +53,7 @@ namespace CraftingDead
             var bloodParticle = blood.GetComponent<ParticleSystem>();
 
             blood.transform.position = pPos;
+            blood.transform.rotation = Quaternion.LookRotation(pDir);
 
             // Stopping and clearing makes a reused system restart empty, without leftover
             // particles.
