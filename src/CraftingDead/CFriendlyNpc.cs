@@ -30,6 +30,9 @@ namespace CraftingDead
 
 			if (pDamageInfo.source)
 			{
+				// The meal is broken off: the grass stays and the NPC may eat again.
+				if (movingState == EMovingState.Eating)
+					eatingBlock = null;
 				runningAway = true;
 				// Running away ends after RUNNING_AWAY_TIME seconds and then lets random decisions
 				// resume.
