@@ -70,6 +70,9 @@ namespace CraftingDead
         protected override void SetData(bool pClimbing)
         {
             climbing = pClimbing;
+            // The direction is not saved: the saved velocity along up gives it.
+            if (pClimbing)
+                StartClimb(Vector3.Dot(velocity, transform.up) < 0 ? -1 : 1);
         }
 
         private void StartClimb(float pVerticalSpeed)

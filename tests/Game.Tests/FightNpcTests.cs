@@ -97,25 +97,52 @@ namespace Game.Tests
 		public void AZombieBelowCannotHitThePlayerOnAPillar()
 		{
 			NewWorldOnTheGround("Pillar");
-			AimAtGroundAhead(0);
-			// Two blocks of bedrock (no zombie breaks it) where he stands, and he on them; the zombie beside them.
-			CPosition3 lFeet = game.playerTransform.position + new Vector3(0f, 0.5f, 0f);
-			for (int y = 0; y < 5; y++)
-			{
-				game.world.RemoveBlock(lFeet + CPosition3.up * y, ESource.PlayerOrNPC);
-				if (y < 2)
-				{
-					game.world.CreateBlock(EBlockType.Bedrock, lFeet + CPosition3.up * y, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
-				}
-			}
-			game.playerTransform.position += new Vector3(0f, 2f, 0f);
-			CNpcBase lZombie = Generate(ENpcType.Zombie, (lFeet + CPosition3.forward).ToVector3());
-			lZombie.SetLookingDirection(game.playerTransform.position);
+			// Beside the pillar; its arm would reach him, but he stands higher than the zombie is tall.
+			CNpcBase lZombie = BelowThePlayerOnAPillar(ENpcType.Zombie, 2, 1);
 
 			Run("frames 90");
 
 			Assert.True(lZombie.alive);
 			Assert.Equal(100, game.playerManager.damageHandler.Health);
+		}
+
+		[Fact]
+		public void ASpiderSavedWhileClimbingGoesOnWithItsClimbWhenLoaded()
+		{
+			NewWorldOnTheGround("Web");
+			CNpcBase lSpider = BelowThePlayerOnAPillar(ENpcType.ZombieSpider, 3, 2);
+			float lGround = lSpider.transform.position.y;
+			// It climbs the pillar after him and stops on its side, still holding on.
+			PlayUntil(() => lSpider.transform.position.y > lGround + 2f && lSpider.movingState == EMovingState.Standing, 10f);
+			Run("click ButtonPause", "click ButtonMainMenu");
+			debug.noGenerateEnemies = false;
+			Load("Web");
+			debug.noGenerateEnemies = true;
+			lSpider = game.npcManager.GetNpcsByType(ENpcType.ZombieSpider, true).Single();
+
+			// A block over its head ends the climb; in the night it goes after him again.
+			game.world.CreateBlock(EBlockType.Bedrock, (CPosition3)lSpider.transform.position + CPosition3.up * 2, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
+			game.dayController.Init(game.dayController.totalSeconds * 23f / 24f, false, 1);
+			PlayUntil(() => lSpider.movingState == EMovingState.Following || lSpider.movingState == EMovingState.Attacking, 10f);
+		}
+
+		/// <summary>The NPC pAhead cells in front of a bedrock pillar (no enemy breaks it) pHeight blocks high, the player on it, facing him.</summary>
+		private CNpcBase BelowThePlayerOnAPillar(ENpcType pType, int pHeight, int pAhead)
+		{
+			AimAtGroundAhead(0);
+			CPosition3 lFeet = game.playerTransform.position + new Vector3(0f, 0.5f, 0f);
+			for (int y = 0; y < pHeight + 3; y++)
+			{
+				game.world.RemoveBlock(lFeet + CPosition3.up * y, ESource.PlayerOrNPC);
+				if (y < pHeight)
+				{
+					game.world.CreateBlock(EBlockType.Bedrock, lFeet + CPosition3.up * y, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
+				}
+			}
+			game.playerTransform.position += new Vector3(0f, pHeight, 0f);
+			CNpcBase lNpc = Generate(pType, (lFeet + CPosition3.forward * pAhead).ToVector3());
+			lNpc.SetLookingDirection(game.playerTransform.position);
+			return lNpc;
 		}
 
 		[Fact]
