@@ -50,6 +50,8 @@ namespace Game.Tests
 		{
 			OpenGround();
 			NewWorld("Wild");
+			// None of the terrain generator's may stand in the way.
+			npcs.ForEach(pNpc => pNpc.Remove());
 			Vector3 lPlayer = game.playerTransform.position;
 			int x = Mathf.RoundToInt(lPlayer.x) + 9, z = Mathf.RoundToInt(lPlayer.z);
 			// Grass (a plant may top the column), out of the 8 around the player kept free.
@@ -165,14 +167,15 @@ namespace Game.Tests
 		{
 			OpenGround();
 			NewWorld("Ledge");
+			npcs.ForEach(pNpc => pNpc.Remove());
 			Vector3 lPlayer = game.playerTransform.position;
 			CBlock lTop = game.world.GetHighestBlock(Mathf.RoundToInt(lPlayer.x) + 3, Mathf.RoundToInt(lPlayer.z));
 			// Grass (a plant may top the column).
 			CPosition3 lGround = lTop.globalPosition;
 			game.world.RemoveBlock(lGround, ESource.PlayerOrNPC);
 			game.world.CreateBlock(EBlockType.Grass, lGround, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
-			// A block it may not stand on, three above the ground: a wave puts its enemy on the top block of a column.
-			CPosition3 lStone = lGround + CPosition3.up * 3;
+			// A block it may not stand on, with room below for it: a wave puts its enemy on the top block of a column.
+			CPosition3 lStone = lGround + CPosition3.up * 4;
 			game.world.CreateBlock(EBlockType.Stone, lStone, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
 
 			CNpcBase lZombie = game.npcManager.GenerateNPC(ENpcType.Zombie, (lStone + CPosition3.up).ToVector3(), false, true, true);
