@@ -131,6 +131,8 @@ namespace Game.Tests
 		{
 			AimAtGroundAhead(0);
 			CPosition3 lFeet = game.playerTransform.position + new Vector3(0f, 0.5f, 0f);
+			// Made before the pillar, which one made turned would touch.
+			CNpcBase lNpc = Generate(pType, (lFeet + CPosition3.forward * pAhead).ToVector3());
 			for (int y = 0; y < pHeight + 3; y++)
 			{
 				game.world.RemoveBlock(lFeet + CPosition3.up * y, ESource.PlayerOrNPC);
@@ -140,7 +142,6 @@ namespace Game.Tests
 				}
 			}
 			game.playerTransform.position += new Vector3(0f, pHeight, 0f);
-			CNpcBase lNpc = Generate(pType, (lFeet + CPosition3.forward * pAhead).ToVector3());
 			lNpc.SetLookingDirection(game.playerTransform.position);
 			return lNpc;
 		}

@@ -50,20 +50,15 @@ namespace Game.Tests
 		{
 			OpenGround();
 			NewWorld("Wild");
-			// None of the terrain generator's may stand in the way.
-			npcs.ForEach(pNpc => pNpc.Remove());
-			Vector3 lPlayer = game.playerTransform.position;
-			int x = Mathf.RoundToInt(lPlayer.x) + 9, z = Mathf.RoundToInt(lPlayer.z);
-			// Grass (a plant may top the column), out of the 8 around the player kept free.
-			CPosition3 lGround = game.world.GetHighestBlock(x, z).globalPosition;
-			game.world.RemoveBlock(lGround, ESource.PlayerOrNPC);
-			game.world.CreateBlock(EBlockType.Grass, lGround, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
+			CPosition3 lGround = GrassAhead();
+			// Behind him: the player does not see it made.
+			Run("look 180 0");
 
 			// As a new chunk's generator makes them, one at a time: each goes before the next.
 			HashSet<ENpcCategory> lMade = new HashSet<ENpcCategory>();
 			for (int i = 0; i < 30; i++)
 			{
-				CNpcBase lNpc = game.npcManager.GenerateRandomNpcOnBlock(x, lGround.y, z);
+				CNpcBase lNpc = game.npcManager.GenerateRandomNpcOnBlock(lGround.x, lGround.y, lGround.z);
 				lMade.Add(CConfigNPC.GetCategory(lNpc.typeOfNpc));
 				lNpc.Remove();
 			}
@@ -167,13 +162,7 @@ namespace Game.Tests
 		{
 			OpenGround();
 			NewWorld("Ledge");
-			npcs.ForEach(pNpc => pNpc.Remove());
-			Vector3 lPlayer = game.playerTransform.position;
-			CBlock lTop = game.world.GetHighestBlock(Mathf.RoundToInt(lPlayer.x) + 3, Mathf.RoundToInt(lPlayer.z));
-			// Grass (a plant may top the column).
-			CPosition3 lGround = lTop.globalPosition;
-			game.world.RemoveBlock(lGround, ESource.PlayerOrNPC);
-			game.world.CreateBlock(EBlockType.Grass, lGround, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
+			CPosition3 lGround = GrassAhead();
 			// A block it may not stand on, with room below for it: a wave puts its enemy on the top block of a column.
 			CPosition3 lStone = lGround + CPosition3.up * 4;
 			game.world.CreateBlock(EBlockType.Stone, lStone, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
@@ -182,6 +171,19 @@ namespace Game.Tests
 
 			Assert.NotNull(lZombie);
 			Assert.Equal(lGround.y + 1, lZombie.transform.position.y);
+		}
+
+		/// <summary>
+		/// Grass under the cell two ahead of the player, amid ground made level with room above (AimAtGroundAhead), and
+		/// no other NPC: one made there fits, however it is turned.
+		/// </summary>
+		private CPosition3 GrassAhead()
+		{
+			npcs.ForEach(pNpc => pNpc.Remove());
+			CPosition3 lGround = AimAtGroundAhead(0) + CPosition3.down;
+			game.world.RemoveBlock(lGround, ESource.PlayerOrNPC);
+			game.world.CreateBlock(EBlockType.Grass, lGround, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
+			return lGround;
 		}
 
 		/// <summary>
