@@ -225,7 +225,7 @@ namespace CraftingDead
 
 		public CNpcBase GenerateRandomNpcOnBlock(int x, int y, int z)
 		{
-			ENpcCategory category = UnityEngine.Random.Range(0f, 0.00075f) < 0.0375f ? ENpcCategory.Friendly : ENpcCategory.Enemy;
+			ENpcCategory category = UnityEngine.Random.Range(0f, 0.075f) < 0.0375f ? ENpcCategory.Friendly : ENpcCategory.Enemy;
 			return GenerateRandomNPC(category, new Vector3(x, y + 0.6f, z));
 		}
 
@@ -373,7 +373,7 @@ namespace CraftingDead
 
 							if (Array.IndexOf(spawningBlocks, downBlock.type) >= 0)
 							{
-								pPosition.y = wp.y + 1;
+								pPosition.y = downBlock.globalPosition.y + 1;
 								break;
 							}
 
@@ -411,6 +411,8 @@ namespace CraftingDead
 				}
 				else
 				{
+					// It waits, as a ground NPC does, for a chunk of its column to be shown.
+					npcToActivate.Add(new CPosition2(CWorld.GetClosestChunkCoord(pPosition.x), CWorld.GetClosestChunkCoord(pPosition.z)), npc);
 					poolId.gameObject.SetActive(false);
 				}
 			}
@@ -506,7 +508,7 @@ namespace CraftingDead
 				var npc = npcList[i];
 				var t = npc.transform;
 				Vector3 p = t.position;
-				if (p.x >= pChunkPos.x && p.x < endPos.x && p.z > pChunkPos.z && p.z < endPos.z && p.y >= pChunkPos.y)
+				if (p.x >= pChunkPos.x && p.x < endPos.x && p.z >= pChunkPos.z && p.z < endPos.z && p.y >= pChunkPos.y)
 				{
 					npc.Remove();
 				}

@@ -46,6 +46,55 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheTerrainMakesEnemiesAsWellAsAnimals()
+		{
+			OpenGround();
+			NewWorld("Wild");
+			CPosition3 lGround = GrassAhead();
+			// Behind him: the player does not see it made.
+			Run("look 180 0");
+
+			// As a new chunk's generator makes them, one at a time: each goes before the next.
+			HashSet<ENpcCategory> lMade = new HashSet<ENpcCategory>();
+			for (int i = 0; i < 30; i++)
+			{
+				CNpcBase lNpc = game.npcManager.GenerateRandomNpcOnBlock(lGround.x, lGround.y, lGround.z);
+				lMade.Add(CConfigNPC.GetCategory(lNpc.typeOfNpc));
+				lNpc.Remove();
+			}
+
+			Assert.Contains(ENpcCategory.Enemy, lMade);
+			Assert.Contains(ENpcCategory.Friendly, lMade);
+		}
+
+		[Fact]
+		public void ABeeMadeOverGroundNotMadeYetComesWhenThePlayerGetsThere()
+		{
+			debug.flyMode = true;
+			OpenGround();
+			NewWorld("Hive");
+			// Four columns off, high in the air: no ground is made there yet.
+			Vector3 lThere = game.playerTransform.position + new Vector3(0f, 0f, 40f);
+			lThere.y = 70f;
+			CNpcBase lBee = game.npcManager.GenerateNPC(ENpcType.ZombieBee, lThere, false, false);
+			Assert.False(lBee.gameObject.activeSelf);
+
+			// He is put in the next column: the columns around his are made.
+			game.playerTransform.position = lThere + new Vector3(10f, 0f, 0f);
+			PlayUntil(() => lBee.gameObject.activeSelf, 10f);
+		}
+
+		[Fact]
+		public void EveryAnimalThatABiomeMakesCountsAsFriendly()
+		{
+			// The camel of the desert too: a creative world gets only animals.
+			foreach (ENpcType[] lTypes in CConfigNPC.npcCategoriesData[ENpcCategory.Friendly].Values)
+			{
+				Assert.All(lTypes, pType => Assert.Equal(ENpcCategory.Friendly, CConfigNPC.GetCategory(pType)));
+			}
+		}
+
+		[Fact]
 		public void NoMoreNpcsAreMadeThanSevenTenthsOfTheChunks()
 		{
 			NewWorld("Crowd");
@@ -106,6 +155,35 @@ namespace Game.Tests
 			lDay.Init(lMorning - 0.001f, false, 2);
 			Run("frames 5");
 			Assert.Empty(npcs.Intersect(lWave));
+		}
+
+		[Fact]
+		public void AWaveEnemyUnderAFloatingBlockIsMadeOnTheGroundBelowIt()
+		{
+			OpenGround();
+			NewWorld("Ledge");
+			CPosition3 lGround = GrassAhead();
+			// A block it may not stand on, with room below for it: a wave puts its enemy on the top block of a column.
+			CPosition3 lStone = lGround + CPosition3.up * 4;
+			game.world.CreateBlock(EBlockType.Stone, lStone, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
+
+			CNpcBase lZombie = game.npcManager.GenerateNPC(ENpcType.Zombie, (lStone + CPosition3.up).ToVector3(), false, true, true);
+
+			Assert.NotNull(lZombie);
+			Assert.Equal(lGround.y + 1, lZombie.transform.position.y);
+		}
+
+		/// <summary>
+		/// Grass under the cell two ahead of the player, amid ground made level with room above (AimAtGroundAhead), and
+		/// no other NPC: one made there fits, however it is turned.
+		/// </summary>
+		private CPosition3 GrassAhead()
+		{
+			npcs.ForEach(pNpc => pNpc.Remove());
+			CPosition3 lGround = AimAtGroundAhead(0) + CPosition3.down;
+			game.world.RemoveBlock(lGround, ESource.PlayerOrNPC);
+			game.world.CreateBlock(EBlockType.Grass, lGround, SDirectionInfo.defaultDirection, ESource.PlayerOrNPC);
+			return lGround;
 		}
 
 		/// <summary>
