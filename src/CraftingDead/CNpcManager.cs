@@ -225,7 +225,8 @@ namespace CraftingDead
 
 		public CNpcBase GenerateRandomNpcOnBlock(int x, int y, int z)
 		{
-			ENpcCategory category = UnityEngine.Random.Range(0f, 0.075f) < 0.0375f ? ENpcCategory.Friendly : ENpcCategory.Enemy;
+			// Creative mode keeps to friendly NPCs, as GenerateRandomNPC does.
+			ENpcCategory category = UnityEngine.Random.Range(0f, 0.075f) < 0.0375f || world.gameMode == CCraftingDead.EGameMode.CreativeMode ? ENpcCategory.Friendly : ENpcCategory.Enemy;
 			return GenerateRandomNPC(category, new Vector3(x, y + 0.6f, z));
 		}
 
