@@ -52,10 +52,7 @@ namespace Game.Tests
 		[Fact]
 		public void APieceAddedToARunningJobBurnsItsOwnFuelOnce()
 		{
-			NewWorld("Smelt");
-			Place(EBlockType.Furnace);
-			Run("tap", "click ButtonFusion", "click ItemIron", "click ButtonFusionTabEnergy", "click ItemWood", "click ButtonFuse",
-				"click ButtonFusionTabResource", "click ItemIron", "click ButtonFuse");
+			FuseIronWithWood("click ButtonFusionTabResource", "click ItemIron", "click ButtonFuse");
 
 			PlayUntil(() => Amount(EBlockType.Iron) == 2, 25f);
 			Assert.Equal(98, Amount(EBlockType.Wood));
@@ -64,10 +61,7 @@ namespace Game.Tests
 		[Fact]
 		public void ACancelledJobGetsBackTheFuelOfPiecesAddedToIt()
 		{
-			NewWorld("Smelt");
-			Place(EBlockType.Furnace);
-			Run("tap", "click ButtonFusion", "click ItemIron", "click ButtonFusionTabEnergy", "click ItemWood", "click ButtonFuse",
-				"click ButtonFusionTabResource", "click ItemIron", "click ItemIron", "click ButtonFuse");
+			FuseIronWithWood("click ButtonFusionTabResource", "click ItemIron", "click ItemIron", "click ButtonFuse");
 			Assert.Equal(97, Amount(EBlockType.Wood));
 
 			// The first piece has burned its wood as it started.
@@ -79,10 +73,7 @@ namespace Game.Tests
 		[Fact]
 		public void AJobMovedUpTheQueueBurnsItsFuel()
 		{
-			NewWorld("Smelt");
-			Place(EBlockType.Furnace);
-			Run("tap", "click ButtonFusion", "click ItemIron", "click ButtonFusionTabEnergy", "click ItemWood", "click ButtonFuse",
-				"click ButtonFusionTabResource", "click ItemGold", "click ButtonFuse");
+			FuseIronWithWood("click ButtonFusionTabResource", "click ItemGold", "click ButtonFuse");
 
 			PlayUntil(() => Amount(EBlockType.Gold) == 1, 20f);
 			Assert.Equal(1, Amount(EBlockType.Iron));
@@ -92,10 +83,7 @@ namespace Game.Tests
 		[Fact]
 		public void AJobQueuedBehindAMovedOneKeepsItsOwnFuel()
 		{
-			NewWorld("Smelt");
-			Place(EBlockType.Furnace);
-			Run("tap", "click ButtonFusion", "click ItemIron", "click ButtonFusionTabEnergy", "click ItemWood", "click ButtonFuse",
-				"click ButtonFusionTabResource", "click ItemGold", "click ItemGold", "click ButtonFuse");
+			FuseIronWithWood("click ButtonFusionTabResource", "click ItemGold", "click ItemGold", "click ButtonFuse");
 			PlayUntil(() => Amount(EBlockType.Iron) == 1, 15f);
 
 			// Gold moved to the first slot; the iron queued now and cancelled gets back only its own wood.
@@ -106,9 +94,7 @@ namespace Game.Tests
 		[Fact]
 		public void ACancelOnTheFuelTabShowsNoMaterialOfTheOtherTab()
 		{
-			NewWorld("Smelt");
-			Place(EBlockType.Furnace);
-			Run("tap", "click ButtonFusion", "click ItemIron", "click ButtonFusionTabEnergy", "click ItemWood", "click ButtonFuse");
+			FuseIronWithWood();
 
 			Run("click ButtonFusionWaiting1");
 			Assert.DoesNotContain("[ItemDiamond]", Run("screen"));
@@ -127,6 +113,15 @@ namespace Game.Tests
 			Run("click ButtonInventory", "click ButtonFusion", "click ButtonFusionWaiting1");
 			Assert.Equal(30, Amount(EBlockType.Stone));
 			Assert.False(Tile<CFusionItemComponent>("ItemIron").IsActive);
+		}
+
+		/// <summary>A new world with a furnace in front: one piece of iron is fused with wood, then the further steps run.</summary>
+		private void FuseIronWithWood(params string[] pThen)
+		{
+			NewWorld("Smelt");
+			Place(EBlockType.Furnace);
+			Run("tap", "click ButtonFusion", "click ItemIron", "click ButtonFusionTabEnergy", "click ItemWood", "click ButtonFuse");
+			Run(pThen);
 		}
 	}
 }
