@@ -5,7 +5,7 @@ using UnityEngine;
 /// Starts the sand world generator when isLoading is set, and switches to the editor-map game scene
 /// first unless the map was already set up.
 /// </summary>
-public class CMapLoader : CraftingDead.CMonoBehaviour
+public class CMapLoader : CMonoBehaviour
 {
     #region VARIABLES
     [SerializeField]
@@ -23,8 +23,7 @@ public class CMapLoader : CraftingDead.CMonoBehaviour
     {
         get
         {
-            var configDebug = CConfigDebug.Instance;
-            var mapName = configDebug.MapNameCS;
+            var mapName = CConfigDebug.Instance.MapNameCS;
             if (mapName == string.Empty)
                 return "de_dust2";
             return mapName;

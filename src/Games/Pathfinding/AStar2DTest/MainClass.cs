@@ -1,17 +1,13 @@
-using Games.Pathfinding;
 using CraftingDead;
 using System;
-using Games.Pathfinding.AStar2DTest;
 using System.Collections;
 
 namespace Games.Pathfinding.AStar2DTest
 {
 	class MainClass
 	{
-        static int _z;
-        static int _height;
-        public static int Z { get => _z; set => _z = value; }
-        public static int Height { get => _height; set => _height = value; }
+        public static int Z { get; set; }
+        public static int Height { get; set; }
 
         /// <summary>
         /// Returns -1 for a blocked cell and 1 for a walkable one: a cell needs a block at Z-1 or
@@ -42,18 +38,18 @@ namespace Games.Pathfinding.AStar2DTest
 			{
 				for(int x = 0; x < 10; x++)
 				{
-					bool xCoordinateSolution = false;
+					bool isSolutionCell = false;
 					
 					foreach(AStarNode2D Node in ASolution)
 					{
 						AStarNode2D SolNode = new AStarNode2D(null,null,0,x,y);
-						xCoordinateSolution = Node.IsSameState(SolNode);
-						if(xCoordinateSolution)
+						isSolutionCell = Node.IsSameState(SolNode);
+						if(isSolutionCell)
 							break;
 					}
 					
 					// A path cell prints as S even where the map reports it as blocked.
-					if(xCoordinateSolution){
+					if(isSolutionCell){
 						Console.Write("S ");
 					}
 					else if(GetMap(x,y) == -1){
