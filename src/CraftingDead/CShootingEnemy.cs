@@ -1,6 +1,5 @@
 using UnityEngine;
 using SolvoTix;
-using CraftingDead;
 
 namespace CraftingDead
 {
