@@ -69,7 +69,7 @@ namespace CraftingDead
         {
             CCraftingDead craftingDead = CSingleton<CCraftingDead>.Instance;
             // Settings keep the distance at ten times the slider value. For example, 60 becomes 6.
-            this.renderDistanceSlider.value = (float)craftingDead.settings.RenderDistance / 10;
+            this.renderDistanceSlider.value = craftingDead.settings.RenderDistance / 10;
             this.sensitivitySlider.value = craftingDead.settings.TouchSensitivity;
             this.soundVolumeSlider.value = craftingDead.settings.MasterVolume;
             this.bloodEnabled.isOn = craftingDead.settings.BloodEnabled;
@@ -125,7 +125,6 @@ namespace CraftingDead
         {
             // Both the stored setting and the live sound manager volume are updated.
             CSingleton<CCraftingDead>.Instance.settings.MasterVolume = value;
-            CSoundManager soundManager = CSingleton<CCraftingDead>.Instance.soundManager;
             soundManager.MasterVolume = value;
         }
 
