@@ -16,7 +16,7 @@ namespace CraftingDead
 
         public List<CPosition3> FixBeds()
         {
-            List<CPosition3> pBedPosition = new List<CPosition3>();
+            List<CPosition3> bedPositions = new List<CPosition3>();
             // Reads only what is in storage, so changes not yet saved are not seen.
             Dictionary<CPosition3, CSerializedChunk> savedChunks = CSingleton<CCraftingDead>.Instance.storage.GetSavedChunks(world.worldName, world.SupportBinnarySave);
             foreach (KeyValuePair<CPosition3, CSerializedChunk> pair in savedChunks)
@@ -29,12 +29,12 @@ namespace CraftingDead
                     {
                         // chunk.k[i] is paired with chunk.v[i] and added to the chunk key, giving
                         // the block's world position.
-                        pBedPosition.Add(pair.Key + chunk.k[i]);
+                        bedPositions.Add(pair.Key + chunk.k[i]);
                     }
                 }
             }
 
-            return pBedPosition;
+            return bedPositions;
         }
 
         #region VariablesInternal
