@@ -94,20 +94,20 @@ namespace CraftingDead
 
             Tuple<int,int> treeType = GetTreeType();
 
-            EBlockType[] pLeafsTypes;
+            EBlockType[] leafTypes;
 
-            bool hasLeafTypes = leafBlocks.TryGetValue(pBiome, out pLeafsTypes);
-            EBlockType[] pTrunkTypes;
+            bool hasLeafTypes = leafBlocks.TryGetValue(pBiome, out leafTypes);
+            EBlockType[] trunkTypes;
 
             // A biome needs both leaf and log entries. Only Field and Tundra are defined, so other
             // biomes grow no trees.
-            if(!logBlocks.TryGetValue(pBiome, out pTrunkTypes) || !hasLeafTypes)
+            if(!logBlocks.TryGetValue(pBiome, out trunkTypes) || !hasLeafTypes)
             {
                 CDebug.LogWarning("Neni zadefinovany typ listi pro generovany biom");
                 return;
             }
 
-            GenerateTree(x, y, z, treeType.Item1, treeType.Item2, pTrunkTypes.RandomValue(), pLeafsTypes.RandomValue());
+            GenerateTree(x, y, z, treeType.Item1, treeType.Item2, trunkTypes.RandomValue(), leafTypes.RandomValue());
         }
 
         public void GenerateTree(int x, int y, int z, int pTrunkHeight, int pLeafsDifHeight, EBlockType pTrunkType,
@@ -116,13 +116,13 @@ namespace CraftingDead
             woods.Clear();
             leafs.Clear();
 
-            // trunkHeight is an absolute Y. The loop leaves y one above the top of the trunk.
-            int trunkHeight = y + pTrunkHeight;
+            // trunkTop is an absolute Y. The loop leaves y one above the top of the trunk.
+            int trunkTop = y + pTrunkHeight;
 
             bool creatable = true;
 
             //pridani kmenu do listu
-            while(y < trunkHeight)
+            while(y < trunkTop)
             {
                 // Every position is collected first and built only if none is occupied, so a tree
                 // is placed whole or not at all.
