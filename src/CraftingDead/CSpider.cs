@@ -236,7 +236,7 @@ namespace CraftingDead
         /// </summary>
         private bool HaveBlocksToClimb(int minHeight, int maxHeight)
         {
-            var blockInFrontFound = false;
+            var gapFound = false;
 
             for (int height = minHeight; height <= maxHeight; height++)
             {
@@ -244,10 +244,10 @@ namespace CraftingDead
 
                 if (!raycastHit.collider || raycastHit.collider.gameObject.layer == Layer.NPC || CVector3.Distance3D(raycastHit.point, frontMidPosition) > 0.9f)
                 {
-                    if (blockInFrontFound)
+                    if (gapFound)
                         return false;
 
-                    blockInFrontFound = true;
+                    gapFound = true;
                 }
             }
 
