@@ -327,18 +327,18 @@ namespace CraftingDead
             return pDirection;
         }
 
-        public static DamagedObjectInfo GetDamagedObjectInfo(ref Collision pColision, CWorld pWorld, bool pEnableWarning = true)
+        public static DamagedObjectInfo GetDamagedObjectInfo(ref Collision pCollision, CWorld pWorld, bool pEnableWarning = true)
         {
             // Only the first contact counts; the warning marks collisions whose other contacts are
             // ignored.
-            if (pEnableWarning && pColision.contacts.Length > 1)
+            if (pEnableWarning && pCollision.contacts.Length > 1)
             {
-                CDebug.LogWarning("Collision has " + pColision.contacts.Length + " contacts, but only first one is used", pColision.gameObject);
+                CDebug.LogWarning("Collision has " + pCollision.contacts.Length + " contacts, but only first one is used", pCollision.gameObject);
             }
 
             // A collision with no contacts throws here.
-            ContactPoint contact = pColision.contacts[0];
-            return GetDamagedObjectInfo(contact.point, contact.normal, pColision.gameObject, pWorld);
+            ContactPoint contact = pCollision.contacts[0];
+            return GetDamagedObjectInfo(contact.point, contact.normal, pCollision.gameObject, pWorld);
         }
 
         public static DamagedObjectInfo GetDamagedObjectInfo(RaycastHit pHit, CWorld pWorld)
@@ -565,7 +565,7 @@ namespace CraftingDead
                 return 0;
             }
 
-            float maxDistance = float.MaxValue;
+            float nearestDistance = float.MaxValue;
 
             pBlockPos.x += pChunkPos.x;
             pBlockPos.y += pChunkPos.y;
@@ -574,21 +574,21 @@ namespace CraftingDead
             for (int i = pNearLights.Count - 1; i >= 0; --i)
             {
                 float dist = CVector3.Distance3D(pNearLights[i], pBlockPos);
-                if (dist < maxDistance)
+                if (dist < nearestDistance)
                 {
-                    maxDistance = dist;
+                    nearestDistance = dist;
                 }
             }
 
             // Only the nearest light counts: light is 1.2 at distance 0 and falls 0.1 per unit,
             // reaching 0 at 12 units and never going below it.
-            float ret = 1.2f - maxDistance * 0.1f;
+            float ret = 1.2f - nearestDistance * 0.1f;
             return ret < 0 ? 0 : ret;
         }
 
-        public static EPlayerSound ConvertDamageTypeToSound(EDamageType pBlockType)
+        public static EPlayerSound ConvertDamageTypeToSound(EDamageType pDamageType)
         {
-            switch (pBlockType)
+            switch (pDamageType)
             {
                 case EDamageType.DamageSoft:
                     return EPlayerSound.DestroyBlockSoft;
