@@ -72,7 +72,7 @@ namespace CraftingDead
 		{
 			var newMaterial = (int)pWeaponMaterial;
 			
-			var offsetD = offsetUV[newMaterial] - offsetUV[activeMaterial];
+			var offsetDelta = offsetUV[newMaterial] - offsetUV[activeMaterial];
 
 			if (meshRenderer != null)
 			{
@@ -80,12 +80,12 @@ namespace CraftingDead
 				var count = uv.Length;
 			
 				for (var i = 0; i < count; ++i)
-					uv[i] += offsetD;
+					uv[i] += offsetDelta;
 
 				meshRenderer.sharedMesh.uv = uv;
 			}
 
-			offsetD = offsetUV2[newMaterial] - offsetUV2[activeMaterial];
+			offsetDelta = offsetUV2[newMaterial] - offsetUV2[activeMaterial];
 
 			if (meshFilter2 != null)
 			{
@@ -94,7 +94,7 @@ namespace CraftingDead
 				var count = uv.Length;
 
 				for(var i = 0; i < count; ++i)
-					uv[i]  += offsetD;
+					uv[i]  += offsetDelta;
 			
 				meshFilter2.mesh.uv = uv;
 			}
