@@ -260,7 +260,7 @@ namespace CraftingDead
             defaultImageWidth = imageIlustration.rectTransform.rect.width ;
 
             // Nactu osetrovany texture pack.
-            ReloadIlustartionImage();
+            ReloadIlustrationImage();
         }
         
         /// <summary>
@@ -314,7 +314,7 @@ namespace CraftingDead
             nowAnimated = true;
             // Sliding right by one image width shows the previous image. On completion, the reload
             // snaps the container back and clears nowAnimated.
-            LeanTween.moveLocalX(containerIlustration, containerIlustration.gameObject.transform.localPosition.x + defaultImageWidth, C_SPEED_ANIM).setOnComplete(ReloadIlustartionImage);
+            LeanTween.moveLocalX(containerIlustration, containerIlustration.gameObject.transform.localPosition.x + defaultImageWidth, C_SPEED_ANIM).setOnComplete(ReloadIlustrationImage);
         }
 
         /// <summary>
@@ -323,13 +323,13 @@ namespace CraftingDead
         private void AnimToNext()
         {
             nowAnimated = true;
-            LeanTween.moveLocalX(containerIlustration, containerIlustration.gameObject.transform.localPosition.x - defaultImageWidth, C_SPEED_ANIM).setOnComplete(ReloadIlustartionImage);
+            LeanTween.moveLocalX(containerIlustration, containerIlustration.gameObject.transform.localPosition.x - defaultImageWidth, C_SPEED_ANIM).setOnComplete(ReloadIlustrationImage);
         }
 
         /// <summary>
         /// Prenacte ilustacni obrazek a zmeni texturovani objektu prostredi lze pouzivat i bez animaci.
         /// </summary>
-        private void ReloadIlustartionImage()
+        private void ReloadIlustrationImage()
         {
 
             CTexturePack lTexturePack = texturePackManager.GetActualTexturePack();
