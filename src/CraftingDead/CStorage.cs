@@ -191,11 +191,11 @@ namespace CraftingDead
         /// </summary>
         public Dictionary<CPosition3, CSerializedChunk> GetSavedChunks(string pWorldName, bool pBinnary)
         {
-            string filename = Path.Combine(CStorage.saveFolderName, pWorldName);
+            string worldFolder = Path.Combine(CStorage.saveFolderName, pWorldName);
             Dictionary<CPosition3, CSerializedChunk> result = new Dictionary<CPosition3, CSerializedChunk>(new CPosition3Comparer());
-            if (System.IO.Directory.Exists(filename))
+            if (System.IO.Directory.Exists(worldFolder))
             {
-                var files = new System.IO.DirectoryInfo(filename).GetFiles("chunk_*");
+                var files = new System.IO.DirectoryInfo(worldFolder).GetFiles("chunk_*");
                 foreach (var fileInfo in files)
                 {
                     // Strips the "chunk_" prefix (6 characters); "chunk_3,0,-2" gives key
@@ -339,8 +339,8 @@ namespace CraftingDead
         /// </summary>
         public static void DeleteAllSaves()
         {
-            string[] fileName = Directory.GetDirectories(CStorage.saveFolderName);
-            foreach (string item in fileName)
+            string[] directories = Directory.GetDirectories(CStorage.saveFolderName);
+            foreach (string item in directories)
             {
                 Directory.Delete(item, true);
                 CDebug.Log("Removed " + item);
@@ -349,8 +349,8 @@ namespace CraftingDead
 
         public static void DeleteAllMaps()
         {
-            string[] fileNames = Directory.GetDirectories(CStorage.mapFolderName);
-            foreach (string item in fileNames)
+            string[] directories = Directory.GetDirectories(CStorage.mapFolderName);
+            foreach (string item in directories)
             {
                 Directory.Delete(item, true);
                 CDebug.Log("Removed " + item);
@@ -614,14 +614,14 @@ namespace CraftingDead
         {
             CPosition3 chunk = new CPosition3(pChunkPosX, 0, pChunkPosZ);
 
-            int zMax = pWorld.MaxWorldSizeChunks.y;
+            int maxChunkY = pWorld.MaxWorldSizeChunks.y;
             // Checks every bit from the top chunk index down to 0. The bit index is a chunk count;
             // chunk.y is that count times chunkSize, in blocks.
-            for (int cz = zMax; cz >= 0; --cz)
+            for (int chunkY = maxChunkY; chunkY >= 0; --chunkY)
             {
-                if (pChunksMap.GetBit(cz))
+                if (pChunksMap.GetBit(chunkY))
                 {
-                    chunk.y = cz * pWorld.chunkSize;
+                    chunk.y = chunkY * pWorld.chunkSize;
                     try
                     {
                         if (isSave)
@@ -646,12 +646,12 @@ namespace CraftingDead
         {
             // Here y goes up in block units by chunkSize until it reaches the world height in
             // blocks.
-            int maxX = pWorld.MaxWorldSizeBlocks.y;
+            int maxY = pWorld.MaxWorldSizeBlocks.y;
 
             if (isSave)
             {
                 CPosition3 chunk = new CPosition3(pChunkPosX, 0, pChunkPosZ);
-                while (chunk.y < maxX)
+                while (chunk.y < maxY)
                 {
                     try
                     {
@@ -671,7 +671,7 @@ namespace CraftingDead
             else
             {
                 CPosition3 chunk = new CPosition3(pChunkPosX, 0, pChunkPosZ);
-                while (chunk.y < maxX)
+                while (chunk.y < maxY)
                 {
                     // Map chunks are not wrapped in a try, so a bad map chunk throws to the
                     // caller.
@@ -844,8 +844,8 @@ namespace CraftingDead
             // Load failures are swallowed, so the action is not called for an unreadable chunk.
             try
             {
-                CSerializedChunk json = CSerializedChunk.Load(args.fileName, args.binnary);
-                args.action(json);
+                CSerializedChunk chunk = CSerializedChunk.Load(args.fileName, args.binnary);
+                args.action(chunk);
             }
             catch
             {
