@@ -401,13 +401,13 @@ namespace CraftingDead
 
             pChunk.needsToLoad = false;
             SDirectionInfo directions = SDirectionInfo.defaultDirection;
-            CPosition3 chunkPos; SBlockInfo blockInfo;
+            CPosition3 blockPos; SBlockInfo blockInfo;
             for (int i = 0; i < listSize; i++)
             {
-                chunkPos = pSerializedChunk.k[i];
-                chunkPos.x += pChunkPosition.x;
-                chunkPos.y += pChunkPosition.y;
-                chunkPos.z += pChunkPosition.z;
+                blockPos = pSerializedChunk.k[i];
+                blockPos.x += pChunkPosition.x;
+                blockPos.y += pChunkPosition.y;
+                blockPos.z += pChunkPosition.z;
 
                 blockInfo = pSerializedChunk.v[i];
                 directions.blockDirection = blockInfo.f;
@@ -415,7 +415,7 @@ namespace CraftingDead
                 directions.blockRotationX = blockInfo.x;
                 directions.blockRotationZ = blockInfo.z;
 
-                CreateBlock(blockInfo.t, chunkPos.x, chunkPos.y, chunkPos.z, 
+                CreateBlock(blockInfo.t, blockPos.x, blockPos.y, blockPos.z, 
                             directions, pSource, pChunk, blockInfo.h);
             }
         }
@@ -630,7 +630,7 @@ namespace CraftingDead
                 return parent;
             }
 
-            CBlock child_back = null;
+            CBlock previousChild = null;
             CBlock[] restPlaceholders = new CBlock[multiBlockData.blockPositions.Length - 1];
 
             // Filler offsets are rotated by the parent's facing only; its X and Z tilts are set to
@@ -671,18 +671,18 @@ namespace CraftingDead
                 }
                 else
                 {
-                    child_back.SetMultiObject(parent, child); // populate child's parent
+                    previousChild.SetMultiObject(parent, child); // populate child's parent
                 }
 
                 restPlaceholders[i - 1] = child;
-                child_back = child;
+                previousChild = child;
             }
 
-            // After a rollback child_back still points at a removed filler and parent is null, so
+            // After a rollback previousChild still points at a removed filler and parent is null, so
             // this final link is written onto a block that is already removed.
-            if (child_back != null)
+            if (previousChild != null)
             {
-                child_back.SetMultiObject(parent, null);
+                previousChild.SetMultiObject(parent, null);
             }
 
             if (parent != null)
@@ -1172,17 +1172,17 @@ namespace CraftingDead
         public int GetLowestEmptyBlock(int x, int z)
         {
             int maxY = MaxWorldSizeBlocks.y;
-            CPosition3 tmp = new CPosition3(x, 0, z);
+            CPosition3 pos = new CPosition3(x, 0, z);
 
             // This returns the first empty cell counted from the bottom, which may be a cave
             // instead of the surface, and -1 if the whole column is full.
-            while (tmp.y < maxY)
+            while (pos.y < maxY)
             {
-                if (this.GetBlock(tmp, true) == null)
+                if (this.GetBlock(pos, true) == null)
                 {
-                    return tmp.y;
+                    return pos.y;
                 }
-                tmp.y++;
+                pos.y++;
             }
 
             return -1;
