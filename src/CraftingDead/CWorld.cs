@@ -7,7 +7,7 @@ namespace CraftingDead
 {
     public class CWorld : CMonoBehaviour
     {
-        private const double C_CHUNK_SIZE_D = 10;
+        private const double C_CHUNK_SIZE_D = CChunk.smallSize;
 
         [SerializeField]
         [Tooltip("Prefab chunku")]
@@ -158,8 +158,8 @@ namespace CraftingDead
             MaxWorldSizeChunks = new CPosition3(999, 63, 999);
             // Block bounds are the chunk bounds multiplied by the 10-block chunk size; for example
             // the maximum height of 63 chunks gives 630 blocks.
-            MinWorldSizeBlocks = MinWorldSizeChunks * 10;
-            MaxWorldSizeBlocks = MaxWorldSizeChunks * 10;
+            MinWorldSizeBlocks = MinWorldSizeChunks * CChunk.smallSize;
+            MaxWorldSizeBlocks = MaxWorldSizeChunks * CChunk.smallSize;
             WorldSizeBlocks = MaxWorldSizeBlocks - MinWorldSizeBlocks;
 
             gameController = CSingleton<CInGameController>.Instance;
@@ -167,7 +167,7 @@ namespace CraftingDead
             playerTransform = gameController.playerTransform;
             version = 9;
             chunk_version = 1;
-            chunkSize = 10;
+            chunkSize = CChunk.smallSize;
 
             EditorMapSize = new CPosition3(30, 1, 30);
 
@@ -204,7 +204,7 @@ namespace CraftingDead
             this.chunk_version = save.chunk_version;
             this.EditorMapSize = save.mapSize;
             // A chunk size of 0 is read as the default of 10.
-            this.chunkSize = save.chunkSize == 0 ? 10 : save.chunkSize;
+            this.chunkSize = save.chunkSize == 0 ? CChunk.smallSize : save.chunkSize;
 
             // Only saves from version 7 that record a positive maximum height replace the default
             // world bounds; otherwise the limits set in Awake stay in place.
@@ -751,7 +751,7 @@ namespace CraftingDead
                     // The processed-column map is keyed by chunk index in x and z, while the bit
                     // index is the chunk's height in chunks; for example a chunk at (40, 30, -20)
                     // reads bit 3 of column (4, -2).
-                    if (allProcessedChunks2D.TryGetValue(new CPosition2(chunkPos.x / 10, chunkPos.z / 10), 
+                    if (allProcessedChunks2D.TryGetValue(new CPosition2(chunkPos.x / CChunk.smallSize, chunkPos.z / CChunk.smallSize), 
                                                          out chunksInColumn))
                     {
                         chunk.processed = chunksInColumn.GetBit(chunkPos.y / chunkSize);
@@ -849,8 +849,8 @@ namespace CraftingDead
             // Each x-z column keeps one 64-bit field holding one bit per vertical chunk, so only
             // heights 0 to 63 chunks can be recorded, which matches the default maximum height of
             // 63 chunks.
-            CPosition2 column = new CPosition2(pChunkPos.x / 10, pChunkPos.z / 10);
-            int bitIndex = pChunkPos.y / 10;
+            CPosition2 column = new CPosition2(pChunkPos.x / CChunk.smallSize, pChunkPos.z / CChunk.smallSize);
+            int bitIndex = pChunkPos.y / CChunk.smallSize;
 
             CBitField64 bitArray;
             if (allProcessedChunks2D.TryGetValue(column, out bitArray))
@@ -964,7 +964,7 @@ namespace CraftingDead
         private void UpdateNearNeighbourChunks(CPosition3 pChunkPos, CPosition3 pBlockPos)
         {
             // refresh near chunks
-            pChunkPos /= 10;
+            pChunkPos /= CChunk.smallSize;
             CChunk chunk;
             if (pBlockPos.x == 0)
             {
@@ -1031,7 +1031,7 @@ namespace CraftingDead
             lastFoundChunk.hasValue = false;
             // currentChunks is keyed by chunk index, so the chunk's block position is divided by
             // 10 before it is removed.
-            CPosition3 chunkPos = pChunk.position / 10;
+            CPosition3 chunkPos = pChunk.position / CChunk.smallSize;
 
             this.currentChunks.Remove(chunkPos);
         }
@@ -1080,12 +1080,12 @@ namespace CraftingDead
             // Floor is used instead of integer division so negative coordinates round down; for
             // example -3 gives -10, where plain -3 / 10 * 10 would give 0 and point into the wrong
             // chunk.
-            return (int)(System.Math.Floor(val / C_CHUNK_SIZE_D) * 10);
+            return (int)(System.Math.Floor(val / C_CHUNK_SIZE_D) * CChunk.smallSize);
         }
 
         public static int GetClosestChunkCoord(int val)
         {
-            return (int)(System.Math.Floor(val / C_CHUNK_SIZE_D) * 10);
+            return (int)(System.Math.Floor(val / C_CHUNK_SIZE_D) * CChunk.smallSize);
         }
 
         /// <summary>
@@ -1096,17 +1096,17 @@ namespace CraftingDead
         {
             return new CPosition3() 
             {
-                x = (int)(System.Math.Floor(x / C_CHUNK_SIZE_D) * 10),
-                y = (int)(System.Math.Floor(y / C_CHUNK_SIZE_D) * 10),
-                z = (int)(System.Math.Floor(z / C_CHUNK_SIZE_D) * 10),
+                x = (int)(System.Math.Floor(x / C_CHUNK_SIZE_D) * CChunk.smallSize),
+                y = (int)(System.Math.Floor(y / C_CHUNK_SIZE_D) * CChunk.smallSize),
+                z = (int)(System.Math.Floor(z / C_CHUNK_SIZE_D) * CChunk.smallSize),
             };
         }
 
         public static CPosition3 GetClosestChunkPosition(CPosition3 pPosition)
         {
-            pPosition.x = (int)(System.Math.Floor(pPosition.x / C_CHUNK_SIZE_D) * 10);
-            pPosition.y = (int)(System.Math.Floor(pPosition.y / C_CHUNK_SIZE_D) * 10);
-            pPosition.z = (int)(System.Math.Floor(pPosition.z / C_CHUNK_SIZE_D) * 10);
+            pPosition.x = (int)(System.Math.Floor(pPosition.x / C_CHUNK_SIZE_D) * CChunk.smallSize);
+            pPosition.y = (int)(System.Math.Floor(pPosition.y / C_CHUNK_SIZE_D) * CChunk.smallSize);
+            pPosition.z = (int)(System.Math.Floor(pPosition.z / C_CHUNK_SIZE_D) * CChunk.smallSize);
             return pPosition;
         }
 
@@ -1114,9 +1114,9 @@ namespace CraftingDead
         {
             return new CPosition3()
             {
-                x = (int)(System.Math.Floor(pPosition.x / C_CHUNK_SIZE_D) * 10),
-                y = (int)(System.Math.Floor(pPosition.y / C_CHUNK_SIZE_D) * 10),
-                z = (int)(System.Math.Floor(pPosition.z / C_CHUNK_SIZE_D) * 10),
+                x = (int)(System.Math.Floor(pPosition.x / C_CHUNK_SIZE_D) * CChunk.smallSize),
+                y = (int)(System.Math.Floor(pPosition.y / C_CHUNK_SIZE_D) * CChunk.smallSize),
+                z = (int)(System.Math.Floor(pPosition.z / C_CHUNK_SIZE_D) * CChunk.smallSize),
             };
         }
 
@@ -1134,9 +1134,9 @@ namespace CraftingDead
             // Chunk positions are the block coordinates of the chunk's corner, always a multiple
             // of 10, and currentChunks is keyed by chunk index; for example a chunk position of
             // (-30, 20, 50) becomes the key (-3, 2, 5).
-            pPos.x /= 10;
-            pPos.y /= 10;
-            pPos.z /= 10;
+            pPos.x /= CChunk.smallSize;
+            pPos.y /= CChunk.smallSize;
+            pPos.z /= CChunk.smallSize;
 
             // The cache is keyed by chunk index and trusted only while its chunk object is still
             // active; RemoveChunk clears it, so a chunk that was recycled for another position is
@@ -1160,9 +1160,9 @@ namespace CraftingDead
         {
             // This overload skips the last-found cache and adds the offset in chunk index units,
             // not blocks, so an offset of (1, 0, 0) means the next chunk along x.
-            pPos.x = pPos.x / 10 + pOffset.x;
-            pPos.y = pPos.y / 10 + pOffset.y;
-            pPos.z = pPos.z / 10 + pOffset.z;
+            pPos.x = pPos.x / CChunk.smallSize + pOffset.x;
+            pPos.y = pPos.y / CChunk.smallSize + pOffset.y;
+            pPos.z = pPos.z / CChunk.smallSize + pOffset.z;
 
             CChunk chunk;
             this.currentChunks.TryGetValue(pPos, out chunk);
