@@ -101,10 +101,10 @@ namespace CraftingDead
         /// Vypne nebo zapne viditelnost hud objektu.
         /// </summary>
         /// <param name="pObject">bjekt ktery ma byt aktivovan nebo deaktivovan.</param>
-        /// <param name="pToogle">Jeli zde object viditelny.</param>
-        public void SetHudObject(GameObject pObject, bool pToogle)
+        /// <param name="pToggle">Jeli zde object viditelny.</param>
+        public void SetHudObject(GameObject pObject, bool pToggle)
         {
-            this.SetHudObject(pObject, pToogle ? EVisibleState.Visible : EVisibleState.Invisible);
+            this.SetHudObject(pObject, pToggle ? EVisibleState.Visible : EVisibleState.Invisible);
         }
 
         /// <summary>
