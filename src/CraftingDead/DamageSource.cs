@@ -38,9 +38,9 @@ namespace CraftingDead
         /// True only when all three are set. The transforms use Unity's object truth test, so
         /// destroyed objects count as missing.
         /// </summary>
-        public static implicit operator bool(DamageSource exists)
+        public static implicit operator bool(DamageSource source)
         {
-            return exists.attacker && exists.weapon && exists.damageable != null;
+            return source.attacker && source.weapon && source.damageable != null;
         }
 
         #endregion

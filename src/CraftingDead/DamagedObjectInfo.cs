@@ -24,9 +24,9 @@ namespace CraftingDead
         /// <summary>
         /// Unlike DamageSource, any one set member is enough to count as present.
         /// </summary>
-        public static implicit operator bool(DamagedObjectInfo exists)
+        public static implicit operator bool(DamagedObjectInfo info)
         {
-            return exists.damageable != null || exists.damageHandler != null || exists.gameObject.IsNotNull();
+            return info.damageable != null || info.damageHandler != null || info.gameObject.IsNotNull();
         }
 
         #endregion

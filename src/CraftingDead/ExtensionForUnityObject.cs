@@ -8,15 +8,15 @@ namespace CraftingDead
     /// </summary>
     public static class ExtensionForUnityObject
     {
-        public static bool IsNotNull(this UnityObject exists)
+        public static bool IsNotNull(this UnityObject unityObject)
         {
             // A destroyed Unity object whose reference is still held counts as not null here.
-            return !ReferenceEquals(exists, null);
+            return !ReferenceEquals(unityObject, null);
         }
 
-        public static bool IsNull(this UnityObject exists)
+        public static bool IsNull(this UnityObject unityObject)
         {
-            return ReferenceEquals(exists, null);
+            return ReferenceEquals(unityObject, null);
         }
     }
 }
