@@ -35,11 +35,11 @@ namespace CraftingDead
             }
         }
 
-        public void SetText(int pText)
+        public void SetText(int pNumber)
         {
             try
             {
-                this.numberText.text = pText.ToString();
+                this.numberText.text = pNumber.ToString();
             }
             catch (Exception ex)
             {
