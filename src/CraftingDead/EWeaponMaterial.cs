@@ -4,7 +4,7 @@ namespace CraftingDead {
 
 	/// <summary>
 	/// Byte-backed and serialized by number. The values run in declaration order, from Stone 0 to
-	/// Diamond 3.
+	/// Wooden 4.
 	/// </summary>
 	[Serializable]
 	public enum EWeaponMaterial : byte {
