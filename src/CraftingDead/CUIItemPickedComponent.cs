@@ -48,16 +48,16 @@ namespace CraftingDead
         private void Update()
         {
             // The frame image's alpha drives the fade of all three elements.
-            var l_Color = this.image.color;
+            var color = this.image.color;
             // fadeSpeed is alpha lost per second. At 0.5, a row starting at white disappears after
             // 2 s.
-            l_Color.a -= this.fadeSpeed * Time.deltaTime;
+            color.a -= this.fadeSpeed * Time.deltaTime;
 
-            if (l_Color.a > 0f)
+            if (color.a > 0f)
             {
-                this.image.color = l_Color;
-                this.itemImage.color = l_Color;
-                this.itemText.color = l_Color;
+                this.image.color = color;
+                this.itemImage.color = color;
+                this.itemText.color = color;
             }
             else
             {
