@@ -53,11 +53,9 @@ namespace CraftingDead
 			get
 			{
 				//Returns the saved audio volume
-				float savedVolume;
-				mixer.GetFloat ("MasterVolume", out savedVolume);
-                savedVolume = CSoundManagerBase.DecibelsToLinear(savedVolume);
-
-				return savedVolume;
+				float decibels;
+				mixer.GetFloat ("MasterVolume", out decibels);
+				return CSoundManagerBase.DecibelsToLinear(decibels);
 			}
 			set
 			{
