@@ -80,8 +80,7 @@ namespace CraftingDead
             else
             {
                 // Large trees come from the whole tail, indices 8 to the last.
-                int maxValue = treeTypes.Length - 1;
-                return treeTypes[UnityEngine.Random.Range(8, maxValue + 1)];
+                return treeTypes[UnityEngine.Random.Range(8, treeTypes.Length)];
             }
         }
 
