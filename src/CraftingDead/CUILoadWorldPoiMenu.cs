@@ -65,7 +65,7 @@ namespace CraftingDead
         {
             if (buttons != null)
             {
-                for (int i = 0, poiCount = buttons.Length; i < poiCount; i++)
+                for (int i = 0, buttonCount = buttons.Length; i < buttonCount; i++)
                 {
                     Destroy(buttons[i]);
                 }

@@ -68,7 +68,7 @@ namespace CraftingDead
         {
             if (buttons != null)
             {
-                for (int i = 0, poiCount = buttons.Length; i < poiCount; i++)
+                for (int i = 0, buttonCount = buttons.Length; i < buttonCount; i++)
                 {
                     // Slot 0 is never filled, so Destroy is called with null for it.
                     Destroy(buttons[i]);
@@ -86,8 +86,8 @@ namespace CraftingDead
             float yPosition = startPosition.y - ((pPoiIndex / 2) * BUTTON_HEIGHT);
             button.transform.localPosition = new Vector3(xPosition, yPosition);
 
-            CUISaveWorldPoiButton loadWorldButton = button.GetComponent<CUISaveWorldPoiButton>();
-            loadWorldButton.SetPoi(pPoiName, poiNameInputField);
+            CUISaveWorldPoiButton saveWorldButton = button.GetComponent<CUISaveWorldPoiButton>();
+            saveWorldButton.SetPoi(pPoiName, poiNameInputField);
 
             Vector2 sizeOfContainer = containerTransform.sizeDelta;
             // Using (index + 1) / 2 counts the rows including the row started at index 1.
