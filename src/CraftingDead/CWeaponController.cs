@@ -48,18 +48,18 @@ namespace CraftingDead
 		{
 			
 			var type = CConfigBlocks.GetWeaponType(pWeaponType);
-			// On a failed lookup newId stays 0, the first weapon.
-			indexTable.TryGetValue(type, out var newId);
+			// On a failed lookup newIndex stays 0, the first weapon.
+			indexTable.TryGetValue(type, out var newIndex);
 			
-			if(actualIndex != newId)
+			if(actualIndex != newIndex)
 			{
 				
 				if(actualIndex != -1)
 					weapons[actualIndex].SetActive(false);
 				
-				weapons[newId].SetActive(true);
+				weapons[newIndex].SetActive(true);
 				
-				actualIndex = newId;
+				actualIndex = newIndex;
 				
 			}
 
@@ -67,7 +67,7 @@ namespace CraftingDead
 			// is always applied.
 			if (CConfigWeapons.IsWeaponType(pWeaponType, EWeaponType.Bow))
 			{
-				weapons[newId].GetComponent<CWeapon2>().Init(type);
+				weapons[newIndex].GetComponent<CWeapon2>().Init(type);
 			}
 		}
 	}
