@@ -42,14 +42,14 @@ namespace CraftingDead
             probabilityIncreasePerDay = pIsEnemy ? 0.01f : 0;
         }
 
-        public float GetProbability(bool isDay, int dayCount)
+        public float GetProbability(bool pIsDay, int pDayCount)
         {
-            var result = isDay ? dayProbability : nightProbability;
+            var result = pIsDay ? dayProbability : nightProbability;
             if (probabilityIncreasePerDay > 0)
             {
                 // For example, on day 7: base + 0.07 + additionalEnemyProbabilityPerDay[1].
-                // dayCount must be at least 1, because day 0 gives index -1 and the lookup throws.
-                result += probabilityIncreasePerDay*dayCount + CConfigNPC.additionalEnemyProbabilityPerDay[(dayCount - 1)%5];
+                // pDayCount must be at least 1, because day 0 gives index -1 and the lookup throws.
+                result += probabilityIncreasePerDay*pDayCount + CConfigNPC.additionalEnemyProbabilityPerDay[(pDayCount - 1)%5];
             }
             return result;
         }
