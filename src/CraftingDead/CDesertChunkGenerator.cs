@@ -20,7 +20,7 @@ namespace CraftingDead {
 			bool spawnedNpc = true;
 			// Drawn once per chunk, so cactus density changes from chunk to chunk, between 0 and
 			// 1.6% per column.
-			float naturalBushChance = UnityEngine.Random.Range(0f, 0.016f);
+			float naturalBushChance = UnityEngine.Random.Range(CConfigTerrain.C_TREES_PROBABILITY_MIN, CConfigTerrain.C_TREES_PROBABILITY_MAX);
 			SPoiPosInfo poiPositions = SPoiPosInfo.empty;
 			int poiHeight = 0;
 			Rect poiRect = emptyRect;
@@ -42,7 +42,7 @@ namespace CraftingDead {
 			chunk.biomeType = EBiomeType.Desert;
 			// A POI is tried in 5% of chunks that have none yet. Random.Range with ints excludes
 			// the upper bound, so the anchor falls 2 to smallSize-3 blocks in from the chunk edge.
-			if(!generatedPoi && UnityEngine.Random.value <= 0.05f) {
+			if(!generatedPoi && UnityEngine.Random.value <= CConfigTerrain.CHANCE_TO_POI_CREATE) {
 				const int minRand = 2, maxRand = CChunk.smallSize - 2;
 				int poiPosX = pChunkPos.x + UnityEngine.Random.Range(minRand, maxRand);
 				int poiPosZ = pChunkPos.z + UnityEngine.Random.Range(minRand, maxRand);
@@ -81,7 +81,7 @@ namespace CraftingDead {
 						// Only the bottom chunk gets bedrock and an ore band. With Perlin in about
 						// 0..1 the band is 4 to 10 layers thick, and it is capped at the surface
 						// height.
-						int noiseHeight = (int)(Mathf.PerlinNoise(posX * 0.1f, posZ * 0.1f) * 6.0f) + 4;
+						int noiseHeight = (int)(Mathf.PerlinNoise(posX * 0.1f, posZ * 0.1f) * CConfigTerrain.C_RARES_HEIGHT_DIFF) + CConfigTerrain.C_RARES_MIN_HEIGHT;
 						noiseHeight = Mathf.Min(noiseHeight, MinHeight);
 						for(int posY = 1; posY < noiseHeight; posY++) {
 							EBlockType block = EBlockType.SandStones;
@@ -110,11 +110,11 @@ namespace CraftingDead {
 					// POI ground is kept clear.
 					if(y < max && !isPoiTerrain) {
 						// At most one NPC per chunk; the flag is cleared once a spawn succeeds.
-						if(spawnedNpc && UnityEngine.Random.value < 0.00075f) {
+						if(spawnedNpc && UnityEngine.Random.value < CConfigNPC.NPC_PROBABILITY_PER_BLOCK) {
 							if(npcManager.GenerateRandomNpcOnBlock(posX, MinHeight, posZ))
 								spawnedNpc = false;
 						}
-						else if(UnityEngine.Random.value < 0.06f)
+						else if(UnityEngine.Random.value < CConfigTerrain.C_GRASS_PROBABILITY)
 							GenerateRandomPlant(posX, MinHeight + 1, posZ);
 						else if(!generatedPoi && UnityEngine.Random.value < naturalBushChance)
 							GenerateRandomCactus(posX, MinHeight + 1, posZ);

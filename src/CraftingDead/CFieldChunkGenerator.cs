@@ -12,7 +12,7 @@ namespace CraftingDead {
 			bool isSurfaceChunk = pChunkPos.y == 0;
 			int MinHeight = 0;
 			bool spawnedNpc = true;
-			float naturalBushChance = UnityEngine.Random.Range(0f, 0.016f);
+			float naturalBushChance = UnityEngine.Random.Range(CConfigTerrain.C_TREES_PROBABILITY_MIN, CConfigTerrain.C_TREES_PROBABILITY_MAX);
 			SPoiPosInfo poiPositions = SPoiPosInfo.empty;
 			int poiHeight = 0;
 			Rect poiRect = emptyRect;
@@ -34,7 +34,7 @@ namespace CraftingDead {
 			chunk.biomeType = EBiomeType.Field;
 			// A POI is tried in 5% of chunks. The integer Range excludes the upper bound, so the
 			// anchor falls 2 to smallSize-3 blocks in from the edge.
-			if(!generatedPoi && UnityEngine.Random.value <= 0.05f) {
+			if(!generatedPoi && UnityEngine.Random.value <= CConfigTerrain.CHANCE_TO_POI_CREATE) {
 				const int minRand = 2, maxRand = CChunk.smallSize - 2;
 				int poiPosX = pChunkPos.x + UnityEngine.Random.Range(minRand, maxRand);
 				int poiPosZ = pChunkPos.z + UnityEngine.Random.Range(minRand, maxRand);
@@ -68,7 +68,7 @@ namespace CraftingDead {
 						world.CreateBlock(EBlockType.Rock2, posX, 0, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
 						// The ore band is only in the bottom chunk, 4 to 10 layers thick and
 						// capped at the surface.
-						int noiseHeight = (int)(Mathf.PerlinNoise(posX * 0.1f, posZ * 0.1f) * 6.0f) + 4;
+						int noiseHeight = (int)(Mathf.PerlinNoise(posX * 0.1f, posZ * 0.1f) * CConfigTerrain.C_RARES_HEIGHT_DIFF) + CConfigTerrain.C_RARES_MIN_HEIGHT;
 						noiseHeight = Mathf.Min(noiseHeight, MinHeight);
 						for(int posY = 1; posY < noiseHeight; posY++) {
 							EBlockType block = EBlockType.Stones;
@@ -95,13 +95,13 @@ namespace CraftingDead {
 					// Columns on POI ground get none.
 					if(y < max && !isPoiTerrain) {
 						// At most one NPC spawns per chunk.
-						if(spawnedNpc && UnityEngine.Random.value < 0.00075f) {
+						if(spawnedNpc && UnityEngine.Random.value < CConfigNPC.NPC_PROBABILITY_PER_BLOCK) {
 							if(npcManager.GenerateRandomNpcOnBlock(posX, MinHeight, posZ))
 								spawnedNpc = false;
 						}
-						else if(UnityEngine.Random.value < 0.06f)
+						else if(UnityEngine.Random.value < CConfigTerrain.C_GRASS_PROBABILITY)
 							GenerateRandomPlant(posX, MinHeight + 1, posZ);
-						else if(UnityEngine.Random.value < 0.0025f)
+						else if(UnityEngine.Random.value < CConfigTerrain.C_MUSHROOM_PROBABILITY)
 							GenerateMushroom(posX, MinHeight + 1, posZ);
 						else if(!generatedPoi && UnityEngine.Random.value < naturalBushChance)
 							treeGenerator.GenerateRandomTree(posX, MinHeight + 1, posZ, EBiomeType.Field);
