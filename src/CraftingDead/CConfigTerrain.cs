@@ -68,10 +68,10 @@ namespace CraftingDead
 			new SPoiInfo(EBiomeType.Field, "Well", 0.0005f),
 			new SPoiInfo(EBiomeType.All, "Pyramid", 0.0005f),
 
-			new SPoiInfo(EBiomeType.All, "MiniStone", CConfigTerrain.C_MUSHROOM_PROBABILITY),
+			new SPoiInfo(EBiomeType.All, "MiniStone", 0.0025f),
 			new SPoiInfo(EBiomeType.All, "MiniStoneIron", 0.008f),
 			new SPoiInfo(EBiomeType.All, "MiniStoneCoal", 0.005f),
-			new SPoiInfo(EBiomeType.All, "MiniStoneGold", CConfigTerrain.C_MUSHROOM_PROBABILITY),
+			new SPoiInfo(EBiomeType.All, "MiniStoneGold", 0.0025f),
 			new SPoiInfo(EBiomeType.All, "MiniWood", 0.005f),
 
 			new SPoiInfo(EBiomeType.Field, "Lake", 0.0007f),
@@ -85,16 +85,13 @@ namespace CraftingDead
 
 		public const int C_RARE_BLOCKS_GROUP_COUNT = 4;
 
-		/// <summary>
-		/// Coal and Iron reuse CHANCE_TO_POI_CREATE, i.e. 0.05.
-		/// </summary>
 		public static readonly List<SolvoTix.Tuple<EBlockType, float>> blocksRareGeneratorData = new List<SolvoTix.Tuple<EBlockType, float>>()
 		{
-			new SolvoTix.Tuple<EBlockType, float>(EBlockType.Coal, CConfigTerrain.CHANCE_TO_POI_CREATE),
+			new SolvoTix.Tuple<EBlockType, float>(EBlockType.Coal, 0.05f),
 			new SolvoTix.Tuple<EBlockType, float>(EBlockType.Diamond, 0.005f),
 			new SolvoTix.Tuple<EBlockType, float>(EBlockType.Ruby, 0.005f),
 			new SolvoTix.Tuple<EBlockType, float>(EBlockType.Gold, 0.01f),
-			new SolvoTix.Tuple<EBlockType, float>(EBlockType.Iron, CConfigTerrain.CHANCE_TO_POI_CREATE),
+			new SolvoTix.Tuple<EBlockType, float>(EBlockType.Iron, 0.05f),
 		};
 
 		#region GRASS
