@@ -247,8 +247,8 @@ namespace CraftingDead
 			// The arrow aims at the player's transform even while a block is the target. Then it
 			// gets up to ±1.9° of random yaw and between -2° and 18° of pitch about the left axis.
 			var q = Quaternion.LookRotation(playerTransform.position - pos);
-			q *= Quaternion.Euler(CVector3.up*UnityEngine.Random.Range(-1.9f, 1.9f));
-			q *= Quaternion.Euler(CVector3.left*UnityEngine.Random.Range(-2f, 18f));
+			q *= Quaternion.Euler(CVector3.up*UnityEngine.Random.Range(CConfigNPC.MIN_HORIZONTAL_SHOOTING_OFFSET, CConfigNPC.MAX_HORIZONTAL_SHOOTING_OFFSET));
+			q *= Quaternion.Euler(CVector3.left*UnityEngine.Random.Range(CConfigNPC.MIN_VERTICAL_SHOOTING_OFFSET, CConfigNPC.MAX_VERTICAL_SHOOTING_OFFSET));
 
 			CSingleton<CInGameController>.Instance.handItemController.ShootArrow(transform, pos, q, default(Vector2));
 			audioHandle.PlaySound(EWeaponType.BowWithoutArrow);
