@@ -131,27 +131,27 @@ namespace CraftingDead
 			var centreRayOrigin = centerPosition + playerRayOffset;
 			var rightRayOffset = transform.right * 0.05f;
 
-			var xzPlayerDir = playerManager.bottomPosition - transform.position;
-			if (npcType != ENpcType.Skeleton && (xzPlayerDir.y < -1.5f || xzPlayerDir.y > size.y))
+			var toPlayerBottom = playerManager.bottomPosition - transform.position;
+			if (npcType != ENpcType.Skeleton && (toPlayerBottom.y < -1.5f || toPlayerBottom.y > size.y))
 				hit = CUtility.emptyHit;
-			else if ((Vector3.Cross(transform.forward, xzPlayerDir.normalized)).y*Mathf.Rad2Deg < maxAngle)
+			else if ((Vector3.Cross(transform.forward, toPlayerBottom.normalized)).y*Mathf.Rad2Deg < maxAngle)
 			{
 				var isHitting = Physics.Raycast(centreRayOrigin + rightRayOffset, playerDirection, out hit,
 					maxDistance, LayerMasks.Collidable, QueryTriggerInteraction.Ignore);
 				if (isHitting && hit.IsPlayer())
 					return true;
 
-				RaycastHit rightHit;
-				var isRightHitting = Physics.Raycast(centreRayOrigin - rightRayOffset, playerDirection, out rightHit,
+				RaycastHit leftHit;
+				var isLeftHitting = Physics.Raycast(centreRayOrigin - rightRayOffset, playerDirection, out leftHit,
 					maxDistance, LayerMasks.Collidable, QueryTriggerInteraction.Ignore);
-				if (isRightHitting && rightHit.IsPlayer())
+				if (isLeftHitting && leftHit.IsPlayer())
 				{
-					hit = rightHit;
+					hit = leftHit;
 					return true;
 				}
 
-				if (!isHitting && isRightHitting)
-					hit = rightHit;
+				if (!isHitting && isLeftHitting)
+					hit = leftHit;
 			}
 			else
 				hit = CUtility.emptyHit;
