@@ -130,10 +130,10 @@ namespace CraftingDead
 
             var isEnabled = debugSettings.enabled;
 
-            var dayRealMinutesDuration = 14;
+            var dayHours = 14;
             // The 14:10 ratio gives night = 300 * 10 / 14 ≈ 214.3 s and a total of about 514.3 s.
             // With quickDay, a 10 s day gives about 7.14 s of night.
-            var nightRealMinutesDuration = 24 - dayRealMinutesDuration;
+            var nightHours = 24 - dayHours;
 
             this.dayRealSecondsDuration = 300f;
 
@@ -143,7 +143,7 @@ namespace CraftingDead
             }
 
             // The float is multiplied first, so the integer ratio is not truncated.
-            this.nightRealSecondsDuration = this.dayRealSecondsDuration * nightRealMinutesDuration / dayRealMinutesDuration;
+            this.nightRealSecondsDuration = this.dayRealSecondsDuration * nightHours / dayHours;
             this.totalSeconds = this.dayRealSecondsDuration + this.nightRealSecondsDuration;
         }
 
@@ -353,8 +353,8 @@ namespace CraftingDead
 
                 case Transition.DayToNight:
                     // The dusk green and blue channels never fall below 0.1.
-                    var red = Math.Max(delta / 1.3f, 0.1f);
-                    RenderSettings.ambientSkyColor = new Color(delta, red, red);
+                    var greenAndBlue = Math.Max(delta / 1.3f, 0.1f);
+                    RenderSettings.ambientSkyColor = new Color(delta, greenAndBlue, greenAndBlue);
                     break;
             }
         }
