@@ -263,7 +263,7 @@ namespace CraftingDead
             itemSource.ResetResource();
             fusionProduct.product.blockType = EBlockType.None;
 
-            energyNeededText.text = string.Format("0/0");
+            energyNeededText.text = "0/0";
         }
 
         #endregion  Called by Unity
@@ -322,7 +322,7 @@ namespace CraftingDead
 
         private void LoadFusionItem(EBlockType pFusionItem, bool pIsEnergyItem = false)
         {
-            GameObject newItem = Instantiate(fusionItemPrefab) as GameObject;
+            GameObject newItem = Instantiate(fusionItemPrefab);
             CFusionItemComponent item = newItem.GetComponent<CFusionItemComponent>();
             newItem.name = "Item" + pFusionItem;
             newItem.SetActive(true);
@@ -915,15 +915,15 @@ namespace CraftingDead
         // move item from one position to another return false if there isnt any active coroutine
         private bool MoveItem(int pId1, int pId2)
         {
-            CFusionItemWaiting srcItem = productList[pId1].GetComponent<CFusionItemWaiting>();
-            CFusionItemWaiting dstItem = productList[pId2].GetComponent<CFusionItemWaiting>();
+            CFusionItemWaiting targetItem = productList[pId1].GetComponent<CFusionItemWaiting>();
+            CFusionItemWaiting movedItem = productList[pId2].GetComponent<CFusionItemWaiting>();
 
-            // An empty destination means the rest of the queue is empty as well, since jobs are
+            // An empty next slot means the rest of the queue is empty as well, since jobs are
             // kept packed at the front.
-            if (dstItem.IsSetTimer())
+            if (movedItem.IsSetTimer())
             {
-                srcItem.SetItem(dstItem);
-                dstItem.ResetTimer(false);
+                targetItem.SetItem(movedItem);
+                movedItem.ResetTimer(false);
                 return true;
             }
             return false;
