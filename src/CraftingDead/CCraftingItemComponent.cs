@@ -38,7 +38,7 @@ namespace CraftingDead
     [SerializeField]
     private Sprite[] sourceIcons;
 
-    private static Vector3 timeVector1 = new Vector3(0, 20, 0);
+    private static Vector3 timeOffset = new Vector3(0, 20, 0);
 
     private CCraftingManager craftingManager;
 
@@ -89,8 +89,8 @@ namespace CraftingDead
       CConfigCrafting.craftingCombosProducts.TryGetValue(pCraftCombo, out product);
       this.ProductTime = product.produceTime;
       // The decimal part of the time shown as hundredths, e.g. 5.25 shows "05:25".
-      var lefttime = Mathf.RoundToInt((product.produceTime - (int)product.produceTime) * 100);
-      this.productTime.text = ((int)product.produceTime).ToString("00") + ":" + lefttime.ToString("00");
+      var hundredths = Mathf.RoundToInt((product.produceTime - (int)product.produceTime) * 100);
+      this.productTime.text = ((int)product.produceTime).ToString("00") + ":" + hundredths.ToString("00");
 
       switch (CConfigCrafting.GetComboSource(pCraftCombo))
       {
@@ -106,7 +106,7 @@ namespace CraftingDead
           this.sourceIcon.enabled = false;
           // With no source icon the time moves up 20 units; running Init again on the same object
           // moves it once more.
-          timeTransform.localPosition += timeVector1;
+          timeTransform.localPosition += timeOffset;
           break;
       }
 

@@ -59,9 +59,9 @@ namespace CraftingDead
             {
                 // Zobrazeni casu v pozadovanem formatu
                 ProductTime = product.produceTime;
-                // Despite the name, this is hundredths of a second; 2.5 is shown as "02:50".
-                int miliseconds = Mathf.RoundToInt((product.produceTime - (int)product.produceTime) * 100);
-                timeText.text = ((int)product.produceTime).ToString("00") + ":" + miliseconds.ToString("00");
+                // The hundredths of a second; 2.5 is shown as "02:50".
+                int hundredths = Mathf.RoundToInt((product.produceTime - (int)product.produceTime) * 100);
+                timeText.text = ((int)product.produceTime).ToString("00") + ":" + hundredths.ToString("00");
 
                 CConfigFusion.fusionCombosEnergy.TryGetValue(pFusionProduct, out resultEnergy);
             }
@@ -88,8 +88,8 @@ namespace CraftingDead
                 timeObject.SetActive(true);
 
                 // Zobrazeni casu v pozadovanem formatu
-                int miliseconds = Mathf.RoundToInt((ProductTime - (int)ProductTime) * 100);
-                timeText.text = ((int)ProductTime).ToString("00") + ":" + miliseconds.ToString("00");
+                int hundredths = Mathf.RoundToInt((ProductTime - (int)ProductTime) * 100);
+                timeText.text = ((int)ProductTime).ToString("00") + ":" + hundredths.ToString("00");
 
                 CConfigFusion.fusionCombosEnergy.TryGetValue(Type, out resultEnergy);
             }
