@@ -30,9 +30,9 @@ namespace CraftingDead
         /// <param name="pUVOffset">UV offset</param>
         /// <param name="pPrefabName">Prefab name</param>
         /// <param name="pBlockInfo">Block info</param>
-        /// <param name="pBbockPositions">Block positions</param>
+        /// <param name="pBlockPositions">Block positions</param>
         /// <param name="pMainBlockIndex">Main block index</param>
-        public CGameObjectBlockData(CPosition2 pSpritePos, Vector2 pUVOffset, string pPrefabName, SBlockInfo pBlockInfo, CPosition3[] pBbockPositions, int pMainBlockIndex = 0)
+        public CGameObjectBlockData(CPosition2 pSpritePos, Vector2 pUVOffset, string pPrefabName, SBlockInfo pBlockInfo, CPosition3[] pBlockPositions, int pMainBlockIndex = 0)
         {
             spritePos = pSpritePos;
             _UVOffset = pUVOffset;
@@ -50,8 +50,8 @@ namespace CraftingDead
             hasSameColliderGeometry = pBlockInfo.hasSameColliderGeometry;
             hasEmptySpaces = pBlockInfo.transparent;
             range = pBlockInfo.range;
-            blockPositions = pBbockPositions;
-            // pMainBlockIndex must be a valid index into pBbockPositions. An empty array or an
+            blockPositions = pBlockPositions;
+            // pMainBlockIndex must be a valid index into pBlockPositions. An empty array or an
             // index out of range throws here.
             mainBlockPosition = blockPositions[pMainBlockIndex];
         }
@@ -76,7 +76,7 @@ namespace CraftingDead
             {
                 // Converts whole-tile units into UV, using 1/16 per tile. For example, an offset
                 // of (1, 2) becomes (0.0625, 0.125).
-                return new Vector2(this._UVOffset.x * 0.0625f, this._UVOffset.y * 0.0625f);
+                return new Vector2(this._UVOffset.x * CConfigBlocks.C_TILE_SIZE, this._UVOffset.y * CConfigBlocks.C_TILE_SIZE);
             }
         }
 
@@ -99,8 +99,8 @@ namespace CraftingDead
             {
                 // texRect and spriteRect are the same tile, so prop blocks show their sprite cell
                 // on both.
-                Vector2 pos = new Vector2(spritePos.x * 0.0625f, spritePos.y * 0.0625f);
-                return new Rect(pos, Vector2.one * 0.0625f);
+                Vector2 pos = new Vector2(spritePos.x * CConfigBlocks.C_TILE_SIZE, spritePos.y * CConfigBlocks.C_TILE_SIZE);
+                return new Rect(pos, Vector2.one * CConfigBlocks.C_TILE_SIZE);
             }
         }
 
@@ -111,8 +111,8 @@ namespace CraftingDead
         {
             get
             {
-                Vector2 pos = new Vector2(spritePos.x * 0.0625f, spritePos.y * 0.0625f);
-                return new Rect(pos, Vector2.one * 0.0625f);
+                Vector2 pos = new Vector2(spritePos.x * CConfigBlocks.C_TILE_SIZE, spritePos.y * CConfigBlocks.C_TILE_SIZE);
+                return new Rect(pos, Vector2.one * CConfigBlocks.C_TILE_SIZE);
             }
         }
 
