@@ -331,14 +331,14 @@ namespace CraftingDead
       
 
 
-        private void LoadCraftItem(ECraftingCombo pItemCombo, EBlockType item)
+        private void LoadCraftItem(ECraftingCombo pItemCombo, EBlockType pItemType)
         {
             GameObject craftItemObj = Instantiate(craftItemPrefab, craftTableTransform.transform);
             CCraftingItemComponent craftItem = craftItemObj.GetComponent<CCraftingItemComponent>();
 
-            craftItemObj.name = "Item" + item;
+            craftItemObj.name = "Item" + pItemType;
             craftItemObj.SetActive(true);
-            craftItem.Init(pItemCombo, item);
+            craftItem.Init(pItemCombo, pItemType);
             craftingItemList.Add(craftItem);
 
             // A new entry exists, so the next menu open must lay it out.
@@ -376,12 +376,12 @@ namespace CraftingDead
 
         /**
          * <summary> Kontrola, jestli ma hrac suroviny na vytvoreni </summary>
-         * <param name="pBlockType"> (ECraftingCombo) Kombinace ke kontrole </param>
+         * <param name="pCraftCombo"> (ECraftingCombo) Kombinace ke kontrole </param>
          */
-        private bool CheckCraftItem(ECraftingCombo pBlockType)
+        private bool CheckCraftItem(ECraftingCombo pCraftCombo)
         {
             SResource[] blocks;
-            CConfigCrafting.craftingCombosResources.TryGetValue(pBlockType, out blocks);
+            CConfigCrafting.craftingCombosResources.TryGetValue(pCraftCombo, out blocks);
 
             // A combo with no resource entry counts as not craftable.
             if (blocks == null) return false;
