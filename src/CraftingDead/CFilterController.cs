@@ -16,7 +16,7 @@ namespace CraftingDead
         
         private bool isFilterActive;
         private CWorld world;
-        private Transform playerPos;
+        private Transform playerTransform;
         private bool active = true;
 
         private Color waterFilter = new Color(0f, 0f, 1f, 0.2f);
@@ -31,7 +31,7 @@ namespace CraftingDead
             CAssert.AutoCheck(this, EObjectsToCheck.All, EPublicFieldsSettings.All);
 
             world =  CSingleton<CInGameController>.Instance.world;
-            playerPos = CSingleton<CInGameController>.Instance.playerTransform;
+            playerTransform = CSingleton<CInGameController>.Instance.playerTransform;
         }
 
         public void Reset()
@@ -52,7 +52,7 @@ namespace CraftingDead
 
             // Samples the block one unit above the player's local position, so the tint follows
             // the head rather than the feet.
-            CBlock block = world.GetBlock(((CPosition3)(this.playerPos.localPosition)).Append(0, 1, 0), true);
+            CBlock block = world.GetBlock(((CPosition3)(this.playerTransform.localPosition)).Append(0, 1, 0), true);
             // Only switches on a state change, so colour and field of view are written once per
             // transition, not every frame.
             if(!isFilterActive)
