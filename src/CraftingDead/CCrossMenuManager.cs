@@ -63,9 +63,9 @@ namespace CraftingDead
       // Each tab is widened by the difference between the actual HUD width and the canvas
       // reference width, so tabs stretch on wider screens.
       float xDifference = this.hudRectTransform.sizeDelta.x - this.hudCanvasScaler.referenceResolution.x;
-      var scaleTabs = this.tabsObject.Length;
+      var tabCount = this.tabsObject.Length;
 
-      for (int i = 0; i < scaleTabs; i++)
+      for (int i = 0; i < tabCount; i++)
       {
         RectTransform tabSize = this.tabsObject[i].transform as RectTransform;
         (this.tabsObject[i].transform as RectTransform).sizeDelta = new Vector2(tabSize.sizeDelta.x + xDifference, tabSize.sizeDelta.y);
