@@ -287,7 +287,7 @@ namespace CraftingDead
 		{
 			ResetStuckState();
 			attackingTarget = null;
-			aiUpdateTimer = 0.25f;
+			aiUpdateTimer = AI_UPDATE_TIMER;
 			if (pChangeBehaviour)
 			{
 				// isDamagingBlock is still set from the last target here, so after breaking a
@@ -329,7 +329,7 @@ namespace CraftingDead
 		{
 			StopPathfinding(true);
 			ResetStuckState();
-			aiUpdateTimer = 0.25f;
+			aiUpdateTimer = AI_UPDATE_TIMER;
 			MakeRandomDecision(true);
 		}
 
