@@ -14,9 +14,9 @@ namespace CraftingDead {
 			// max is the first height above this chunk. maxTerrainGenerateRange1 is the highest
 			// layer a column may reach inside it, which leaves one layer free for plants.
 			int chunkPosY = pChunkPos.y, max = chunkPosY + CChunk.smallSize, maxTerrainGenerateRange1 = max - 1;
-			int y, z;
+			int y, firstFreeY;
 			bool isSurfaceChunk = pChunkPos.y == 0;
-			int MinHeight = 0;
+			int surfaceHeight = 0;
 			bool spawnedNpc = true;
 			// Drawn once per chunk, so cactus density changes from chunk to chunk, between 0 and
 			// 1.6% per column.
@@ -71,18 +71,18 @@ namespace CraftingDead {
 					bool isPoiTerrain = generatedPoi && poiRect.Contains(new Vector2(posX, posZ));
 					// The surface lies below this chunk, so the column stays empty here, except under the POI.
 					if(y < chunkPosY && !isPoiTerrain) continue;
-					z = chunkPosY;
+					firstFreeY = chunkPosY;
 					// Columns under the POI are levelled to the POI height instead of following
 					// the noise.
-					if(isPoiTerrain) MinHeight = poiHeight;
-					else MinHeight = System.Math.Min(y, maxTerrainGenerateRange1);
+					if(isPoiTerrain) surfaceHeight = poiHeight;
+					else surfaceHeight = System.Math.Min(y, maxTerrainGenerateRange1);
 					if(isSurfaceChunk) {
 						world.CreateBlock(EBlockType.Rock2, posX, 0, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
 						// Only the bottom chunk gets bedrock and an ore band. With Perlin in about
 						// 0..1 the band is 4 to 10 layers thick, and it is capped at the surface
 						// height.
 						int noiseHeight = (int)(Mathf.PerlinNoise(posX * 0.1f, posZ * 0.1f) * CConfigTerrain.C_RARES_HEIGHT_DIFF) + CConfigTerrain.C_RARES_MIN_HEIGHT;
-						noiseHeight = Mathf.Min(noiseHeight, MinHeight);
+						noiseHeight = Mathf.Min(noiseHeight, surfaceHeight);
 						for(int posY = 1; posY < noiseHeight; posY++) {
 							EBlockType block = EBlockType.SandStones;
 							float random = UnityEngine.Random.value;
@@ -93,17 +93,17 @@ namespace CraftingDead {
 							}
 							world.CreateBlock(block, posX, posY, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
 						}
-						z = noiseHeight;
+						firstFreeY = noiseHeight;
 					}
-					// z is the first layer not yet filled. The filler runs up to the surface, and
-					// the surface block is placed only if z has not passed it.
-					if(z < max) {
-						for(int posY = z; posY < MinHeight; posY++) {
+					// firstFreeY is the first layer not yet filled. The filler runs up to the surface, and
+					// the surface block is placed only if firstFreeY has not passed it.
+					if(firstFreeY < max) {
+						for(int posY = firstFreeY; posY < surfaceHeight; posY++) {
 							world.CreateBlock(EBlockType.DesertStones, posX, posY, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
 						}
-						if(z <= MinHeight) {
-							EBlockType type = y <= max && world.GetBlock(new CPosition3(posX, MinHeight+1, posZ)) == null ? EBlockType.Sand : EBlockType.Sand;
-							world.CreateBlock(type, posX, MinHeight, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
+						if(firstFreeY <= surfaceHeight) {
+							EBlockType type = y <= max && world.GetBlock(new CPosition3(posX, surfaceHeight+1, posZ)) == null ? EBlockType.Sand : EBlockType.Sand;
+							world.CreateBlock(type, posX, surfaceHeight, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
 						}
 					}
 					// Only columns whose real surface is inside this chunk get decorations, and
@@ -111,13 +111,13 @@ namespace CraftingDead {
 					if(y < max && !isPoiTerrain) {
 						// At most one NPC per chunk; the flag is cleared once a spawn succeeds.
 						if(spawnedNpc && UnityEngine.Random.value < CConfigNPC.NPC_PROBABILITY_PER_BLOCK) {
-							if(npcManager.GenerateRandomNpcOnBlock(posX, MinHeight, posZ))
+							if(npcManager.GenerateRandomNpcOnBlock(posX, surfaceHeight, posZ))
 								spawnedNpc = false;
 						}
 						else if(UnityEngine.Random.value < CConfigTerrain.C_GRASS_PROBABILITY)
-							GenerateRandomPlant(posX, MinHeight + 1, posZ);
+							GenerateRandomPlant(posX, surfaceHeight + 1, posZ);
 						else if(!generatedPoi && UnityEngine.Random.value < naturalBushChance)
-							GenerateRandomCactus(posX, MinHeight + 1, posZ);
+							GenerateRandomCactus(posX, surfaceHeight + 1, posZ);
 					}
 				}
 			}

@@ -8,9 +8,9 @@ namespace CraftingDead {
 			CWorld world = this.world;
 			float totalRareBlocksProbability = this.totalRareBlocksProbability;
 			int chunkPosY = pChunkPos.y, max = chunkPosY + CChunk.smallSize, maxTerrainGenerateRange1 = max - 1;
-			int y, z;
+			int y, firstFreeY;
 			bool isSurfaceChunk = pChunkPos.y == 0;
-			int MinHeight = 0;
+			int surfaceHeight = 0;
 			bool spawnedNpc = true;
 			float naturalBushChance = UnityEngine.Random.Range(CConfigTerrain.C_TREES_PROBABILITY_MIN, CConfigTerrain.C_TREES_PROBABILITY_MAX);
 			SPoiPosInfo poiPositions = SPoiPosInfo.empty;
@@ -61,15 +61,15 @@ namespace CraftingDead {
 					bool isPoiTerrain = generatedPoi && poiRect.Contains(new Vector2(posX, posZ));
 					// The surface is below this chunk, so the column stays empty here, except under the POI.
 					if(y < chunkPosY && !isPoiTerrain) continue;
-					z = chunkPosY;
-					if(isPoiTerrain) MinHeight = poiHeight;
-					else MinHeight = System.Math.Min(y, maxTerrainGenerateRange1);
+					firstFreeY = chunkPosY;
+					if(isPoiTerrain) surfaceHeight = poiHeight;
+					else surfaceHeight = System.Math.Min(y, maxTerrainGenerateRange1);
 					if(isSurfaceChunk) {
 						world.CreateBlock(EBlockType.Rock2, posX, 0, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
 						// The ore band is only in the bottom chunk, 4 to 10 layers thick and
 						// capped at the surface.
 						int noiseHeight = (int)(Mathf.PerlinNoise(posX * 0.1f, posZ * 0.1f) * CConfigTerrain.C_RARES_HEIGHT_DIFF) + CConfigTerrain.C_RARES_MIN_HEIGHT;
-						noiseHeight = Mathf.Min(noiseHeight, MinHeight);
+						noiseHeight = Mathf.Min(noiseHeight, surfaceHeight);
 						for(int posY = 1; posY < noiseHeight; posY++) {
 							EBlockType block = EBlockType.Stones;
 							float random = UnityEngine.Random.value;
@@ -78,17 +78,17 @@ namespace CraftingDead {
 							}
 							world.CreateBlock(block, posX, posY, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
 						}
-						z = noiseHeight;
+						firstFreeY = noiseHeight;
 					}
 					// The surface block is Grass when the block above is empty and the height lies
 					// within the slice, otherwise Ground.
-					if(z < max) {
-						for(int posY = z; posY < MinHeight; posY++) {
+					if(firstFreeY < max) {
+						for(int posY = firstFreeY; posY < surfaceHeight; posY++) {
 							world.CreateBlock(EBlockType.Rock, posX, posY, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
 						}
-						if(z <= MinHeight) {
-							EBlockType type = y < max && world.GetBlock(new CPosition3(posX, MinHeight+1, posZ)) == null ? EBlockType.Grass : EBlockType.Ground;
-							world.CreateBlock(type, posX, MinHeight, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
+						if(firstFreeY <= surfaceHeight) {
+							EBlockType type = y < max && world.GetBlock(new CPosition3(posX, surfaceHeight+1, posZ)) == null ? EBlockType.Grass : EBlockType.Ground;
+							world.CreateBlock(type, posX, surfaceHeight, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
 						}
 					}
 					// Decorations form a chain of else-ifs, so each column gets at most one.
@@ -96,15 +96,15 @@ namespace CraftingDead {
 					if(y < max && !isPoiTerrain) {
 						// At most one NPC spawns per chunk.
 						if(spawnedNpc && UnityEngine.Random.value < CConfigNPC.NPC_PROBABILITY_PER_BLOCK) {
-							if(npcManager.GenerateRandomNpcOnBlock(posX, MinHeight, posZ))
+							if(npcManager.GenerateRandomNpcOnBlock(posX, surfaceHeight, posZ))
 								spawnedNpc = false;
 						}
 						else if(UnityEngine.Random.value < CConfigTerrain.C_GRASS_PROBABILITY)
-							GenerateRandomPlant(posX, MinHeight + 1, posZ);
+							GenerateRandomPlant(posX, surfaceHeight + 1, posZ);
 						else if(UnityEngine.Random.value < CConfigTerrain.C_MUSHROOM_PROBABILITY)
-							GenerateMushroom(posX, MinHeight + 1, posZ);
+							GenerateMushroom(posX, surfaceHeight + 1, posZ);
 						else if(!generatedPoi && UnityEngine.Random.value < naturalBushChance)
-							treeGenerator.GenerateRandomTree(posX, MinHeight + 1, posZ, EBiomeType.Field);
+							treeGenerator.GenerateRandomTree(posX, surfaceHeight + 1, posZ, EBiomeType.Field);
 					}
 				}
 			}
