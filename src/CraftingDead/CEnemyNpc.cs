@@ -168,9 +168,9 @@ namespace CraftingDead
 			var forwardVector = transform.forward * .7f;
 			var rightVector = transform.right;
 
-			var ray = centerPosition;
-			var hasRightRay = body.Raycast(ray, forwardVector + rightVector, 1.25f, LayerMasks.Collidable);
-			var hasLeftRay = body.Raycast(ray, forwardVector - rightVector, 1.25f, LayerMasks.Collidable);
+			var rayOrigin = centerPosition;
+			var hasRightRay = body.Raycast(rayOrigin, forwardVector + rightVector, 1.25f, LayerMasks.Collidable);
+			var hasLeftRay = body.Raycast(rayOrigin, forwardVector - rightVector, 1.25f, LayerMasks.Collidable);
 
 			if (hasRightRay && hasLeftRay)
 				return ECompositeDirection.Front;
