@@ -54,10 +54,10 @@ namespace CraftingDead
 
             for (int i = 0; i < enemyCount; ++i)
             {
-                Vector2 fromMeDirection = Random.insideUnitCircle.normalized;
+                Vector2 direction = Random.insideUnitCircle.normalized;
                 Vector3 npcPos = playerPosition;
-                npcPos.x += fromMeDirection.x * spawnDistance;
-                npcPos.z += fromMeDirection.y * spawnDistance;
+                npcPos.x += direction.x * spawnDistance;
+                npcPos.z += direction.y * spawnDistance;
 
                 var highestBlock = world.GetHighestBlock((int)npcPos.x, (int)npcPos.z);
                 if (highestBlock == null)
