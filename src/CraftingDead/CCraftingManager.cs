@@ -218,8 +218,8 @@ namespace CraftingDead
             int numActiveItems = 0;
             List<CCraftingItemComponent> inactiveCraftingItems = new List<CCraftingItemComponent>();
 
-            int num = craftingItemList.Count;
-            for (int i = 0; i < num; i++)
+            int count = craftingItemList.Count;
+            for (int i = 0; i < count; i++)
             {
                 CCraftingItemComponent craftingItem = craftingItemList[i];
                 // Entries outside the selected tab are hidden and take no vertical slot.
@@ -258,10 +258,10 @@ namespace CraftingDead
             }
 
             // Loading of inactive recipes - for better usability
-            num = inactiveCraftingItems.Count;
+            count = inactiveCraftingItems.Count;
             // Craftable recipes go first, then unavailable ones dimmed to 30% alpha, continuing
             // the same position counter so the two blocks do not overlap.
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < count; i++)
             {
                 CCraftingItemComponent craftingItem = inactiveCraftingItems[i];
                 craftingItem.transform.GetComponent<Image>().sprite = itemInActive;
@@ -351,8 +351,8 @@ namespace CraftingDead
          */
         private void CheckCraftItems()
         {
-            int num = craftingItemList.Count;
-            for (int i = 0; i < num; i++)
+            int count = craftingItemList.Count;
+            for (int i = 0; i < count; i++)
             {
                 CCraftingItemComponent craftingItem = craftingItemList[i];
                 // Only entries visible in the current tab are re-tinted; their positions stay as
