@@ -67,8 +67,8 @@ namespace CraftingDead
 
       for (int i = 0; i < tabCount; i++)
       {
-        RectTransform tabSize = this.tabsObject[i].transform as RectTransform;
-        (this.tabsObject[i].transform as RectTransform).sizeDelta = new Vector2(tabSize.sizeDelta.x + xDifference, tabSize.sizeDelta.y);
+        RectTransform tabRect = this.tabsObject[i].transform as RectTransform;
+        (this.tabsObject[i].transform as RectTransform).sizeDelta = new Vector2(tabRect.sizeDelta.x + xDifference, tabRect.sizeDelta.y);
       }
 
       tabsManager.SetBookmark(2);
