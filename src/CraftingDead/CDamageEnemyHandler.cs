@@ -12,10 +12,10 @@ namespace CraftingDead
         /// <summary>
         /// Armor is stored as passed, without the 0..100 clamp that the armor methods apply.
         /// </summary>
-        public CDamageEnemyHandler(short pHealth, short pMaxHealth, short pArmor, bool pImMortal = false) : base(pHealth, pMaxHealth)
+        public CDamageEnemyHandler(short pHealth, short pMaxHealth, short pArmor, bool pImmortal = false) : base(pHealth, pMaxHealth)
         {
             this.armor = pArmor;
-            this.immortal = pImMortal;
+            this.immortal = pImmortal;
         }
 
         #endregion
