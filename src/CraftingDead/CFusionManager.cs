@@ -621,12 +621,12 @@ namespace CraftingDead
         /// Grows the batch by one and rolls back if the material would run short; fuel is not
         /// checked here because it is recomputed after.
         /// </summary>
-        private void AddFusionProduct(EBlockType pFusionCombo)
+        private void AddFusionProduct(EBlockType pFusionItem)
         {
             SResource resource;
-            CConfigFusion.fusionCombosResource.TryGetValue(pFusionCombo, out resource);
+            CConfigFusion.fusionCombosResource.TryGetValue(pFusionItem, out resource);
             SProduct product;
-            CConfigFusion.fusionCombosProduct.TryGetValue(pFusionCombo, out product);
+            CConfigFusion.fusionCombosProduct.TryGetValue(pFusionItem, out product);
 
             if (resource.blockType != EBlockType.None)
             {
