@@ -68,7 +68,7 @@ namespace CraftingDead
       for (int i = 0; i < tabCount; i++)
       {
         RectTransform tabRect = this.tabsObject[i].transform as RectTransform;
-        (this.tabsObject[i].transform as RectTransform).sizeDelta = new Vector2(tabRect.sizeDelta.x + xDifference, tabRect.sizeDelta.y);
+        tabRect.sizeDelta = new Vector2(tabRect.sizeDelta.x + xDifference, tabRect.sizeDelta.y);
       }
 
       tabsManager.SetBookmark(2);

@@ -28,8 +28,8 @@ namespace CraftingDead
         {
             // Math.Abs mirrors the noise field across X=0 and Z=0, so -5 and 5 give the same
             // simplex term.
-            float valueX = (float)Math.Abs(pX * SIMPLEX_SCALE);
-            float valueZ = (float)Math.Abs(pZ * SIMPLEX_SCALE);
+            float valueX = Math.Abs(pX * SIMPLEX_SCALE);
+            float valueZ = Math.Abs(pZ * SIMPLEX_SCALE);
 
             // If SimplexNoise returns values in [-1, 1], adding sin and 2 gives a result in [0,
             // 4]. Dividing by 4 then maps it onto minHeight..maxHeight.

@@ -373,7 +373,7 @@ namespace CraftingDead
 			}
 
 			// teraz sa vzdalime od objektu, ktory nas poskodil
-			if ((bool) pDamageInfo.source)
+			if (pDamageInfo.source)
 			{
 				// smer backnutia je opacny od smeru, z ktoreho sme poskodeny, a zhodny s uhlom otocenia postavy
 				Vector3 direction = (transform.position - pDamageInfo.source.attacker.position).normalized;
