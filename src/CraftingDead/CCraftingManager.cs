@@ -218,8 +218,8 @@ namespace CraftingDead
             int numActiveItems = 0;
             List<CCraftingItemComponent> inactiveCraftingItems = new List<CCraftingItemComponent>();
 
-            int num = craftingItemList.Count;
-            for (int i = 0; i < num; i++)
+            int count = craftingItemList.Count;
+            for (int i = 0; i < count; i++)
             {
                 CCraftingItemComponent craftingItem = craftingItemList[i];
                 // Entries outside the selected tab are hidden and take no vertical slot.
@@ -258,10 +258,10 @@ namespace CraftingDead
             }
 
             // Loading of inactive recipes - for better usability
-            num = inactiveCraftingItems.Count;
+            count = inactiveCraftingItems.Count;
             // Craftable recipes go first, then unavailable ones dimmed to 30% alpha, continuing
             // the same position counter so the two blocks do not overlap.
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < count; i++)
             {
                 CCraftingItemComponent craftingItem = inactiveCraftingItems[i];
                 craftingItem.transform.GetComponent<Image>().sprite = itemInActive;
@@ -331,14 +331,14 @@ namespace CraftingDead
       
 
 
-        private void LoadCraftItem(ECraftingCombo pItemCombo, EBlockType item)
+        private void LoadCraftItem(ECraftingCombo pItemCombo, EBlockType pItemType)
         {
             GameObject craftItemObj = Instantiate(craftItemPrefab, craftTableTransform.transform);
             CCraftingItemComponent craftItem = craftItemObj.GetComponent<CCraftingItemComponent>();
 
-            craftItemObj.name = "Item" + item;
+            craftItemObj.name = "Item" + pItemType;
             craftItemObj.SetActive(true);
-            craftItem.Init(pItemCombo, item);
+            craftItem.Init(pItemCombo, pItemType);
             craftingItemList.Add(craftItem);
 
             // A new entry exists, so the next menu open must lay it out.
@@ -351,8 +351,8 @@ namespace CraftingDead
          */
         private void CheckCraftItems()
         {
-            int num = craftingItemList.Count;
-            for (int i = 0; i < num; i++)
+            int count = craftingItemList.Count;
+            for (int i = 0; i < count; i++)
             {
                 CCraftingItemComponent craftingItem = craftingItemList[i];
                 // Only entries visible in the current tab are re-tinted; their positions stay as
@@ -376,12 +376,12 @@ namespace CraftingDead
 
         /**
          * <summary> Kontrola, jestli ma hrac suroviny na vytvoreni </summary>
-         * <param name="pBlockType"> (ECraftingCombo) Kombinace ke kontrole </param>
+         * <param name="pCraftCombo"> (ECraftingCombo) Kombinace ke kontrole </param>
          */
-        private bool CheckCraftItem(ECraftingCombo pBlockType)
+        private bool CheckCraftItem(ECraftingCombo pCraftCombo)
         {
             SResource[] blocks;
-            CConfigCrafting.craftingCombosResources.TryGetValue(pBlockType, out blocks);
+            CConfigCrafting.craftingCombosResources.TryGetValue(pCraftCombo, out blocks);
 
             // A combo with no resource entry counts as not craftable.
             if (blocks == null) return false;

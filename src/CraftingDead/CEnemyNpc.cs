@@ -131,27 +131,27 @@ namespace CraftingDead
 			var centreRayOrigin = centerPosition + playerRayOffset;
 			var rightRayOffset = transform.right * 0.05f;
 
-			var xzPlayerDir = playerManager.bottomPosition - transform.position;
-			if (npcType != ENpcType.Skeleton && (xzPlayerDir.y < -1.5f || xzPlayerDir.y > size.y))
+			var toPlayerBottom = playerManager.bottomPosition - transform.position;
+			if (npcType != ENpcType.Skeleton && (toPlayerBottom.y < -1.5f || toPlayerBottom.y > size.y))
 				hit = CUtility.emptyHit;
-			else if ((Vector3.Cross(transform.forward, xzPlayerDir.normalized)).y*Mathf.Rad2Deg < maxAngle)
+			else if ((Vector3.Cross(transform.forward, toPlayerBottom.normalized)).y*Mathf.Rad2Deg < maxAngle)
 			{
 				var isHitting = Physics.Raycast(centreRayOrigin + rightRayOffset, playerDirection, out hit,
 					maxDistance, LayerMasks.Collidable, QueryTriggerInteraction.Ignore);
 				if (isHitting && hit.IsPlayer())
 					return true;
 
-				RaycastHit rightHit;
-				var isRightHitting = Physics.Raycast(centreRayOrigin - rightRayOffset, playerDirection, out rightHit,
+				RaycastHit leftHit;
+				var isLeftHitting = Physics.Raycast(centreRayOrigin - rightRayOffset, playerDirection, out leftHit,
 					maxDistance, LayerMasks.Collidable, QueryTriggerInteraction.Ignore);
-				if (isRightHitting && rightHit.IsPlayer())
+				if (isLeftHitting && leftHit.IsPlayer())
 				{
-					hit = rightHit;
+					hit = leftHit;
 					return true;
 				}
 
-				if (!isHitting && isRightHitting)
-					hit = rightHit;
+				if (!isHitting && isLeftHitting)
+					hit = leftHit;
 			}
 			else
 				hit = CUtility.emptyHit;
@@ -168,9 +168,9 @@ namespace CraftingDead
 			var forwardVector = transform.forward * .7f;
 			var rightVector = transform.right;
 
-			var ray = centerPosition;
-			var hasRightRay = body.Raycast(ray, forwardVector + rightVector, 1.25f, LayerMasks.Collidable);
-			var hasLeftRay = body.Raycast(ray, forwardVector - rightVector, 1.25f, LayerMasks.Collidable);
+			var rayOrigin = centerPosition;
+			var hasRightRay = body.Raycast(rayOrigin, forwardVector + rightVector, 1.25f, LayerMasks.Collidable);
+			var hasLeftRay = body.Raycast(rayOrigin, forwardVector - rightVector, 1.25f, LayerMasks.Collidable);
 
 			if (hasRightRay && hasLeftRay)
 				return ECompositeDirection.Front;
@@ -247,8 +247,8 @@ namespace CraftingDead
 			// The arrow aims at the player's transform even while a block is the target. Then it
 			// gets up to ±1.9° of random yaw and between -2° and 18° of pitch about the left axis.
 			var q = Quaternion.LookRotation(playerTransform.position - pos);
-			q *= Quaternion.Euler(CVector3.up*UnityEngine.Random.Range(-1.9f, 1.9f));
-			q *= Quaternion.Euler(CVector3.left*UnityEngine.Random.Range(-2f, 18f));
+			q *= Quaternion.Euler(CVector3.up*UnityEngine.Random.Range(CConfigNPC.MIN_HORIZONTAL_SHOOTING_OFFSET, CConfigNPC.MAX_HORIZONTAL_SHOOTING_OFFSET));
+			q *= Quaternion.Euler(CVector3.left*UnityEngine.Random.Range(CConfigNPC.MIN_VERTICAL_SHOOTING_OFFSET, CConfigNPC.MAX_VERTICAL_SHOOTING_OFFSET));
 
 			CSingleton<CInGameController>.Instance.handItemController.ShootArrow(transform, pos, q, default(Vector2));
 			audioHandle.PlaySound(EWeaponType.BowWithoutArrow);
@@ -287,7 +287,7 @@ namespace CraftingDead
 		{
 			ResetStuckState();
 			attackingTarget = null;
-			aiUpdateTimer = 0.25f;
+			aiUpdateTimer = AI_UPDATE_TIMER;
 			if (pChangeBehaviour)
 			{
 				// isDamagingBlock is still set from the last target here, so after breaking a
@@ -329,7 +329,7 @@ namespace CraftingDead
 		{
 			StopPathfinding(true);
 			ResetStuckState();
-			aiUpdateTimer = 0.25f;
+			aiUpdateTimer = AI_UPDATE_TIMER;
 			MakeRandomDecision(true);
 		}
 
@@ -373,7 +373,7 @@ namespace CraftingDead
 			}
 
 			// teraz sa vzdalime od objektu, ktory nas poskodil
-			if ((bool) pDamageInfo.source)
+			if (pDamageInfo.source)
 			{
 				// smer backnutia je opacny od smeru, z ktoreho sme poskodeny, a zhodny s uhlom otocenia postavy
 				Vector3 direction = (transform.position - pDamageInfo.source.attacker.position).normalized;
