@@ -8,11 +8,11 @@ namespace CraftingDead {
 			CWorld world = this.world;
 			float totalRareBlocksProbability = this.totalRareBlocksProbability;
 			int chunkPosY = pChunkPos.y, max = chunkPosY + CChunk.smallSize, maxTerrainGenerateRange1 = max - 1;
-			int y, z;
+			int y, firstFreeY;
 			bool isSurfaceChunk = pChunkPos.y == 0;
-			int MinHeight = 0;
+			int surfaceHeight = 0;
 			bool spawnedNpc = true;
-			float naturalBushChance = UnityEngine.Random.Range(0f, 0.016f);
+			float naturalBushChance = UnityEngine.Random.Range(CConfigTerrain.C_TREES_PROBABILITY_MIN, CConfigTerrain.C_TREES_PROBABILITY_MAX);
 			SPoiPosInfo poiPositions = SPoiPosInfo.empty;
 			int poiHeight = 0;
 			Rect poiRect = emptyRect;
@@ -34,7 +34,7 @@ namespace CraftingDead {
 			chunk.biomeType = EBiomeType.Tundra;
 			// A POI is tried in 5% of chunks. The anchor falls 2 to smallSize-3 blocks in from the
 			// chunk edge because the integer Range excludes its upper bound.
-			if(!generatedPoi && UnityEngine.Random.value <= 0.05f) {
+			if(!generatedPoi && UnityEngine.Random.value <= CConfigTerrain.CHANCE_TO_POI_CREATE) {
 				const int minRand = 2, maxRand = CChunk.smallSize - 2;
 				int poiPosX = pChunkPos.x + UnityEngine.Random.Range(minRand, maxRand);
 				int poiPosZ = pChunkPos.z + UnityEngine.Random.Range(minRand, maxRand);
@@ -60,15 +60,15 @@ namespace CraftingDead {
 					bool isPoiTerrain = generatedPoi && poiRect.Contains(new Vector2(posX, posZ));
 					// The surface is below this chunk, so nothing is placed, except under the POI.
 					if(y < chunkPosY && !isPoiTerrain) continue;
-					z = chunkPosY;
-					if(isPoiTerrain) MinHeight = poiHeight;
-					else MinHeight = System.Math.Min(y, maxTerrainGenerateRange1);
+					firstFreeY = chunkPosY;
+					if(isPoiTerrain) surfaceHeight = poiHeight;
+					else surfaceHeight = System.Math.Min(y, maxTerrainGenerateRange1);
 					if(isSurfaceChunk) {
 						world.CreateBlock(EBlockType.Rock2, posX, 0, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
 						// The ore band is only in the bottom chunk, 4 to 10 layers thick and
 						// capped at the surface.
-						int noiseHeight = (int)(Mathf.PerlinNoise(posX * 0.1f, posZ * 0.1f) * 6.0f) + 4;
-						noiseHeight = Mathf.Min(noiseHeight, MinHeight);
+						int noiseHeight = (int)(Mathf.PerlinNoise(posX * 0.1f, posZ * 0.1f) * CConfigTerrain.C_RARES_HEIGHT_DIFF) + CConfigTerrain.C_RARES_MIN_HEIGHT;
+						noiseHeight = Mathf.Min(noiseHeight, surfaceHeight);
 						for(int posY = 1; posY < noiseHeight; posY++) {
 							EBlockType block = EBlockType.Stones;
 							float random = UnityEngine.Random.value;
@@ -77,32 +77,32 @@ namespace CraftingDead {
 							}
 							world.CreateBlock(block, posX, posY, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
 						}
-						z = noiseHeight;
+						firstFreeY = noiseHeight;
 					}
-					if(z < max) {
-						for(int posY = z; posY < MinHeight; posY++) {
+					if(firstFreeY < max) {
+						for(int posY = firstFreeY; posY < surfaceHeight; posY++) {
 							world.CreateBlock(EBlockType.Rock, posX, posY, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
 						}
-						if(z <= MinHeight) {
+						if(firstFreeY <= surfaceHeight) {
 							// The surface is SnowGround when the block above is empty, otherwise
 							// Ground.
-							EBlockType type = y < max && world.GetBlock(new CPosition3(posX, MinHeight+1, posZ)) == null ? EBlockType.SnowGround : EBlockType.Ground;
-							world.CreateBlock(type, posX, MinHeight, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
+							EBlockType type = y < max && world.GetBlock(new CPosition3(posX, surfaceHeight+1, posZ)) == null ? EBlockType.SnowGround : EBlockType.Ground;
+							world.CreateBlock(type, posX, surfaceHeight, posZ, SDirectionInfo.defaultDirection, pSource, chunk);
 						}
 					}
 					// At most one decoration per column. Snow is tested before plants, so its
 					// 0.25% chance takes priority.
 					if(y < max && !isPoiTerrain) {
-						if(spawnedNpc && UnityEngine.Random.value < 0.00075f) {
-							if(npcManager.GenerateRandomNpcOnBlock(posX, MinHeight, posZ))
+						if(spawnedNpc && UnityEngine.Random.value < CConfigNPC.NPC_PROBABILITY_PER_BLOCK) {
+							if(npcManager.GenerateRandomNpcOnBlock(posX, surfaceHeight, posZ))
 								spawnedNpc = false;
 						}
 						else if(UnityEngine.Random.value < 0.0025f)
-							GenerateSnow(posX, MinHeight + 1, posZ);
-						else if(UnityEngine.Random.value < 0.06f)
-							GenerateRandomPlant(posX, MinHeight + 1, posZ);
+							GenerateSnow(posX, surfaceHeight + 1, posZ);
+						else if(UnityEngine.Random.value < CConfigTerrain.C_GRASS_PROBABILITY)
+							GenerateRandomPlant(posX, surfaceHeight + 1, posZ);
 						else if(!generatedPoi && UnityEngine.Random.value < naturalBushChance)
-							treeGenerator.GenerateRandomTree(posX, MinHeight + 1, posZ, EBiomeType.Tundra);
+							treeGenerator.GenerateRandomTree(posX, surfaceHeight + 1, posZ, EBiomeType.Tundra);
 					}
 				}
 			}
