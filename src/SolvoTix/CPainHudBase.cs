@@ -93,21 +93,19 @@ namespace SolvoTix
             {
 
                 lastInflictorTime = Time.time;
-                bool addInflictor = false;
+                bool inflictorFound = false;
 
                 foreach (var inflictor in inflictors)
                 {
                     if (inflictor.transform == pTarget)
                     {
                         inflictor.damageTime = Time.time;
-                        // Despite its name, addInflictor being true means the source already
-                        // exists and only its timer was refreshed.
-                        addInflictor = true;
+                        inflictorFound = true;
                     }
                 }
 
                 //pridej arrow
-                if (!addInflictor)
+                if (!inflictorFound)
                 {
                     // GetArrow can return null if the prefab has no Image, and later updates would
                     // then throw on that arrow.
@@ -127,13 +125,13 @@ namespace SolvoTix
             // Removal happens in reverse, because RemoveInflictor takes entries out of the list.
             for (int i = length - 1; i >= 0; i--)
             {
-                var infl = inflictors[i];
-                var arrow = infl.arrow;
+                var inflictor = inflictors[i];
+                var arrow = inflictor.arrow;
 
                 arrow.img.color = arrowColor;
 
                 //remove
-                RemoveInflictor(infl);
+                RemoveInflictor(inflictor);
             }           
 
             painImage.color = painColor;
@@ -196,14 +194,14 @@ namespace SolvoTix
                 float shakeScale = (arrowShakeDuration - (Time.time - lastInflictorTime)) / arrowShakeDuration;
                 shakeScale = Mathf.Lerp(0f, 1f, shakeScale);
 
-                var arrowCpy = inflictor.arrow;
+                var arrow = inflictor.arrow;
                 // The arrow is drawn at scale 2 right at a hit and eases to 1 over
                 // arrowShakeDuration.
-                arrowCpy.img.rectTransform.localScale = new Vector2(1 + shakeScale,1 + shakeScale);
+                arrow.img.rectTransform.localScale = new Vector2(1 + shakeScale,1 + shakeScale);
                 // The -45 offset aligns the prefab's sprite with the computed direction.
-                arrowCpy.rect.eulerAngles = new Vector3(0f, 0f, inflictor.arrow.angle.Value - 45);
+                arrow.rect.eulerAngles = new Vector3(0f, 0f, inflictor.arrow.angle.Value - 45);
 
-                arrowCpy.img.color = arrowColor;
+                arrow.img.color = arrowColor;
             }
         }
 
