@@ -66,9 +66,9 @@ namespace SolvoTix
         {
             get
             {
-                CAssetPathAttribute aa = Attribute.GetCustomAttribute(typeof(T), typeof(CAssetPathAttribute)) as CAssetPathAttribute;
-                // T must carry CAssetPathAttribute, otherwise aa is null and this line throws.
-                return aa.Path;
+                CAssetPathAttribute attribute = Attribute.GetCustomAttribute(typeof(T), typeof(CAssetPathAttribute)) as CAssetPathAttribute;
+                // T must carry CAssetPathAttribute, otherwise attribute is null and this line throws.
+                return attribute.Path;
             }
         }
 
