@@ -83,13 +83,13 @@ namespace SolvoTix {
         }
 
         //Nastavenie co sa deje vo Fade Loope
-        private IEnumerator Loop ( float pFadeSpeed, System.Action pAction, System.Action pActionChapterOne = null, bool pUseTimesSale = false ) {
+        private IEnumerator Loop ( float pFadeSpeed, System.Action pAction, System.Action pActionChapterOne = null, bool pUseTimeScale = false ) {
 
-            // The timer is fetched only for the scaled path. With pUseTimesSale, raw
+            // The timer is fetched only for the scaled path. With pUseTimeScale, raw
             // Time.deltaTime is used instead.
             CTimer timer = null;
 
-            if ( !pUseTimesSale ) {
+            if ( !pUseTimeScale ) {
                 timer = CTimer.Instance;
             }
 
@@ -98,7 +98,7 @@ namespace SolvoTix {
 
                 // The per-frame step is deltaTime / pFadeSpeed. At 0.4 and a 0.0167 s frame, alpha
                 // moves about 0.042, so a full sweep takes roughly 0.4 s.
-                float time = ( pUseTimesSale ? Time.deltaTime : timer.deltaTime ) / pFadeSpeed;
+                float time = ( pUseTimeScale ? Time.deltaTime : timer.deltaTime ) / pFadeSpeed;
 
                 //Rozdelenie switch-om typov Fade
 
