@@ -22,7 +22,7 @@ namespace SolvoTix
         /// <summary>
         /// True while waiting; cleared after firing so OnCountdownFinished runs once per countdown.
         /// </summary>
-        private bool countdownFinishedFlag = true;
+        private bool countdownRunning = true;
 
         protected void Awake()
         {
@@ -31,10 +31,10 @@ namespace SolvoTix
 
         protected void Update()
         {
-            if( countdownFinishedFlag && CountdownFinished() )
+            if( countdownRunning && CountdownFinished() )
             {
                 OnCountdownFinished();
-                countdownFinishedFlag = false;
+                countdownRunning = false;
             }
         }
 
@@ -56,7 +56,7 @@ namespace SolvoTix
             // The new deadline is written and then read back, so memory and storage agree.
             WriteTimestamp( key, UnbiasedTime.Instance.Now().AddSeconds( timeToCountdown ) );
             timerEndTimestamp = ReadTimestamp( key, UnbiasedTime.Instance.Now().AddSeconds( timeToCountdown ) );
-            countdownFinishedFlag = true;
+            countdownRunning = true;
         }
 
         public TimeSpan GetTimeRemaining()
