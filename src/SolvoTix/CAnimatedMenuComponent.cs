@@ -110,7 +110,7 @@ namespace SolvoTix
 			RectTransform animatedMenuHelperContainerRectTransform = animatedMenuHelperContainer.GetComponent<RectTransform>();
 			if( animatedMenuHelperContainerRectTransform == null )
 			{
-				animatedMenuHelperContainerRectTransform                = animatedMenuHelperContainer.AddComponent<RectTransform>() as RectTransform;
+				animatedMenuHelperContainerRectTransform                = animatedMenuHelperContainer.AddComponent<RectTransform>();
 			}
 
 			animatedMenuHelperContainerRectTransform.sizeDelta          = menuSize;

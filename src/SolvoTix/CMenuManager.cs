@@ -47,7 +47,7 @@ namespace SolvoTix
 				CDebug.LogWarning( pMenuName + " object is null !" );
 			}
 
-			AddMenu( pMenuName, new CMenuBase( pMenuGameObject, (CMenuBase)null, pModalWindow ) );
+			AddMenu( pMenuName, new CMenuBase( pMenuGameObject, null, pModalWindow ) );
 		}
 
 		public void AddMenu( CAddMenuComponent pComponent )

@@ -16,11 +16,11 @@ namespace SolvoTix
         class CEnumComparer : IEqualityComparer < int > 
         {
             public bool Equals ( int pX, int pY ) {
-                return System.Convert.ToInt32 ( pX ) == System.Convert.ToInt32 ( pY );
+                return pX == pY;
             }
 
             public int GetHashCode ( int pObj ) {
-                return System.Convert.ToInt32 ( pObj );
+                return pObj;
             }
         }
 

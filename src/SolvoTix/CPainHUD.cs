@@ -182,14 +182,14 @@ namespace SolvoTix
                     // angleOffset rotates the texture so that it points outward from the center,
                     // and a source that is the player itself gets an extra 90 degrees.
                     float angle = LookAtAngleHorizontal(death.playerGameObject.transform.position, death.playerGameObject.transform.forward, inflictors[i].transform.position) + arrows.angleOffset + ((inflictors[i].transform != death.playerGameObject.transform) ? 0 : 90);
-                    float arrowSize = (float)Screen.width * arrows.arrowScale;
+                    float arrowSize = Screen.width * arrows.arrowScale;
                     // shakeScale is 1 at the latest hit and falls to 0 over shakeDuration. Lerp
                     // clamps it, so old hits add nothing.
                     float shakeScale = (arrows.shakeDuration - (Time.time - lastInflictorTime)) / arrows.shakeDuration;
                     shakeScale = Mathf.Lerp(0f, 1f, shakeScale);
                     // At full shake the arrow grows by 1% of the screen width. For example, on a
                     // 1920 px screen it gets 19.2 px larger.
-                    arrowSize += (float)Screen.width / 100f * shakeScale;
+                    arrowSize += Screen.width / 100f * shakeScale;
                     Matrix4x4 matrix = GUI.matrix;
                     GUIUtility.RotateAroundPivot(angle, pivotPoint);
                     GUI.color = arrowColor;
