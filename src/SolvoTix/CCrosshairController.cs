@@ -18,7 +18,7 @@ namespace SolvoTix
 
         private float targetSize;
         private float currentSize;
-        private float min;
+        private float minSpread;
 
         [SerializeField]
         [Tooltip("Rychlost zmenšování")]
@@ -50,7 +50,7 @@ namespace SolvoTix
         {
             // targetSize decays toward the minimum spread first, and then currentSize chases it
             // faster. Impulses therefore ease in and settle back smoothly instead of jumping.
-            targetSize = Mathf.Lerp(targetSize, min, Time.deltaTime * decreseSpeed);
+            targetSize = Mathf.Lerp(targetSize, minSpread, Time.deltaTime * decreseSpeed);
             // Inside FixedUpdate, Time.deltaTime returns the fixed step, so the lerp rate does not
             // depend on frame rate.
             currentSize = Mathf.Lerp(currentSize, targetSize, Time.deltaTime * increaseSpeed);
@@ -130,7 +130,7 @@ namespace SolvoTix
 
         public void SetMinimumSpread(float pMin)
         {
-            this.min = pMin;
+            this.minSpread = pMin;
         }
 
         public CCrosshairBase[] GetCrosshairs()
