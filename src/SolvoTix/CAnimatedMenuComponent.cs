@@ -138,25 +138,25 @@ namespace SolvoTix
 
 		private void RemoveSubCanvas()
 		{
-			GameObject hideMenu     = canvasGameObject;
+			GameObject helperContainer = canvasGameObject;
 			// Reset before the early return so canvasGameObject points back to the real root even
 			// when no helper existed.
 			canvasGameObject        = customCanvasGameObject != null ? customCanvasGameObject : gameObject;
 
-			if( hideMenu == canvasGameObject )
+			if( helperContainer == canvasGameObject )
 			{
 				return;
 			}
 
-			int uiChildCount = hideMenu.transform.childCount;
+			int uiChildCount = helperContainer.transform.childCount;
 			for( int i = 0; i < uiChildCount; ++i )
 			{
-				hideMenu.transform.GetChild( 0 ).SetParent( canvasGameObject.transform, false );
+				helperContainer.transform.GetChild( 0 ).SetParent( canvasGameObject.transform, false );
 			}
 
 			// The helper is destroyed only after its children have been moved back, so menu
 			// content survives.
-			Destroy( hideMenu );
+			Destroy( helperContainer );
 		}
 
 		public void Init( CMenuManager pMenuManager )

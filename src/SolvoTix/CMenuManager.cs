@@ -117,15 +117,15 @@ namespace SolvoTix
 
 			CMenuBase showMenuComp          = menuDictionary[pNameMenu];
 
-			CMenuBase comp                  = pHideParentMenu
+			CMenuBase hideComp              = pHideParentMenu
 				? showMenuComp.parentMenu
 				: null;
 
 			// Counting happens before hide and show, because a non-animated menu calls
 			// OnMenuActionFinished immediately.
-			CountActiveAnimations( comp, showMenuComp, false );
+			CountActiveAnimations( hideComp, showMenuComp, false );
 
-			HideMenu( comp );
+			HideMenu( hideComp );
 			ShowMenu( showMenuComp );
 
 			if( showMenuComp.modalWindow )
