@@ -189,18 +189,18 @@ namespace SolvoTix
                 for ( var j = 0; j < particleType.GetLocalPoolSize; j ++ ) {
                     // Copies are parented to this object and start inactive until a tween shows
                     // them.
-                    GameObject tmpParticle = Instantiate ( particleType.GetSourceImageToPool.gameObject, gameObject.transform );
-                    tmpParticle.SetActive ( false );
+                    GameObject particleObject = Instantiate ( particleType.GetSourceImageToPool.gameObject, gameObject.transform );
+                    particleObject.SetActive ( false );
 
                     Particle newParticle = new Particle (
                             
-                        tmpParticle,
+                        particleObject,
                         particleType.GetFromPosition,
                         particleType.GetBeginningOffset,
                         particleType.GetToPosition,
                         particleType.GetDestinationOffset );
 
-                    tmpParticle = null;
+                    particleObject = null;
                     
                     listOfParticles.Add(newParticle);
 
@@ -213,41 +213,41 @@ namespace SolvoTix
 
         private void Straight(bool explosion) {
 
-            foreach ( var pt in listOfParticles )
+            foreach ( var particle in listOfParticles )
             {
                 // Cancelling the earlier tweens lets a repeated call restart the flight instead of
                 // stacking moves on the same object.
-                LeanTween.cancel ( pt.ObjectToPool );
-                pt.ParticleTransform.position = pt.FromPosition.position + pt.BeginningOffset;
+                LeanTween.cancel ( particle.ObjectToPool );
+                particle.ParticleTransform.position = particle.FromPosition.position + particle.BeginningOffset;
                 // The start point is kept so the completion callback can put the particle back.
-                Vector3 tmpPosition = pt.ParticleTransform.position;
+                Vector3 startPosition = particle.ParticleTransform.position;
 
                 if ( explosion ) {
-                    pt.ParticleTransform.localScale = new Vector3 (0.1f, 0.1f, 0.1f);
+                    particle.ParticleTransform.localScale = new Vector3 (0.1f, 0.1f, 0.1f);
                 } else {
-                    pt.ParticleTransform.localScale = new Vector3 (0.7f, 0.7f, 0.7f);
+                    particle.ParticleTransform.localScale = new Vector3 (0.7f, 0.7f, 0.7f);
                 }
 
-                pt.ObjectToPool.SetActive ( true );
+                particle.ObjectToPool.SetActive ( true );
 
                 // The duration is jittered by ±20% so particles arrive staggered, e.g. tweenTime 1
                 // gives 0.8 to 1.2 seconds.
-                float tmpTime = tweenTime + GetRandom(-(tweenTime/5), (tweenTime/5));
-                // The burst takes half the flight time. With tmpTime 1 the burst lasts 0.5 s and
+                float flightTime = tweenTime + GetRandom(-(tweenTime/5), (tweenTime/5));
+                // The burst takes half the flight time. With flightTime 1 the burst lasts 0.5 s and
                 // the flight starts after 0.6 s.
-                float delayExplosion = tmpTime / 2;
+                float delayExplosion = flightTime / 2;
                 
                 if ( explosion ) {
                 
                     // The particle grows from 0.1 to 0.7 while scattering up to 100 units on x and
                     // y.
-                    LeanTween.scale ( pt.ObjectToPool, new Vector3 ( 0.7f, 0.7f, 0.7f ), delayExplosion );
+                    LeanTween.scale ( particle.ObjectToPool, new Vector3 ( 0.7f, 0.7f, 0.7f ), delayExplosion );
                     LeanTween.move (
-                        pt.ObjectToPool, 
+                        particle.ObjectToPool, 
                         new Vector3 ( 
-                            pt.ParticleTransform.position.x + GetRandom ( -100f, 100f ),
-                            pt.ParticleTransform.position.y + GetRandom ( -100f, 100f ),
-                            pt.ParticleTransform.position.z ), 
+                            particle.ParticleTransform.position.x + GetRandom ( -100f, 100f ),
+                            particle.ParticleTransform.position.y + GetRandom ( -100f, 100f ),
+                            particle.ParticleTransform.position.z ), 
                         delayExplosion ).setEase ( LeanTweenType.easeInOutQuad );
                 }
                 else
@@ -258,15 +258,15 @@ namespace SolvoTix
             
                 // The 1.2 factor leaves a short pause after the burst before shrinking and moving
                 // begin.
-                LeanTween.scale ( pt.ObjectToPool, new Vector3 ( 0.1f, 0.1f, 0.1f ), tmpTime ).setDelay ( delayExplosion*1.2f ).setEase ( LeanTweenType.easeInCirc );
+                LeanTween.scale ( particle.ObjectToPool, new Vector3 ( 0.1f, 0.1f, 0.1f ), flightTime ).setDelay ( delayExplosion*1.2f ).setEase ( LeanTweenType.easeInCirc );
             
                 // The move lasts 10% longer than the shrink, e.g. 1.1 s against 1.0 s, so the
                 // particle is already at 0.1 scale when it lands.
-                LeanTween.move ( pt.ObjectToPool, pt.ToPosition.position + pt.DestinationOffset, tmpTime*1.1f ).setEase ( LeanTweenType.easeInOutQuad ).setDelay ( delayExplosion*1.2f ).setOnComplete ( () => {
+                LeanTween.move ( particle.ObjectToPool, particle.ToPosition.position + particle.DestinationOffset, flightTime*1.1f ).setEase ( LeanTweenType.easeInOutQuad ).setDelay ( delayExplosion*1.2f ).setOnComplete ( () => {
                     // The particle is hidden and reset so the next call can reuse it.
-                    pt.ObjectToPool.SetActive ( false );
-                    pt.ParticleTransform.position = tmpPosition;
-                    pt.ParticleTransform.rotation = Quaternion.identity;
+                    particle.ObjectToPool.SetActive ( false );
+                    particle.ParticleTransform.position = startPosition;
+                    particle.ParticleTransform.rotation = Quaternion.identity;
                 } );
 
             }
