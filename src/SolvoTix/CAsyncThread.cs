@@ -13,7 +13,7 @@ namespace SolvoTix
 		private readonly Queue<TaskInfo> asyncThreadQueue = new Queue<TaskInfo>();
 		private bool asyncThreadRunning;
 
-		private readonly WaitCallback ActionInvoker = (action) => 
+		private readonly WaitCallback actionInvoker = (action) => 
 		{
 			var method = action as Action;
 			method();
@@ -21,13 +21,13 @@ namespace SolvoTix
 
 		public Thread StartAsyncThread()
 		{
-			var thr = new Thread(ThreadUpdate)
+			var thread = new Thread(ThreadUpdate)
 			{
 				Name = "AsyncWorker"
 			};
 			asyncThreadRunning = true;
-			thr.Start();
-			return thr;
+			thread.Start();
+			return thread;
 		}
 
 		public void StopAsyncThread()
@@ -41,7 +41,7 @@ namespace SolvoTix
 
 		public void Enqueue(Action pAction)
 		{
-			Enqueue(ActionInvoker, pAction);
+			Enqueue(actionInvoker, pAction);
 		}
 
 		public void Enqueue(WaitCallback pTask, object pArgs = null)
