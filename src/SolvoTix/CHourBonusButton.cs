@@ -95,7 +95,7 @@ namespace SolvoTix
 			}
 		}
 
-		private void OnLanguageChanged( CTranslation pT )
+		private void OnLanguageChanged( CTranslation pTranslation )
 		{
 			finalText = CSingleton<CTranslation>.Instance.GetText( finalTextId );
 		}

@@ -85,7 +85,7 @@ namespace SolvoTix
         }
 
 
-        private DateTime ReadTimestamp( string pKey, DateTime defaultValue )
+        private DateTime ReadTimestamp( string pKey, DateTime pDefaultValue )
         {
             long ticks = Convert.ToInt64( CPlayerPrefsX.GetString( pKey, "0" ) );
 
@@ -93,15 +93,15 @@ namespace SolvoTix
             // full countdown.
             if( ticks == 0 )
             {
-                return defaultValue;
+                return pDefaultValue;
             }
 
             return DateTime.FromBinary( ticks );
         }
 
-        private void WriteTimestamp( string pKey, DateTime time )
+        private void WriteTimestamp( string pKey, DateTime pTime )
         {
-            CPlayerPrefsX.SetString( pKey, time.ToBinary().ToString() );
+            CPlayerPrefsX.SetString( pKey, pTime.ToBinary().ToString() );
         }
     }
 }
