@@ -171,11 +171,11 @@ namespace SolvoTix
                 // The direction points from the source to the camera, so the sign and arrow
                 // orientation follow that convention.
                 var direction = (currentCam.position - inflictor.transform.position).normalized;
-                var crossVec = Vector3.Cross(currentCam.forward, direction).y;
+                var crossY = Vector3.Cross(currentCam.forward, direction).y;
                 var angle = Vector3.Angle(currentCam.forward, direction);
                 // The angle is negated when the target is on one side, turning 0 to 180 degrees
                 // into a signed screen rotation.
-                if (Mathf.Sign(crossVec) > 0f)
+                if (Mathf.Sign(crossY) > 0f)
                 {
                     angle *= -1;
                 }
