@@ -34,10 +34,10 @@ namespace SolvoTix
                 pObj.SetActive ( true );
             }
 
-            Vector3 tmpPos = pObj.transform.position;
+            Vector3 cameraPosition = pObj.transform.position;
             // The camera sits 40 units above the object and looks straight down at it.
-            tmpPos += new Vector3 ( 0, 40, 0 );
-            activeCamera.transform.position = tmpPos; // snap the camera above the object
+            cameraPosition += new Vector3 ( 0, 40, 0 );
+            activeCamera.transform.position = cameraPosition; // snap the camera above the object
 
             activeCamera.transform.LookAt(pObj.transform.position);
             activeCamera.Render();

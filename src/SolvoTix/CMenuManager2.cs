@@ -51,13 +51,13 @@ namespace SolvoTix
         public void ShowMenu(int pMenuId, bool pModal = false, bool pAnimation = true)
         {
             // Throws KeyNotFoundException for an id that was never added.
-            CMenuIdBase tmpMenu = menuDatabase[pMenuId];
+            CMenuIdBase menuToShow = menuDatabase[pMenuId];
         
-            Debug.Log("Show menu "+pMenuId + "[PARENTMENU:"+tmpMenu.GetEnumParentId() + "]actual menu " + actualMenu );
+            Debug.Log("Show menu "+pMenuId + "[PARENTMENU:"+menuToShow.GetEnumParentId() + "]actual menu " + actualMenu );
         
             // The current menu stays open when the new one is its child or has parent id 0.
             // Otherwise it is closed first.
-            if ( actualMenu != null && (tmpMenu.GetEnumParentId ()  != actualMenu.GetEnumId ()  && tmpMenu.GetEnumParentId () != 0))
+            if ( actualMenu != null && (menuToShow.GetEnumParentId ()  != actualMenu.GetEnumId ()  && menuToShow.GetEnumParentId () != 0))
             {
                 CloseActualMenu();
             }
