@@ -98,13 +98,13 @@ namespace SolvoTix {
 
                 // The per-frame step is deltaTime / pFadeSpeed. At 0.4 and a 0.0167 s frame, alpha
                 // moves about 0.042, so a full sweep takes roughly 0.4 s.
-                float time = ( pUseTimeScale ? Time.deltaTime : timer.deltaTime ) / pFadeSpeed;
+                float step = ( pUseTimeScale ? Time.deltaTime : timer.deltaTime ) / pFadeSpeed;
 
                 //Rozdelenie switch-om typov Fade
 
                 switch ( fadeType ) {
                     case EFadeType.startScene:
-                        FadeToClear ( time );
+                        FadeToClear ( step );
                         // Snapping at 0.05 ends the fade instead of creeping through the last few
                         // frames.
                         if ( alpha <= 0.05f ) {
@@ -113,7 +113,7 @@ namespace SolvoTix {
                         }
                         break;
                     case EFadeType.endScene:
-                        FadeToBlack ( time );
+                        FadeToBlack ( step );
                         if ( alpha >= 0.95f ) {
                             alpha = 1f;
 
@@ -124,7 +124,7 @@ namespace SolvoTix {
                         // In phase 0 alpha goes to 0 and pActionChapterOne runs. In phase 1 alpha
                         // goes back to 1 and the fade completes.
                         if ( chapterProcess == 0 ) {
-                            FadeToClear ( time );
+                            FadeToClear ( step );
                             if ( alpha <= 0.05f ) {
                                 alpha = 0f;
                                 chapterProcess = 1;
@@ -133,7 +133,7 @@ namespace SolvoTix {
                                 }
                             }
                         } else if ( chapterProcess == 1 ) {
-                            FadeToBlack ( time );
+                            FadeToBlack ( step );
                             if ( alpha >= 0.95f ) {
                                 alpha = 1f;
                                 finalSceneCompleted = true;
