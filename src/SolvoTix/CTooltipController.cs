@@ -67,13 +67,13 @@ namespace SolvoTix
 			CAssert.AutoCheck(this, EObjectsToCheck.All, EPublicFieldsSettings.All);
 
 			// Both elements start fully transparent until the first tooltip fades them in.
-			var c = tooltipText.color;
-			c.a = 0f;
-			tooltipText.color = c;
+			var color = tooltipText.color;
+			color.a = 0f;
+			tooltipText.color = color;
 
-			c = tooltipBg.color;
-			c.a = 0f;
-			tooltipBg.color = c;
+			color = tooltipBg.color;
+			color.a = 0f;
+			tooltipBg.color = color;
 
 			isShowing = false;
 
