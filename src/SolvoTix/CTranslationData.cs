@@ -87,27 +87,27 @@ namespace SolvoTix
 					}
 					if (m.Success)
 					{
-						TranslationValue t;
-						t = new TranslationValue();
-						t.text = m.Groups["value"].Value;
+						TranslationValue entry;
+						entry = new TranslationValue();
+						entry.text = m.Groups["value"].Value;
 						// A literal \n in the file becomes a real line break.
-						t.text = t.text.Replace("\\n", "\n");
+						entry.text = entry.text.Replace("\\n", "\n");
 						// Text containing <new> is flagged, and GetText returns null for it, which
 						// sends lookups to the fallback table.
-						if (t.text.IndexOf("<new>") != -1)
-							t.flag |= TranslationFlags.isNew;
+						if (entry.text.IndexOf("<new>") != -1)
+							entry.flag |= TranslationFlags.isNew;
 
 						string mod = m.Groups["showModifier"].Value;
-						t.showModifier = new CTranslation.ShowModifier(CTranslation.TextShowModifier.none , 0);
+						entry.showModifier = new CTranslation.ShowModifier(CTranslation.TextShowModifier.none , 0);
 						if (!string.IsNullOrEmpty(mod))
 						{
 							string[] mParams = mod.Split(new []{ ';' });
 							if (mParams.Length >= 1)
 							{
-								int tmp = 0;
-								if(int.TryParse(mParams[0], out tmp))
+								int modifierId = 0;
+								if(int.TryParse(mParams[0], out modifierId))
 								{
-									t.showModifier.modifier = (CTranslation.TextShowModifier)tmp;
+									entry.showModifier.modifier = (CTranslation.TextShowModifier)modifierId;
 								}
 							}
 
@@ -115,16 +115,16 @@ namespace SolvoTix
 							// two parts; for example "2;40" gives scaleToWidth with value 40.
 							if (mParams.Length == 2)
 							{
-								int tmp = 0;
-								if (int.TryParse(mParams[1], out tmp))
+								int modifierValue = 0;
+								if (int.TryParse(mParams[1], out modifierValue))
 								{
-									t.showModifier.value = tmp;
+									entry.showModifier.value = modifierValue;
 								}
 							}
 						}
 
 						// A repeated key throws from Dictionary.Add and stops the parse.
-						data.Add(m.Groups["key"].Value, t);
+						data.Add(m.Groups["key"].Value, entry);
 					}
 					m = null;
 				}
