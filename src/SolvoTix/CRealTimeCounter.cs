@@ -22,7 +22,7 @@ namespace SolvoTix
         /// <summary>
         /// True while waiting; cleared after firing so OnCountdownFinished runs once per countdown.
         /// </summary>
-        private bool countdownFinishedFlag = true;
+        private bool countdownRunning = true;
 
         protected void Awake()
         {
@@ -31,10 +31,10 @@ namespace SolvoTix
 
         protected void Update()
         {
-            if( countdownFinishedFlag && CountdownFinished() )
+            if( countdownRunning && CountdownFinished() )
             {
                 OnCountdownFinished();
-                countdownFinishedFlag = false;
+                countdownRunning = false;
             }
         }
 
@@ -56,7 +56,7 @@ namespace SolvoTix
             // The new deadline is written and then read back, so memory and storage agree.
             WriteTimestamp( key, UnbiasedTime.Instance.Now().AddSeconds( timeToCountdown ) );
             timerEndTimestamp = ReadTimestamp( key, UnbiasedTime.Instance.Now().AddSeconds( timeToCountdown ) );
-            countdownFinishedFlag = true;
+            countdownRunning = true;
         }
 
         public TimeSpan GetTimeRemaining()
@@ -85,7 +85,7 @@ namespace SolvoTix
         }
 
 
-        private DateTime ReadTimestamp( string pKey, DateTime defaultValue )
+        private DateTime ReadTimestamp( string pKey, DateTime pDefaultValue )
         {
             long ticks = Convert.ToInt64( CPlayerPrefsX.GetString( pKey, "0" ) );
 
@@ -93,15 +93,15 @@ namespace SolvoTix
             // full countdown.
             if( ticks == 0 )
             {
-                return defaultValue;
+                return pDefaultValue;
             }
 
             return DateTime.FromBinary( ticks );
         }
 
-        private void WriteTimestamp( string pKey, DateTime time )
+        private void WriteTimestamp( string pKey, DateTime pTime )
         {
-            CPlayerPrefsX.SetString( pKey, time.ToBinary().ToString() );
+            CPlayerPrefsX.SetString( pKey, pTime.ToBinary().ToString() );
         }
     }
 }
