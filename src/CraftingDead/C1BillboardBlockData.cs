@@ -37,8 +37,8 @@ namespace CraftingDead
             {
                 // 0.0625 is 1/16, the cell size in the 16×16 atlas. For example, texPos (3, 5)
                 // gives a rect from (0.1875, 0.3125) with width and height 0.0625.
-                Vector2 coordinates = new Vector2(texPos.x * 0.0625f, texPos.y * 0.0625f);
-                return new Rect(coordinates, Vector2.one * 0.0625f);
+                Vector2 coordinates = new Vector2(texPos.x * CConfigBlocks.C_TILE_SIZE, texPos.y * CConfigBlocks.C_TILE_SIZE);
+                return new Rect(coordinates, Vector2.one * CConfigBlocks.C_TILE_SIZE);
             }
         }
 
@@ -46,8 +46,8 @@ namespace CraftingDead
         {
             get
             {
-                Vector2 coordinates = new Vector2(spritePos.x * 0.0625f, spritePos.y * 0.0625f);
-                return new Rect(coordinates, Vector2.one * 0.0625f);
+                Vector2 coordinates = new Vector2(spritePos.x * CConfigBlocks.C_TILE_SIZE, spritePos.y * CConfigBlocks.C_TILE_SIZE);
+                return new Rect(coordinates, Vector2.one * CConfigBlocks.C_TILE_SIZE);
             }
         }
 

@@ -42,8 +42,8 @@ namespace CraftingDead
         {
             get
             {
-                Vector2 coordinates = new Vector2(tex.x * 0.0625f, tex.y * 0.0625f);
-                return new Rect(coordinates, Vector2.one * 0.0625f);
+                Vector2 coordinates = new Vector2(tex.x * CConfigBlocks.C_TILE_SIZE, tex.y * CConfigBlocks.C_TILE_SIZE);
+                return new Rect(coordinates, Vector2.one * CConfigBlocks.C_TILE_SIZE);
             }
         }
 
@@ -51,8 +51,8 @@ namespace CraftingDead
         {
             get
             {
-                Vector2 coordinates = new Vector2(spritePos.x * 0.0625f, spritePos.y * 0.0625f);
-                return new Rect(coordinates, Vector2.one * 0.0625f);
+                Vector2 coordinates = new Vector2(spritePos.x * CConfigBlocks.C_TILE_SIZE, spritePos.y * CConfigBlocks.C_TILE_SIZE);
+                return new Rect(coordinates, Vector2.one * CConfigBlocks.C_TILE_SIZE);
             }
         }
 

@@ -45,8 +45,8 @@ namespace CraftingDead
         {
             get
             {
-                Vector2 coordinates = new Vector2(texPos.x * 0.0625f, texPos.y * 0.0625f);
-                return new Rect(coordinates, Vector2.one * 0.0625f);
+                Vector2 coordinates = new Vector2(texPos.x * CConfigBlocks.C_TILE_SIZE, texPos.y * CConfigBlocks.C_TILE_SIZE);
+                return new Rect(coordinates, Vector2.one * CConfigBlocks.C_TILE_SIZE);
             }
         }
 
@@ -54,8 +54,8 @@ namespace CraftingDead
         {
             get
             {
-                Vector2 coordinates = new Vector2(spritePos.x * 0.0625f, spritePos.y * 0.0625f);
-                return new Rect(coordinates, Vector2.one * 0.0625f);
+                Vector2 coordinates = new Vector2(spritePos.x * CConfigBlocks.C_TILE_SIZE, spritePos.y * CConfigBlocks.C_TILE_SIZE);
+                return new Rect(coordinates, Vector2.one * CConfigBlocks.C_TILE_SIZE);
             }
         }
 

@@ -45,10 +45,10 @@ namespace CraftingDead
             {
                 // The atlas is a 16 by 16 grid, so each tile is 1/16 = 0.0625 of the UV range. For
                 // example, tile (3, 5) starts at (0.1875, 0.3125).
-                Vector2 pos = new Vector2(texPos.x * 0.0625f, texPos.y * 0.0625f);
+                Vector2 pos = new Vector2(texPos.x * CConfigBlocks.C_TILE_SIZE, texPos.y * CConfigBlocks.C_TILE_SIZE);
                 // The rect always covers exactly one tile, so a position above 15 on either axis
                 // lands outside the 0..1 UV range.
-                return new Rect(pos, Vector2.one * 0.0625f);
+                return new Rect(pos, Vector2.one * CConfigBlocks.C_TILE_SIZE);
             }
         }
 
@@ -60,8 +60,8 @@ namespace CraftingDead
             get
             {
                 // Uses the same 1/16 tile scale as texRect, but reads the sprite cell instead.
-                Vector2 pos = new Vector2(spritePos.x * 0.0625f, spritePos.y * 0.0625f);
-                return new Rect(pos, Vector2.one * 0.0625f);
+                Vector2 pos = new Vector2(spritePos.x * CConfigBlocks.C_TILE_SIZE, spritePos.y * CConfigBlocks.C_TILE_SIZE);
+                return new Rect(pos, Vector2.one * CConfigBlocks.C_TILE_SIZE);
             }
         }
 

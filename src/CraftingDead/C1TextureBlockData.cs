@@ -45,8 +45,8 @@ namespace CraftingDead
             {
                 // One tile in the 16 by 16 atlas is 0.0625 UV units. For example, tile (2, 0)
                 // starts at u = 0.125.
-                Vector2 pos = new Vector2(texPos.x * 0.0625f, texPos.y * 0.0625f);
-                return new Rect(pos, Vector2.one * 0.0625f);
+                Vector2 pos = new Vector2(texPos.x * CConfigBlocks.C_TILE_SIZE, texPos.y * CConfigBlocks.C_TILE_SIZE);
+                return new Rect(pos, Vector2.one * CConfigBlocks.C_TILE_SIZE);
             }
         }
 
@@ -57,8 +57,8 @@ namespace CraftingDead
         {
             get
             {
-                Vector2 pos = new Vector2(spritePos.x * 0.0625f, spritePos.y * 0.0625f);
-                return new Rect(pos, Vector2.one * 0.0625f);
+                Vector2 pos = new Vector2(spritePos.x * CConfigBlocks.C_TILE_SIZE, spritePos.y * CConfigBlocks.C_TILE_SIZE);
+                return new Rect(pos, Vector2.one * CConfigBlocks.C_TILE_SIZE);
             }
         }
 

@@ -49,8 +49,8 @@ namespace CraftingDead
             get
             {
                 // The preview uses the side tile, since that is what most faces show.
-                Vector2 pos = new Vector2(sideTex.x * 0.0625f, sideTex.y * 0.0625f);
-                return new Rect(pos, Vector2.one * 0.0625f);
+                Vector2 pos = new Vector2(sideTex.x * CConfigBlocks.C_TILE_SIZE, sideTex.y * CConfigBlocks.C_TILE_SIZE);
+                return new Rect(pos, Vector2.one * CConfigBlocks.C_TILE_SIZE);
             }
         }
 
@@ -61,8 +61,8 @@ namespace CraftingDead
         {
             get
             {
-                Vector2 pos = new Vector2(spritePos.x * 0.0625f, spritePos.y * 0.0625f);
-                return new Rect(pos, Vector2.one * 0.0625f);
+                Vector2 pos = new Vector2(spritePos.x * CConfigBlocks.C_TILE_SIZE, spritePos.y * CConfigBlocks.C_TILE_SIZE);
+                return new Rect(pos, Vector2.one * CConfigBlocks.C_TILE_SIZE);
             }
         }
 

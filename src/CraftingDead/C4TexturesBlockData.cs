@@ -55,8 +55,8 @@ namespace CraftingDead
             get
             {
                 // The preview rect uses the front tile.
-                Vector2 pos = new Vector2(frontTex.x * 0.0625f, frontTex.y * 0.0625f);
-                return new Rect(pos, Vector2.one * 0.0625f);
+                Vector2 pos = new Vector2(frontTex.x * CConfigBlocks.C_TILE_SIZE, frontTex.y * CConfigBlocks.C_TILE_SIZE);
+                return new Rect(pos, Vector2.one * CConfigBlocks.C_TILE_SIZE);
             }
         }
 
@@ -67,8 +67,8 @@ namespace CraftingDead
         {
             get
             {
-                Vector2 pos = new Vector2(spritePos.x * 0.0625f, spritePos.y * 0.0625f);
-                return new Rect(pos, Vector2.one * 0.0625f);
+                Vector2 pos = new Vector2(spritePos.x * CConfigBlocks.C_TILE_SIZE, spritePos.y * CConfigBlocks.C_TILE_SIZE);
+                return new Rect(pos, Vector2.one * CConfigBlocks.C_TILE_SIZE);
             }
         }
 
