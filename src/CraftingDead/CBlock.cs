@@ -529,40 +529,40 @@ namespace CraftingDead
             pos.y += this.y;
             pos.z += this.z;
 
-            if (pos.x >= 0 && pos.x < 10 &&
-                pos.y >= 0 && pos.y < 10 &&
-                pos.z >= 0 && pos.z < 10)
+            if (pos.x >= 0 && pos.x < CChunk.smallSize &&
+                pos.y >= 0 && pos.y < CChunk.smallSize &&
+                pos.z >= 0 && pos.z < CChunk.smallSize)
             {
                 return chunk.GetBlock(pos, false);
             }
-            else if (pos.x == 10 && pChunkNeighbours.right)
+            else if (pos.x == CChunk.smallSize && pChunkNeighbours.right)
             {
                 pos.x = 0;
                 return pChunkNeighbours.right.GetBlock(pos);
             }
             else if (pos.x == -1 && pChunkNeighbours.left)
             {
-                pos.x = 9;
+                pos.x = CChunk.smallSize - 1;
                 return pChunkNeighbours.left.GetBlock(pos);
             }
-            else if (pos.y == 10 && pChunkNeighbours.up)
+            else if (pos.y == CChunk.smallSize && pChunkNeighbours.up)
             {
                 pos.y = 0;
                 return pChunkNeighbours.up.GetBlock(pos);
             }
             else if (pos.y == -1 && pChunkNeighbours.down)
             {
-                pos.y = 9;
+                pos.y = CChunk.smallSize - 1;
                 return pChunkNeighbours.down.GetBlock(pos);
             }
-            else if (pos.z == 10 && pChunkNeighbours.forward)
+            else if (pos.z == CChunk.smallSize && pChunkNeighbours.forward)
             {
                 pos.z = 0;
                 return pChunkNeighbours.forward.GetBlock(pos);
             }
             else if (pos.z == -1 && pChunkNeighbours.back)
             {
-                pos.z = 9;
+                pos.z = CChunk.smallSize - 1;
                 return pChunkNeighbours.back.GetBlock(pos);
             }
             return null;

@@ -59,7 +59,7 @@ namespace CraftingDead
 	public class CSerializedChunk : JsonSerializableBase
 	{
 		private const int BLOCK_SIZE = 15;
-		private const int BLOCK_COUNT = 10;
+		private const int BLOCK_COUNT = CChunk.smallSize;
 		/// <summary>
 		/// 10 x 10 x 10 = 1000 cells, so the binary buffer is 15 * 1000 + 1 = 15001 bytes.
 		/// </summary>

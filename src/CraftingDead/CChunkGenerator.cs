@@ -117,7 +117,7 @@ namespace CraftingDead {
 			CPosition3 pChunkPos = new CPosition3(pChunkPosX, 0, pChunkPosZ);
 			for(int pChunkPosY = world.MaxWorldSizeChunks.y; pChunkPosY >= 0; pChunkPosY--) {
 				if(pChunksMap.GetBit(pChunkPosY)) {
-					pChunkPos.y = pChunkPosY * 10;
+					pChunkPos.y = pChunkPosY * CChunk.smallSize;
 					world.AddPositionToGenerateQueue(pChunkPos, ESource.DiskLoader);
 				}
 			}

@@ -1,4 +1,3 @@
-using System;
 using SolvoTix;
 using System.Collections.Generic;
 using UnityEngine;
@@ -68,7 +67,7 @@ namespace CraftingDead
             // Chunk positions step by 10 blocks, so visibility 3 keeps chunks up to (3+1)*10 = 40
             // blocks away. The one extra ring of slack means chunks just past the edge are not
             // dropped and rebuilt when the player steps back and forth across a boundary.
-            lastVisibleChunkPos = (pChunksVisibility + 1) * 10;
+            lastVisibleChunkPos = (pChunksVisibility + 1) * CChunk.smallSize;
             chunksVisibilityChanged = true;
             // The ring offsets are in chunk units around the origin. CreateNewChunks scales each
             // one by 10 and adds the player's chunk position.
@@ -164,8 +163,8 @@ namespace CraftingDead
 
                     chunksToRemove.Add(chunk);
                     // The processed-column key uses chunk indices, so block position 30 maps to 3.
-                    removeLoadedChunks.x = chunkPosition.x / 10;
-                    removeLoadedChunks.y = (Int32)(chunkPosition.z / 10);
+                    removeLoadedChunks.x = chunkPosition.x / CChunk.smallSize;
+                    removeLoadedChunks.y = chunkPosition.z / CChunk.smallSize;
 
                     world.currentProcessedChunks2D.Remove(removeLoadedChunks);
                 }
@@ -218,8 +217,8 @@ namespace CraftingDead
             for(int j = 1, jMax = nearPositions.Length; j < jMax; j++)
             {
                 CPosition2 tuple = nearPositions[j];
-                tuple.x = tuple.x * 10 + chunkPosition.x;
-                tuple.y = tuple.y * 10 + chunkPosition.z;
+                tuple.x = tuple.x * CChunk.smallSize + chunkPosition.x;
+                tuple.y = tuple.y * CChunk.smallSize + chunkPosition.z;
 
                 // The generator is chosen from the player's chunk position, not the target column,
                 // so every column in one pass uses the same biome generator.
