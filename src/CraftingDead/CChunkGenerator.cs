@@ -42,10 +42,10 @@ namespace CraftingDead {
 			}
 			CBitField64 loadStateChunksMap = 0;
 
-			bool wasChunkAlreadyWasChecked = world.allProcessedChunks2D.TryGetValue(chunkPosition2D, out loadStateChunksMap);
+			bool wasChunkAlreadyChecked = world.allProcessedChunks2D.TryGetValue(chunkPosition2D, out loadStateChunksMap);
 			// A non-zero bit map means the column was saved earlier, so it is loaded from storage
 			// rather than generated.
-			if(wasChunkAlreadyWasChecked && (ulong)loadStateChunksMap > 0) {
+			if(wasChunkAlreadyChecked && (ulong)loadStateChunksMap > 0) {
 				switch(pSource) {
 					case ESource.InitWorldGenerator:
 					case ESource.InitDiskLoader:
@@ -67,25 +67,25 @@ namespace CraftingDead {
 				// down to y 0, so no chunk containing ground is skipped.
 				int posY = GetMax(x, z);
 				posY = CWorld.GetClosestChunkCoord(posY);
-				CPosition3 pChunkPos = new CPosition3(x, posY, z);
+				CPosition3 chunkPos = new CPosition3(x, posY, z);
 
 				// Projdu vsechny chunky v y-ovem smeru a vygenerujeme vsechny nenalezene
-				while(pChunkPos.y >= 0) {
+				while(chunkPos.y >= 0) {
 					// Init and respawn sources build the chunk immediately. Other sources are
 					// queued.
 					switch(pSource) {
 						case ESource.InitWorldGenerator:
 						case ESource.InitDiskLoader:
 						case ESource.RespawnLoader: {
-							CreateChunkContent(pChunkPos, pSource);
+							CreateChunkContent(chunkPos, pSource);
 							break;
 						}
 						default: {
-							world.AddPositionToGenerateQueue(pChunkPos, ESource.WorldGenerator);
+							world.AddPositionToGenerateQueue(chunkPos, ESource.WorldGenerator);
 							break;
 						}
 					}
-					pChunkPos.y -= CChunk.smallSize; // Jdu o jedno patro dolu
+					chunkPos.y -= CChunk.smallSize; // Jdu o jedno patro dolu
 				}
 			}
 		}
@@ -102,10 +102,10 @@ namespace CraftingDead {
 		private void LoadVerticalChunksOld(int pChunkPosX, int pChunkPosZ) {
 			const int smallSize = CChunk.smallSize;
 			int max = world.MaxWorldSizeBlocks.y;
-			CPosition3 pChunkPos = new CPosition3(pChunkPosX, 0, pChunkPosZ);
-			while(pChunkPos.y < max) {
-				world.AddPositionToGenerateQueue(pChunkPos, ESource.DiskLoader);
-				pChunkPos.y += smallSize;
+			CPosition3 chunkPos = new CPosition3(pChunkPosX, 0, pChunkPosZ);
+			while(chunkPos.y < max) {
+				world.AddPositionToGenerateQueue(chunkPos, ESource.DiskLoader);
+				chunkPos.y += smallSize;
 			}
 		}
 
@@ -114,11 +114,11 @@ namespace CraftingDead {
 		/// map.
 		/// </summary>
 		private void LoadVerticalChunksNew(int pChunkPosX, int pChunkPosZ, CBitField64 pChunksMap) {
-			CPosition3 pChunkPos = new CPosition3(pChunkPosX, 0, pChunkPosZ);
-			for(int pChunkPosY = world.MaxWorldSizeChunks.y; pChunkPosY >= 0; pChunkPosY--) {
-				if(pChunksMap.GetBit(pChunkPosY)) {
-					pChunkPos.y = pChunkPosY * CChunk.smallSize;
-					world.AddPositionToGenerateQueue(pChunkPos, ESource.DiskLoader);
+			CPosition3 chunkPos = new CPosition3(pChunkPosX, 0, pChunkPosZ);
+			for(int chunkPosY = world.MaxWorldSizeChunks.y; chunkPosY >= 0; chunkPosY--) {
+				if(pChunksMap.GetBit(chunkPosY)) {
+					chunkPos.y = chunkPosY * CChunk.smallSize;
+					world.AddPositionToGenerateQueue(chunkPos, ESource.DiskLoader);
 				}
 			}
 		}
