@@ -141,7 +141,7 @@ namespace CraftingDead
 
         private void RemoveOldChunks(CPosition3 pChunkPosition)
         {
-            CPosition2 removeLoadedChunks = CPosition2.zero;
+            CPosition2 removedColumn = CPosition2.zero;
 
             // Chunks are gathered into chunksToRemove instead of being recycled here, because
             // RecycleChunk removes them from currentChunks and changing the dictionary would break
@@ -163,10 +163,10 @@ namespace CraftingDead
 
                     chunksToRemove.Add(chunk);
                     // The processed-column key uses chunk indices, so block position 30 maps to 3.
-                    removeLoadedChunks.x = chunkPosition.x / CChunk.smallSize;
-                    removeLoadedChunks.y = chunkPosition.z / CChunk.smallSize;
+                    removedColumn.x = chunkPosition.x / CChunk.smallSize;
+                    removedColumn.y = chunkPosition.z / CChunk.smallSize;
 
-                    world.currentProcessedChunks2D.Remove(removeLoadedChunks);
+                    world.currentProcessedChunks2D.Remove(removedColumn);
                 }
             }
 
@@ -216,14 +216,14 @@ namespace CraftingDead
             // the centre column and that it is already present.
             for(int j = 1, jMax = nearPositions.Length; j < jMax; j++)
             {
-                CPosition2 tuple = nearPositions[j];
-                tuple.x = tuple.x * CChunk.smallSize + chunkPosition.x;
-                tuple.y = tuple.y * CChunk.smallSize + chunkPosition.z;
+                CPosition2 columnPosition = nearPositions[j];
+                columnPosition.x = columnPosition.x * CChunk.smallSize + chunkPosition.x;
+                columnPosition.y = columnPosition.y * CChunk.smallSize + chunkPosition.z;
 
                 // The generator is chosen from the player's chunk position, not the target column,
                 // so every column in one pass uses the same biome generator.
                 ActualChunkGenerator = biomeController.GetRandomGenerator(chunkPosition);
-                ActualChunkGenerator.GenerateVerticalChunks(tuple.x, tuple.y, ESource.ChunkRecycler);
+                ActualChunkGenerator.GenerateVerticalChunks(columnPosition.x, columnPosition.y, ESource.ChunkRecycler);
             }
         }
     }
