@@ -124,9 +124,9 @@ namespace CraftingDead
 
 				// A length of 15n + 1 means a trailing flag byte after n blocks; for example 46
 				// bytes holds 3 blocks and a flag.
-				bool isMp = chunkData.Length % BLOCK_SIZE == 1;
+				bool hasProcessedFlag = chunkData.Length % BLOCK_SIZE == 1;
 
-				int blocksCount = isMp 
+				int blocksCount = hasProcessedFlag 
 					? (chunkData.Length - 1) / BLOCK_SIZE 
 					: chunkData.Length / BLOCK_SIZE;
 				var save = new CSerializedChunk
@@ -159,7 +159,7 @@ namespace CraftingDead
 					byteCount += BLOCK_SIZE;
 				}
 
-				if (isMp)
+				if (hasProcessedFlag)
 				{
 					save.p = chunkData[byteCount] == 1;
 				}
@@ -194,14 +194,14 @@ namespace CraftingDead
 			int byteCounter = 0;
 			using (var writer = new BinaryWriter(new FileStream(pFilePath, FileMode.Create)))
 			{
-				var loop = CPosition3.zero;
-				for(loop.x = 0; loop.x < BLOCK_COUNT; loop.x++)
+				var cell = CPosition3.zero;
+				for(cell.x = 0; cell.x < BLOCK_COUNT; cell.x++)
 				{
-					for(loop.y = 0; loop.y < BLOCK_COUNT; loop.y++)
+					for(cell.y = 0; cell.y < BLOCK_COUNT; cell.y++)
 					{
-						for(loop.z = 0; loop.z < BLOCK_COUNT; loop.z++)
+						for(cell.z = 0; cell.z < BLOCK_COUNT; cell.z++)
 						{
-							CBlock block = blocks[loop.x][loop.y][loop.z];
+							CBlock block = blocks[cell.x][cell.y][cell.z];
 							if(block.type == EBlockType.None)
 							{
 								continue;
@@ -254,21 +254,21 @@ namespace CraftingDead
 			// A chunk with no current blocks saves empty lists without scanning the grid.
 			if(chunk.currentBlocks.Count > 0)
 			{
-				var loop = CPosition3.zero;
-				for(loop.x = 0; loop.x < BLOCK_COUNT; loop.x++)
+				var cell = CPosition3.zero;
+				for(cell.x = 0; cell.x < BLOCK_COUNT; cell.x++)
 				{
-					for(loop.y = 0; loop.y < BLOCK_COUNT; loop.y++)
+					for(cell.y = 0; cell.y < BLOCK_COUNT; cell.y++)
 					{
-						for(loop.z = 0; loop.z < BLOCK_COUNT; loop.z++)
+						for(cell.z = 0; cell.z < BLOCK_COUNT; cell.z++)
 						{
-							CBlock block = blocks[loop.x][loop.y][loop.z];
+							CBlock block = blocks[cell.x][cell.y][cell.z];
 							if(block.type == EBlockType.None)
 							{
 								continue;
 							}
 							// Stores the cell index inside the chunk, unlike the binary form,
 							// which stores the block's own coordinates.
-							k.Add(loop);
+							k.Add(cell);
 							v.Add(block.blockInfo);
 						}
 					}
