@@ -236,11 +236,11 @@ namespace CraftingDead
         /// </summary>
         public void SetBlock(CBlockDataBase pBlockData, SDirectionInfo pDirections, ESource pSource, short pHealth = 0)
         {
-            var windowDirection = 0;
+            var fenceDirection = 0;
             if (pBlockData.type == EBlockType.FenceWood)
             {
                 // index fence image
-                windowDirection = CInGameController.Instance.world.ComputeFenceDirection(globalPosition, ref pDirections, false);
+                fenceDirection = CInGameController.Instance.world.ComputeFenceDirection(globalPosition, ref pDirections, false);
             }
 
             directions = pDirections;
@@ -258,7 +258,7 @@ namespace CraftingDead
                     break;
                 case EBlockType.FenceWood:
                     // fix direction
-                    SetFenceDirection(windowDirection);
+                    SetFenceDirection(fenceDirection);
                     break;
             }
 
@@ -775,7 +775,7 @@ namespace CraftingDead
 
             for (int i = 0; i < verticeListLen; i++)
             {
-                var vertices = verticeList[i];
+                var vertex = verticeList[i];
                 switch (type)
                 {
                     case EBlockType.Torch: // rotate torch
@@ -784,19 +784,19 @@ namespace CraftingDead
                             case ERotation.R45:
                                 // A shift of 0.25 matches the 45 degree tilt chosen in
                                 // SetTorchDirection, so the torch leans onto the wall next to it.
-                                vertices.x += 0.25f;
+                                vertex.x += 0.25f;
                                 break;
                             case ERotation.R315:
-                                vertices.x -= 0.25f;
+                                vertex.x -= 0.25f;
                                 break;
                         }
                         switch (this.directions.blockRotationX)
                         {
                             case ERotation.R45:
-                                vertices.z -= 0.25f;
+                                vertex.z -= 0.25f;
                                 break;
                             case ERotation.R315:
-                                vertices.z += 0.25f;
+                                vertex.z += 0.25f;
                                 break;
                         }
                         break;
@@ -813,12 +813,12 @@ namespace CraftingDead
                             {
                                 case EDirection.Front:
                                 case EDirection.Left:
-                                    vertices = CUtility.RotateVectorAroundPivot(verticeList[i], door.pivot,
+                                    vertex = CUtility.RotateVectorAroundPivot(verticeList[i], door.pivot,
                                         CUtility.Rotate(CUtility.rotateYPlus90, this.directions));
                                     break;
                                 case EDirection.Back:
                                 case EDirection.Right:
-                                    vertices = CUtility.RotateVectorAroundPivot(verticeList[i], door.pivot,
+                                    vertex = CUtility.RotateVectorAroundPivot(verticeList[i], door.pivot,
                                         CUtility.Rotate(-CUtility.rotateYPlus90, this.directions));
                                     break;
                             }
@@ -827,15 +827,15 @@ namespace CraftingDead
                 }
                 // The order matters: door swing, then texture-facing turn, then block rotation,
                 // then cell offset.
-                vertices = CUtility.RotateVector(vertices, rotation);
-                vertices = CUtility.Rotate(vertices, this.directions);
-                vertices.x += ownOffset.x;
-                vertices.y += ownOffset.y;
-                vertices.z += ownOffset.z;
-                pMeshData.vertices.Add(vertices);
+                vertex = CUtility.RotateVector(vertex, rotation);
+                vertex = CUtility.Rotate(vertex, this.directions);
+                vertex.x += ownOffset.x;
+                vertex.y += ownOffset.y;
+                vertex.z += ownOffset.z;
+                pMeshData.vertices.Add(vertex);
                 if (pHasMeshCollider)
                 {
-                    pMeshData.colVertices.Add(vertices);
+                    pMeshData.colVertices.Add(vertex);
                 }
             }
 
