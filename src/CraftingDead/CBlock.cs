@@ -516,8 +516,7 @@ namespace CraftingDead
                     // The usual unrotated case skips building a quaternion.
                     if ((int)this.directions.blockRotationX == 0 && (int)this.directions.blockRotationZ == 0)
                     {
-                        var neighbourPosition = new CPosition3(offsetX, offsetY, offsetZ);
-                        pos = neighbourPosition;
+                        pos = new CPosition3(offsetX, offsetY, offsetZ);
                     }
                     else
                     {
