@@ -1279,7 +1279,7 @@ namespace CraftingDead {
         /// Every type that is not one of the listed tools falls to the default and reports Stone,
         /// so Stone does not prove the type is a weapon.
         /// </summary>
-        public static EWeaponMaterial GetWeaponType(EBlockType pWeapon) {
+        public static EWeaponMaterial GetWeaponMaterial(EBlockType pWeapon) {
             switch (pWeapon) {
                 case EBlockType.StoneBow:
                 case EBlockType.StoneHammer:

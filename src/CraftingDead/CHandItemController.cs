@@ -244,7 +244,7 @@ namespace CraftingDead
 				return false;
 			}
 
-			EBlockType arrow = CConfigWeapons.GetArrowType(CConfigBlocks.GetWeaponType(handedWeapon));
+			EBlockType arrow = CConfigWeapons.GetArrowType(CConfigBlocks.GetWeaponMaterial(handedWeapon));
 			Transform cameraTransform = camera.transform;
 			return LaunchArrow(inGameController.playerTransform, inGameController.playerManager,
 				cameraTransform.position + cameraTransform.forward * 0.5f, cameraTransform.rotation, pOffsetUV, CConfigWeapons.GetWeaponInfo(arrow));

@@ -812,7 +812,7 @@ namespace CraftingDead
         /// </summary>
         public bool TryShoot()
         {
-            EBlockType arrow = CConfigWeapons.GetArrowType(CConfigBlocks.GetWeaponType(handWeapon.GetHandedWeapon()));
+            EBlockType arrow = CConfigWeapons.GetArrowType(CConfigBlocks.GetWeaponMaterial(handWeapon.GetHandedWeapon()));
             if (playerManager.GetAmountItem(arrow) > 0)
             {
                 playerManager.RemoveItem(arrow, 1);
@@ -832,7 +832,7 @@ namespace CraftingDead
         {
             if (!handWeapon.Shoot(pOffsetUV))
             {
-                inGameController.playerManager.AddItem(CConfigWeapons.GetArrowType(CConfigBlocks.GetWeaponType(handWeapon.GetHandedWeapon())), 1, false);
+                inGameController.playerManager.AddItem(CConfigWeapons.GetArrowType(CConfigBlocks.GetWeaponMaterial(handWeapon.GetHandedWeapon())), 1, false);
             }
         }
 

@@ -47,7 +47,7 @@ namespace CraftingDead
 		public void SwitchType(EBlockType pWeaponType)
 		{
 			
-			var type = CConfigBlocks.GetWeaponType(pWeaponType);
+			var type = CConfigBlocks.GetWeaponMaterial(pWeaponType);
 			// On a failed lookup newId stays 0, the first weapon.
 			indexTable.TryGetValue(type, out var newId);
 			
