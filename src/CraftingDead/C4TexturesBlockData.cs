@@ -24,17 +24,17 @@ namespace CraftingDead
         /// Constructor
         /// </summary>
         /// <param name="pUpTex">Up texture position</param>
-        /// <param name="pDownText">Down texture position</param>
+        /// <param name="pDownTex">Down texture position</param>
         /// <param name="pFrontTex">Front texture position</param>
         /// <param name="pSideTex">Side texture position</param>
         /// <param name="pSpritePos">Sprite texture position</param>
         /// <param name="pBlockInfo">Block info</param>
-        public C4TexturesBlockData(CPosition2 pUpTex, CPosition2 pDownText, CPosition2 pFrontTex, CPosition2 pSideTex, CPosition2 pSpritePos, SBlockInfo pBlockInfo)
+        public C4TexturesBlockData(CPosition2 pUpTex, CPosition2 pDownTex, CPosition2 pFrontTex, CPosition2 pSideTex, CPosition2 pSpritePos, SBlockInfo pBlockInfo)
         {
             // Arguments are up, down, front, side. Because all are CPosition2, a wrong order is
             // not caught when compiling.
             upTex = pUpTex;
-            downTex = pDownText;
+            downTex = pDownTex;
             frontTex = pFrontTex;
             sideTex = pSideTex;
             spritePos = pSpritePos;

@@ -23,22 +23,22 @@ namespace CraftingDead
         /// Constructor
         /// </summary>
         /// <param name="pUpTex">Up texture position</param>
-        /// <param name="pDownText">Down texture position</param>
+        /// <param name="pDownTex">Down texture position</param>
         /// <param name="pFrontTex">Front texture position</param>
         /// <param name="pBackTex">Back texture position</param>
-        /// <param name="pLeftText">Left texture position</param>
+        /// <param name="pLeftTex">Left texture position</param>
         /// <param name="pRightTex">Right texture position</param>
         /// <param name="pSpriteTex">Sprite texture position</param>
         /// <param name="pBlockInfo">Block info</param>
-        public C6TexturesBlockData(CPosition2 pUpTex, CPosition2 pDownText, CPosition2 pFrontTex, CPosition2 pBackTex, CPosition2 pLeftText, CPosition2 pRightTex, CPosition2 pSpriteTex, SBlockInfo pBlockInfo)
+        public C6TexturesBlockData(CPosition2 pUpTex, CPosition2 pDownTex, CPosition2 pFrontTex, CPosition2 pBackTex, CPosition2 pLeftTex, CPosition2 pRightTex, CPosition2 pSpriteTex, SBlockInfo pBlockInfo)
         {
             // The constructor takes left before right, while the fields list right before left.
             // Keep this mapping if the parameters are reordered.
             upTex = pUpTex;
-            downTex = pDownText;
+            downTex = pDownTex;
             frontTex = pFrontTex;
             backTex = pBackTex;
-            leftTex = pLeftText;
+            leftTex = pLeftTex;
             rightTex = pRightTex;
             spritePos = pSpriteTex;
             maxHealth = pBlockInfo.maxHealth;
