@@ -242,7 +242,7 @@ namespace CraftingDead
 
     private void LoadItemPrefab(EBlockType pItemType)
     {
-      GameObject item = GameObject.Instantiate(armorItemPrefab, itemsTableTransform) as GameObject;
+      GameObject item = GameObject.Instantiate(armorItemPrefab, itemsTableTransform);
       item.name = "ItemA" + pItemType;
       // Kept hidden until ReloadGUI places it in the grid.
       item.SetActive(false);
@@ -446,7 +446,7 @@ namespace CraftingDead
       // Height is rows, including a partial row, plus one, times 74, then adjusted by the parent
       // rect y and 25, e.g. 10 items over 7 columns gives (1.43 + 1) * 74 = 180 before the
       // adjustment.
-      height.y = ((float)this.armorItems.Count / (float)this.columns + 1) * 74 + (this.itemsTableTransform.parent as RectTransform).rect.y + 25;
+      height.y = ((float)this.armorItems.Count / this.columns + 1) * 74 + (this.itemsTableTransform.parent as RectTransform).rect.y + 25;
 
       this.itemsTableTransform.sizeDelta = height;
       this.needToReloadGUI = false;
