@@ -281,12 +281,12 @@ namespace CraftingDead
             // The collider replaces the steps with one slanted quad. It runs from the top +z edge
             // down to the bottom -z edge, so bodies slide up the stair as if it were a ramp.
             pMeshData.AddFace(
-                   pos + CUtility.Rotate(0.5f, 0.5f, 0.5f, ref pDirections),
-               pos + CUtility.Rotate(0.5f, -0.5f, -0.5f, ref pDirections),
-               pos + CUtility.Rotate(-0.5f, -0.5f, -0.5f, ref pDirections),
-               pos + CUtility.Rotate(-0.5f, 0.5f, 0.5f, ref pDirections),
-               pGenerateColliders,
-               containsAlpha, false);
+                pos + CUtility.Rotate(0.5f, 0.5f, 0.5f, ref pDirections),
+                pos + CUtility.Rotate(0.5f, -0.5f, -0.5f, ref pDirections),
+                pos + CUtility.Rotate(-0.5f, -0.5f, -0.5f, ref pDirections),
+                pos + CUtility.Rotate(-0.5f, 0.5f, 0.5f, ref pDirections),
+                pGenerateColliders,
+                containsAlpha, false);
         }
 
         /// <summary>

@@ -170,7 +170,7 @@ namespace CraftingDead
                 // A slot whose item has run out is cleared here, so this method can change
                 // barItems.
                 if (amount == 0)
-		{ 
+                {
                     barItems[pItemIndex] = EBlockType.None;
                     barItemImages[pItemIndex].sprite = null;
                     barItemCounters[pItemIndex].text = string.Empty;

@@ -25,7 +25,7 @@ namespace CraftingDead
             // Picks from 1 to the number of clips, since the upper bound of the int Range is
             // excluded; 0 is never chosen.
             currentAnimation = UnityEngine.Random.Range(1, animations.Length + 1);
-               animator.SetInteger("currentAnimation", currentAnimation);
+            animator.SetInteger("currentAnimation", currentAnimation);
         }
     }
 }
