@@ -63,7 +63,7 @@ namespace CraftingDead
 		/// Step it once a frame until it ends: it ends when the video has closed (at once if none
 		/// could be shown).
 		/// </summary>
-		public IEnumerator WaitFor4VCClose()
+		public IEnumerator WaitForV4VCClose()
 		{
 			while (showing)
 			{

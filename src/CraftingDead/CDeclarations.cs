@@ -340,7 +340,7 @@ namespace CraftingDead
         {
             // The wait enumerator is stepped by hand, one step per frame, instead of being yielded
             // to directly.
-            IEnumerator enumerator = adColony.WaitFor4VCClose();
+            IEnumerator enumerator = adColony.WaitForV4VCClose();
             while (enumerator.MoveNext())
             {
                 yield return null;
