@@ -1,4 +1,3 @@
-using SystemTime = System.DateTime;
 using UnityEngine;
 
 namespace CraftingDead
