@@ -169,8 +169,7 @@ namespace CraftingDead {
 			posZStart = pPoiPosition.z +limits.limitMin.y -plusRadius;
 			posXMax = pPoiPosition.x +limits.limitMax.x +plusRadius;
 			posZMax = pPoiPosition.z +limits.limitMax.y +plusRadius;
-			Vector2 setPosition;
-			setPosition = new Vector2();
+			Vector2 setPosition = new Vector2();
 			for(int posX = posXStart; posX <= posXMax; posX++) {
 				setPosition.x = posX;
 				for(int posZ = posZStart; posZ <= posZMax; posZ++) {
