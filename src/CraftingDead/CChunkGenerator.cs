@@ -153,8 +153,8 @@ namespace CraftingDead {
 		private int GetMax(int pChunkPosX, int pChunkPosZ) {
 			int max = 0;
 			int y;
-			for(int posX = pChunkPosX, iteratorX = pChunkPosX + CChunk.smallSize; posX < iteratorX; posX++) {
-				for(int posZ = pChunkPosZ, iteratorZ = pChunkPosZ + CChunk.smallSize; posZ < iteratorZ; posZ++) {
+			for(int posX = pChunkPosX, endX = pChunkPosX + CChunk.smallSize; posX < endX; posX++) {
+				for(int posZ = pChunkPosZ, endZ = pChunkPosZ + CChunk.smallSize; posZ < endZ; posZ++) {
 					y = terrainGenerator.GetRandomHeight(posX, posZ);
 					if(y > max) max = y;
 				}
@@ -163,12 +163,12 @@ namespace CraftingDead {
 		}
 
 		/// <summary>Pripravi teren pod POI, zarovna plochu</summary>
-		protected void SetTerrainUnderPoi(CPosition3 pPoiPosition, Rect pChunkRect, SPoiPosInfo limits, int plusRadius) {
-			int posXStart, posZStart, posXMax, posZMax, posY, handlerPosY;
-			posXStart = pPoiPosition.x +limits.limitMin.x -plusRadius;
-			posZStart = pPoiPosition.z +limits.limitMin.y -plusRadius;
-			posXMax = pPoiPosition.x +limits.limitMax.x +plusRadius;
-			posZMax = pPoiPosition.z +limits.limitMax.y +plusRadius;
+		protected void SetTerrainUnderPoi(CPosition3 pPoiPosition, Rect pChunkRect, SPoiPosInfo pLimits, int pPlusRadius) {
+			int posXStart, posZStart, posXMax, posZMax, posY, fillY;
+			posXStart = pPoiPosition.x +pLimits.limitMin.x -pPlusRadius;
+			posZStart = pPoiPosition.z +pLimits.limitMin.y -pPlusRadius;
+			posXMax = pPoiPosition.x +pLimits.limitMax.x +pPlusRadius;
+			posZMax = pPoiPosition.z +pLimits.limitMax.y +pPlusRadius;
 			Vector2 setPosition = new Vector2();
 			for(int posX = posXStart; posX <= posXMax; posX++) {
 				setPosition.x = posX;
@@ -178,8 +178,8 @@ namespace CraftingDead {
 					if(pChunkRect.Contains(setPosition)) continue;
 					posY = terrainGenerator.GetRandomHeight(posX, posZ);
 					if(posY <= pPoiPosition.y) {
-						for(handlerPosY = posY; handlerPosY < pPoiPosition.y; handlerPosY++)
-							world.CreateBlock(EBlockType.Rock, posX, handlerPosY, posZ, SDirectionInfo.defaultDirection, ESource.PoiTerrainGenerator);
+						for(fillY = posY; fillY < pPoiPosition.y; fillY++)
+							world.CreateBlock(EBlockType.Rock, posX, fillY, posZ, SDirectionInfo.defaultDirection, ESource.PoiTerrainGenerator);
 						world.CreateBlock(EBlockType.WasteLand, posX, pPoiPosition.y, posZ, SDirectionInfo.defaultDirection, ESource.PoiTerrainGenerator);
 					}
 				}
