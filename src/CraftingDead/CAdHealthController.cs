@@ -24,7 +24,7 @@ namespace CraftingDead
 
         private CDamageEnemyHandler playerDamageHandler;
 
-        private float delayAdHealthButton;
+        private float lastAdHealthTime;
 
         private Coroutine coroutine;
 
@@ -42,7 +42,7 @@ namespace CraftingDead
         public void Init()
         {
             // Starting at -20 lets CanShow pass as soon as Time.time is above 0.
-            this.delayAdHealthButton = -20f;
+            this.lastAdHealthTime = -20f;
             this.healthText.text = "+" + 50;
             this.playerDamageHandler = CSingleton<CInGameController>.Instance.playerManager.damageHandler;
         }
@@ -50,7 +50,7 @@ namespace CraftingDead
         private bool CanShow()
         {
             // Enforces a 20 s cooldown after the last reward.
-            return ((this.delayAdHealthButton + 20f) < Time.time);
+            return ((this.lastAdHealthTime + 20f) < Time.time);
         }
 
         public void HideButton()
@@ -109,7 +109,7 @@ namespace CraftingDead
                 // Runs only from the ad-completion callback. The 50 here matches the "+50" label
                 // set in Init.
                 CSingleton<CInGameController>.Instance.playerManager.GainHealth(50);
-                this.delayAdHealthButton = Time.time;
+                this.lastAdHealthTime = Time.time;
 
                 // If the player is still hurt after +50, the button stays visible but disabled for
                 // 20 s; at full health it is hidden.
