@@ -95,8 +95,8 @@ namespace CraftingDead
         /// Inicializuje ihned po nacteni spodni panel s preddefinovanymi block prvky a obrazky.
         /// </summary>
         /// <param name="pBackpackItems">Typy block prvku, ktere chceme v panelu.</param>
-        /// <param name="pSelectedItem">Specify the item to be selected from this panel.</param>
-        public void Init(IList<EBlockType> pBackpackItems, int pSelectedItem)
+        /// <param name="pSelectedIndex">Specify the item to be selected from this panel.</param>
+        public void Init(IList<EBlockType> pBackpackItems, int pSelectedIndex)
         {
             // Writes into slots by index, so a list longer than 7 throws; None and items not held
             // leave their slot unchanged.
@@ -119,7 +119,7 @@ namespace CraftingDead
 
             ReloadGUI();
             // Selecting last also sends the chosen slot's item to the player.
-            SelectItem(pSelectedItem);
+            SelectItem(pSelectedIndex);
         }
 
         public void ReloadGUI()
