@@ -34,10 +34,10 @@ namespace CraftingDead
         /// <summary>
         /// Both solid and transparent renderers follow the same visibility.
         /// </summary>
-        void CullingEvent(CullingGroupEvent sphere)
+        void CullingEvent(CullingGroupEvent pEvent)
         {
-            meshRenderer.enabled = sphere.isVisible;
-            meshRendererTransparent.enabled = sphere.isVisible;
+            meshRenderer.enabled = pEvent.isVisible;
+            meshRendererTransparent.enabled = pEvent.isVisible;
         }
 
         void OnDisable()
