@@ -44,7 +44,7 @@ namespace CraftingDead
         /// The bar always has 7 slots; barItems, barItemImages, barItemFrames and barItemCounters
         /// are expected to have at least this many entries.
         /// </summary>
-        int C_BOTTOMBAR_ITEMS = 7;
+        int C_BOTTOMBAR_ITEMS = CConfigPlayer.C_BOTTOM_BAR_ITEM_COUNT;
         EBlockType[] barItems;
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace CraftingDead
             barItems = new EBlockType[C_BOTTOMBAR_ITEMS];
             // Radius passed to the crafting table and furnace proximity checks when the menu
             // opens.
-            sourceSearchRadius = 8;
+            sourceSearchRadius = CConfigPlayer.C_CRAFT_SOURCE_RANGE;
         }
 
         /// <summary>
