@@ -46,9 +46,9 @@ namespace CraftingDead
 
             EBiomeType limitOnBiomeType = CScriptableSingleton<CConfigDebug>.Instance.biome.enabled
                 ? CScriptableSingleton<CConfigDebug>.Instance.biome.type
-                : EBiomeType.Field;
+                : CConfigTerrain.INITIAL_BIOME_TYPE;
 
-            ActualChunkGenerator = biomeController.Init(150, 15, limitOnBiomeType, CConfigTerrain.CHANCE_TO_BIOTOP_CHANGE);
+            ActualChunkGenerator = biomeController.Init(CConfigTerrain.MINIMAL_CHUNKS_BIOME, CConfigTerrain.MINIMAL_BIOME_SIZE, limitOnBiomeType, CConfigTerrain.CHANCE_TO_BIOTOP_CHANGE);
 
             CAssert.AutoCheck(this);
         }
