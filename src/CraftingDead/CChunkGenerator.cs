@@ -26,7 +26,7 @@ namespace CraftingDead {
 			storage = SolvoTix.CSingleton<CCraftingDead>.Instance.storage;
 			world = SolvoTix.CSingleton<CInGameController>.Instance.world;
 			npcManager = SolvoTix.CSingleton<CInGameController>.Instance.npcManager;
-			terrainGenerator = new CDynamicTerrainGenerator(5, 64, UnityEngine.Random.Range(1, 1024));
+			terrainGenerator = new CDynamicTerrainGenerator(CConfigTerrain.C_GEN_MIN_HEIGHT, CConfigTerrain.C_GEN_MAX_HEIGHT, UnityEngine.Random.Range(1, 1024));
 			totalRareBlocksProbability = 0;
 			for(int i = 0; i < CConfigTerrain.blocksRareGeneratorData.Count; i++) {
 				totalRareBlocksProbability += CConfigTerrain.blocksRareGeneratorData[i].Item2;
