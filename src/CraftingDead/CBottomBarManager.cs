@@ -44,7 +44,7 @@ namespace CraftingDead
         /// The bar always has 7 slots; barItems, barItemImages, barItemFrames and barItemCounters
         /// are expected to have at least this many entries.
         /// </summary>
-        int C_BOTTOMBAR_ITEMS = 7;
+        int C_BOTTOMBAR_ITEMS = CConfigPlayer.C_BOTTOM_BAR_ITEM_COUNT;
         EBlockType[] barItems;
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace CraftingDead
             barItems = new EBlockType[C_BOTTOMBAR_ITEMS];
             // Radius passed to the crafting table and furnace proximity checks when the menu
             // opens.
-            sourceSearchRadius = 8;
+            sourceSearchRadius = CConfigPlayer.C_CRAFT_SOURCE_RANGE;
         }
 
         /// <summary>
@@ -95,8 +95,8 @@ namespace CraftingDead
         /// Inicializuje ihned po nacteni spodni panel s preddefinovanymi block prvky a obrazky.
         /// </summary>
         /// <param name="pBackpackItems">Typy block prvku, ktere chceme v panelu.</param>
-        /// <param name="pSelectedItem">Specify the item to be selected from this panel.</param>
-        public void Init(IList<EBlockType> pBackpackItems, int pSelectedItem)
+        /// <param name="pSelectedIndex">Specify the item to be selected from this panel.</param>
+        public void Init(IList<EBlockType> pBackpackItems, int pSelectedIndex)
         {
             // Writes into slots by index, so a list longer than 7 throws; None and items not held
             // leave their slot unchanged.
@@ -119,7 +119,7 @@ namespace CraftingDead
 
             ReloadGUI();
             // Selecting last also sends the chosen slot's item to the player.
-            SelectItem(pSelectedItem);
+            SelectItem(pSelectedIndex);
         }
 
         public void ReloadGUI()
@@ -170,7 +170,7 @@ namespace CraftingDead
                 // A slot whose item has run out is cleared here, so this method can change
                 // barItems.
                 if (amount == 0)
-		{ 
+                {
                     barItems[pItemIndex] = EBlockType.None;
                     barItemImages[pItemIndex].sprite = null;
                     barItemCounters[pItemIndex].text = string.Empty;

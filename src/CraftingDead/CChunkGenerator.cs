@@ -26,7 +26,7 @@ namespace CraftingDead {
 			storage = SolvoTix.CSingleton<CCraftingDead>.Instance.storage;
 			world = SolvoTix.CSingleton<CInGameController>.Instance.world;
 			npcManager = SolvoTix.CSingleton<CInGameController>.Instance.npcManager;
-			terrainGenerator = new CDynamicTerrainGenerator(5, 64, UnityEngine.Random.Range(1, 1024));
+			terrainGenerator = new CDynamicTerrainGenerator(CConfigTerrain.C_GEN_MIN_HEIGHT, CConfigTerrain.C_GEN_MAX_HEIGHT, UnityEngine.Random.Range(1, 1024));
 			totalRareBlocksProbability = 0;
 			for(int i = 0; i < CConfigTerrain.blocksRareGeneratorData.Count; i++) {
 				totalRareBlocksProbability += CConfigTerrain.blocksRareGeneratorData[i].Item2;
@@ -42,10 +42,10 @@ namespace CraftingDead {
 			}
 			CBitField64 loadStateChunksMap = 0;
 
-			bool wasChunkAlreadyWasChecked = world.allProcessedChunks2D.TryGetValue(chunkPosition2D, out loadStateChunksMap);
+			bool wasChunkAlreadyChecked = world.allProcessedChunks2D.TryGetValue(chunkPosition2D, out loadStateChunksMap);
 			// A non-zero bit map means the column was saved earlier, so it is loaded from storage
 			// rather than generated.
-			if(wasChunkAlreadyWasChecked && (ulong)loadStateChunksMap > 0) {
+			if(wasChunkAlreadyChecked && (ulong)loadStateChunksMap > 0) {
 				switch(pSource) {
 					case ESource.InitWorldGenerator:
 					case ESource.InitDiskLoader:
@@ -67,25 +67,25 @@ namespace CraftingDead {
 				// down to y 0, so no chunk containing ground is skipped.
 				int posY = GetMax(x, z);
 				posY = CWorld.GetClosestChunkCoord(posY);
-				CPosition3 pChunkPos = new CPosition3(x, posY, z);
+				CPosition3 chunkPos = new CPosition3(x, posY, z);
 
 				// Projdu vsechny chunky v y-ovem smeru a vygenerujeme vsechny nenalezene
-				while(pChunkPos.y >= 0) {
+				while(chunkPos.y >= 0) {
 					// Init and respawn sources build the chunk immediately. Other sources are
 					// queued.
 					switch(pSource) {
 						case ESource.InitWorldGenerator:
 						case ESource.InitDiskLoader:
 						case ESource.RespawnLoader: {
-							CreateChunkContent(pChunkPos, pSource);
+							CreateChunkContent(chunkPos, pSource);
 							break;
 						}
 						default: {
-							world.AddPositionToGenerateQueue(pChunkPos, ESource.WorldGenerator);
+							world.AddPositionToGenerateQueue(chunkPos, ESource.WorldGenerator);
 							break;
 						}
 					}
-					pChunkPos.y -= CChunk.smallSize; // Jdu o jedno patro dolu
+					chunkPos.y -= CChunk.smallSize; // Jdu o jedno patro dolu
 				}
 			}
 		}
@@ -102,10 +102,10 @@ namespace CraftingDead {
 		private void LoadVerticalChunksOld(int pChunkPosX, int pChunkPosZ) {
 			const int smallSize = CChunk.smallSize;
 			int max = world.MaxWorldSizeBlocks.y;
-			CPosition3 pChunkPos = new CPosition3(pChunkPosX, 0, pChunkPosZ);
-			while(pChunkPos.y < max) {
-				world.AddPositionToGenerateQueue(pChunkPos, ESource.DiskLoader);
-				pChunkPos.y += smallSize;
+			CPosition3 chunkPos = new CPosition3(pChunkPosX, 0, pChunkPosZ);
+			while(chunkPos.y < max) {
+				world.AddPositionToGenerateQueue(chunkPos, ESource.DiskLoader);
+				chunkPos.y += smallSize;
 			}
 		}
 
@@ -114,11 +114,11 @@ namespace CraftingDead {
 		/// map.
 		/// </summary>
 		private void LoadVerticalChunksNew(int pChunkPosX, int pChunkPosZ, CBitField64 pChunksMap) {
-			CPosition3 pChunkPos = new CPosition3(pChunkPosX, 0, pChunkPosZ);
-			for(int pChunkPosY = world.MaxWorldSizeChunks.y; pChunkPosY >= 0; pChunkPosY--) {
-				if(pChunksMap.GetBit(pChunkPosY)) {
-					pChunkPos.y = pChunkPosY * 10;
-					world.AddPositionToGenerateQueue(pChunkPos, ESource.DiskLoader);
+			CPosition3 chunkPos = new CPosition3(pChunkPosX, 0, pChunkPosZ);
+			for(int chunkPosY = world.MaxWorldSizeChunks.y; chunkPosY >= 0; chunkPosY--) {
+				if(pChunksMap.GetBit(chunkPosY)) {
+					chunkPos.y = chunkPosY * CChunk.smallSize;
+					world.AddPositionToGenerateQueue(chunkPos, ESource.DiskLoader);
 				}
 			}
 		}
@@ -153,8 +153,8 @@ namespace CraftingDead {
 		private int GetMax(int pChunkPosX, int pChunkPosZ) {
 			int max = 0;
 			int y;
-			for(int posX = pChunkPosX, iteratorX = pChunkPosX + CChunk.smallSize; posX < iteratorX; posX++) {
-				for(int posZ = pChunkPosZ, iteratorZ = pChunkPosZ + CChunk.smallSize; posZ < iteratorZ; posZ++) {
+			for(int posX = pChunkPosX, endX = pChunkPosX + CChunk.smallSize; posX < endX; posX++) {
+				for(int posZ = pChunkPosZ, endZ = pChunkPosZ + CChunk.smallSize; posZ < endZ; posZ++) {
 					y = terrainGenerator.GetRandomHeight(posX, posZ);
 					if(y > max) max = y;
 				}
@@ -163,14 +163,13 @@ namespace CraftingDead {
 		}
 
 		/// <summary>Pripravi teren pod POI, zarovna plochu</summary>
-		protected void SetTerrainUnderPoi(CPosition3 pPoiPosition, Rect pChunkRect, SPoiPosInfo limits, int plusRadius) {
-			int posXStart, posZStart, posXMax, posZMax, posY, handlerPosY;
-			posXStart = pPoiPosition.x +limits.limitMin.x -plusRadius;
-			posZStart = pPoiPosition.z +limits.limitMin.y -plusRadius;
-			posXMax = pPoiPosition.x +limits.limitMax.x +plusRadius;
-			posZMax = pPoiPosition.z +limits.limitMax.y +plusRadius;
-			Vector2 setPosition;
-			setPosition = new Vector2();
+		protected void SetTerrainUnderPoi(CPosition3 pPoiPosition, Rect pChunkRect, SPoiPosInfo pLimits, int pPlusRadius) {
+			int posXStart, posZStart, posXMax, posZMax, posY, fillY;
+			posXStart = pPoiPosition.x +pLimits.limitMin.x -pPlusRadius;
+			posZStart = pPoiPosition.z +pLimits.limitMin.y -pPlusRadius;
+			posXMax = pPoiPosition.x +pLimits.limitMax.x +pPlusRadius;
+			posZMax = pPoiPosition.z +pLimits.limitMax.y +pPlusRadius;
+			Vector2 setPosition = new Vector2();
 			for(int posX = posXStart; posX <= posXMax; posX++) {
 				setPosition.x = posX;
 				for(int posZ = posZStart; posZ <= posZMax; posZ++) {
@@ -179,8 +178,8 @@ namespace CraftingDead {
 					if(pChunkRect.Contains(setPosition)) continue;
 					posY = terrainGenerator.GetRandomHeight(posX, posZ);
 					if(posY <= pPoiPosition.y) {
-						for(handlerPosY = posY; handlerPosY < pPoiPosition.y; handlerPosY++)
-							world.CreateBlock(EBlockType.Rock, posX, handlerPosY, posZ, SDirectionInfo.defaultDirection, ESource.PoiTerrainGenerator);
+						for(fillY = posY; fillY < pPoiPosition.y; fillY++)
+							world.CreateBlock(EBlockType.Rock, posX, fillY, posZ, SDirectionInfo.defaultDirection, ESource.PoiTerrainGenerator);
 						world.CreateBlock(EBlockType.WasteLand, posX, pPoiPosition.y, posZ, SDirectionInfo.defaultDirection, ESource.PoiTerrainGenerator);
 					}
 				}

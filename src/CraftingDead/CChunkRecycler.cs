@@ -1,4 +1,3 @@
-using System;
 using SolvoTix;
 using System.Collections.Generic;
 using UnityEngine;
@@ -47,9 +46,9 @@ namespace CraftingDead
 
             EBiomeType limitOnBiomeType = CScriptableSingleton<CConfigDebug>.Instance.biome.enabled
                 ? CScriptableSingleton<CConfigDebug>.Instance.biome.type
-                : EBiomeType.Field;
+                : CConfigTerrain.INITIAL_BIOME_TYPE;
 
-            ActualChunkGenerator = biomeController.Init(150, 15, limitOnBiomeType, CConfigTerrain.CHANCE_TO_BIOTOP_CHANGE);
+            ActualChunkGenerator = biomeController.Init(CConfigTerrain.MINIMAL_CHUNKS_BIOME, CConfigTerrain.MINIMAL_BIOME_SIZE, limitOnBiomeType, CConfigTerrain.CHANCE_TO_BIOTOP_CHANGE);
 
             CAssert.AutoCheck(this);
         }
@@ -68,7 +67,7 @@ namespace CraftingDead
             // Chunk positions step by 10 blocks, so visibility 3 keeps chunks up to (3+1)*10 = 40
             // blocks away. The one extra ring of slack means chunks just past the edge are not
             // dropped and rebuilt when the player steps back and forth across a boundary.
-            lastVisibleChunkPos = (pChunksVisibility + 1) * 10;
+            lastVisibleChunkPos = (pChunksVisibility + 1) * CChunk.smallSize;
             chunksVisibilityChanged = true;
             // The ring offsets are in chunk units around the origin. CreateNewChunks scales each
             // one by 10 and adds the player's chunk position.
@@ -142,7 +141,7 @@ namespace CraftingDead
 
         private void RemoveOldChunks(CPosition3 pChunkPosition)
         {
-            CPosition2 removeLoadedChunks = CPosition2.zero;
+            CPosition2 removedColumn = CPosition2.zero;
 
             // Chunks are gathered into chunksToRemove instead of being recycled here, because
             // RecycleChunk removes them from currentChunks and changing the dictionary would break
@@ -164,10 +163,10 @@ namespace CraftingDead
 
                     chunksToRemove.Add(chunk);
                     // The processed-column key uses chunk indices, so block position 30 maps to 3.
-                    removeLoadedChunks.x = chunkPosition.x / 10;
-                    removeLoadedChunks.y = (Int32)(chunkPosition.z / 10);
+                    removedColumn.x = chunkPosition.x / CChunk.smallSize;
+                    removedColumn.y = chunkPosition.z / CChunk.smallSize;
 
-                    world.currentProcessedChunks2D.Remove(removeLoadedChunks);
+                    world.currentProcessedChunks2D.Remove(removedColumn);
                 }
             }
 
@@ -217,14 +216,14 @@ namespace CraftingDead
             // the centre column and that it is already present.
             for(int j = 1, jMax = nearPositions.Length; j < jMax; j++)
             {
-                CPosition2 tuple = nearPositions[j];
-                tuple.x = tuple.x * 10 + chunkPosition.x;
-                tuple.y = tuple.y * 10 + chunkPosition.z;
+                CPosition2 columnPosition = nearPositions[j];
+                columnPosition.x = columnPosition.x * CChunk.smallSize + chunkPosition.x;
+                columnPosition.y = columnPosition.y * CChunk.smallSize + chunkPosition.z;
 
                 // The generator is chosen from the player's chunk position, not the target column,
                 // so every column in one pass uses the same biome generator.
                 ActualChunkGenerator = biomeController.GetRandomGenerator(chunkPosition);
-                ActualChunkGenerator.GenerateVerticalChunks(tuple.x, tuple.y, ESource.ChunkRecycler);
+                ActualChunkGenerator.GenerateVerticalChunks(columnPosition.x, columnPosition.y, ESource.ChunkRecycler);
             }
         }
     }
