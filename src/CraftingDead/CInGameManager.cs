@@ -1,5 +1,4 @@
 using SolvoTix;
-using CraftingDead;
 using UnityEngine;
 
 namespace CraftingDead

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CraftingDead;
 using System.Collections.Generic;
 using SolvoTix;
 
