@@ -404,11 +404,11 @@ namespace CraftingDead
                         break;
                 }
 
-                // Named heightIdx, but it walks the columns; the column count is size.x + 1.
-                for (int heightIdx = 0; heightIdx <= size.x; heightIdx++)
+                // The column count is size.x + 1.
+                for (int column = 0; column <= size.x; column++)
                 {
-                    if (raycastHits[heightIdx, height].rigidbody == body)
-                        raycastHits[heightIdx, height] = CUtility.emptyHit;
+                    if (raycastHits[column, height].rigidbody == body)
+                        raycastHits[column, height] = CUtility.emptyHit;
                 }
 
                 frontRayPos.y++;
@@ -426,14 +426,14 @@ namespace CraftingDead
 
             // Ray length is three times the NPC height, so a ledge up to that depth still counts
             // as ground.
-            var IsColliderInFront = Physics.Raycast(frontRayPosition, CVector3.down, size.y * 3, LayerMasks.Chunk, QueryTriggerInteraction.Ignore);
+            var colliderInFront = Physics.Raycast(frontRayPosition, CVector3.down, size.y * 3, LayerMasks.Chunk, QueryTriggerInteraction.Ignore);
 
-            if (IsColliderInFront)
+            if (colliderInFront)
                 frontObjectCounter = 0;
             else
                 frontObjectCounter++;
 
-            return IsColliderInFront;
+            return colliderInFront;
         }
 
         /// <summary>
@@ -649,8 +649,8 @@ namespace CraftingDead
                 case EMovingType.Flying: body.useGravity = true; break;
             }
 
-            LTDescr l = LeanTween.alpha(meshRenderer.gameObject, 0, DEATH_FADE_TIME);
-            l.setOnComplete(() =>
+            LTDescr fade = LeanTween.alpha(meshRenderer.gameObject, 0, DEATH_FADE_TIME);
+            fade.setOnComplete(() =>
             {
                 // Skips removal if the NPC was already disabled during the fade.
                 if (gameObject.activeSelf)
@@ -825,24 +825,24 @@ namespace CraftingDead
         /// True when every ray in the size.x layout is clear of Collidable. Any other size.x
         /// returns false.
         /// </summary>
-        protected bool CastRays(Vector3 pPosition, Vector3 pDirecton)
+        protected bool CastRays(Vector3 pPosition, Vector3 pDirection)
         {
             var right = transform.right;
 
             switch (size.x)
             {
                 case 1:
-                    return  !Physics.Raycast(pPosition + right * AI_UPDATE_TIMER, pDirecton, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore) &&
-                            !Physics.Raycast(pPosition - right * AI_UPDATE_TIMER, pDirecton, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore);
+                    return  !Physics.Raycast(pPosition + right * AI_UPDATE_TIMER, pDirection, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore) &&
+                            !Physics.Raycast(pPosition - right * AI_UPDATE_TIMER, pDirection, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore);
                 case 2:
-                    return  !Physics.Raycast(pPosition + right * 0.8f           , pDirecton, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore) &&
-                            !Physics.Raycast(pPosition                          , pDirecton, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore) &&
-                            !Physics.Raycast(pPosition - right * 0.8f           , pDirecton, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore);
+                    return  !Physics.Raycast(pPosition + right * 0.8f           , pDirection, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore) &&
+                            !Physics.Raycast(pPosition                          , pDirection, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore) &&
+                            !Physics.Raycast(pPosition - right * 0.8f           , pDirection, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore);
                 case 3:
-                    return  !Physics.Raycast(pPosition + right * 1.35f          , pDirecton, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore) &&
-                            !Physics.Raycast(pPosition + right * 0.45f          , pDirecton, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore) &&
-                            !Physics.Raycast(pPosition - right * 0.45f          , pDirecton, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore) &&
-                            !Physics.Raycast(pPosition - right * 1.35f          , pDirecton, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore);
+                    return  !Physics.Raycast(pPosition + right * 1.35f          , pDirection, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore) &&
+                            !Physics.Raycast(pPosition + right * 0.45f          , pDirection, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore) &&
+                            !Physics.Raycast(pPosition - right * 0.45f          , pDirection, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore) &&
+                            !Physics.Raycast(pPosition - right * 1.35f          , pDirection, RAY_LENGTH, LayerMasks.Collidable, QueryTriggerInteraction.Ignore);
             }
 
             return false;
