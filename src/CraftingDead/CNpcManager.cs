@@ -45,7 +45,7 @@ namespace CraftingDead
 		private List<KeyValuePair<ENpcType, float>> probabilityTable;
 
 		private CWorld world;
-		private SerializedNPCs serializedNpCs;
+		private SerializedNPCs serializedNpcs;
 		private CDayController dayController;
 		private CEnemyWaveManager waveManager;
 
@@ -102,7 +102,7 @@ namespace CraftingDead
 			npcGeneratorData = new Dictionary<ENpcType, SNpcGeneratorData>(CConfigNPC.npcGeneratorData, new ENpcTypeComparer());
 			npcToActivate = new MultiValueDictionary<CPosition2, CNpcBase>(new CPosition2Comparer());
 			probabilityTable = new List<KeyValuePair<ENpcType, float>>();
-			serializedNpCs = new SerializedNPCs().Init();
+			serializedNpcs = new SerializedNPCs().Init();
 			dayController = CSingleton<CInGameController>.Instance.dayController;
 			poolManager.Init();
 			waveManager = CConfigNPC.enemyWaveManager;
@@ -507,8 +507,7 @@ namespace CraftingDead
 			for (int i = npcList.Count - 1; i >= 0; i--)
 			{
 				var npc = npcList[i];
-				var t = npc.transform;
-				Vector3 p = t.position;
+				Vector3 p = npc.transform.position;
 				if (p.x >= pChunkPos.x && p.x < endPos.x && p.z >= pChunkPos.z && p.z < endPos.z && p.y >= pChunkPos.y)
 				{
 					npc.Remove();
@@ -555,11 +554,11 @@ namespace CraftingDead
 			{
 				return;
 			}
-				waveManager.HideEnemies();
-				for (int i = 0, n = npcList.Count; i < n; i++)
-				{
-					npcList[i].OnDayStart();
-				}
+			waveManager.HideEnemies();
+			for (int i = 0, n = npcList.Count; i < n; i++)
+			{
+				npcList[i].OnDayStart();
+			}
 		}
 
 		public void OnNightStart()
@@ -568,11 +567,11 @@ namespace CraftingDead
 			{
 				return;
 			}
-				waveManager.SpawnEnemies();
-				for (int i = 0, n = npcList.Count; i < n; i++)
-				{
-					npcList[i].OnNightStart();
-				}
+			waveManager.SpawnEnemies();
+			for (int i = 0, n = npcList.Count; i < n; i++)
+			{
+				npcList[i].OnNightStart();
+			}
 		}
 
 		public void OnPause(bool pValue)
@@ -597,7 +596,7 @@ namespace CraftingDead
 				{
 					if (!pAliveOnly || npc.isActive)
 					{
-			            yield return npc;   
+						yield return npc;
 					}
 				}
 			}
@@ -652,17 +651,17 @@ namespace CraftingDead
 		/// </summary>
 		public SerializedNPCs Save()
 		{
-			serializedNpCs.npcs.Clear();
+			serializedNpcs.npcs.Clear();
 			for (int i = 0; i < npcList.Count; i++)
 			{
 				var npc = npcList[i];
 				if (npc.isActive)
 				{
-					serializedNpCs.npcs.Add(npc.Save());
+					serializedNpcs.npcs.Add(npc.Save());
 				}
 			}
 
-			return serializedNpCs;
+			return serializedNpcs;
 		}
 
 		#endregion
