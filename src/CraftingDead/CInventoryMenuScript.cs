@@ -244,7 +244,7 @@ namespace CraftingDead
                     var size = itemsTableTransform.sizeDelta;
                     // Height is the row estimate plus one, using 74 per row; the total tile count
                     // includes skipped tiles, so it can be taller than the rows placed.
-                    size.y = (((float) inventoryItemList.Count/(float) columns) + 1)*74 +
+                    size.y = (((float) inventoryItemList.Count/columns) + 1)*74 +
                              itemsTableTransform.parent.GetComponent<RectTransform>().rect.y + 25;
                     itemsTableTransform.sizeDelta = size;
                 }

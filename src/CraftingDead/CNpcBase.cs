@@ -364,7 +364,7 @@ namespace CraftingDead
             // Checks for spikes at the block under the other box collider's centre. After a spike
             // hit, damage is off for 1 s.
             if (canGetDamage && collision.collider is BoxCollider collider)
-                TryToGetDamage(gameController.world.GetBlock((CPosition3)(collider.center + collision.transform.position), true));
+                TryToGetDamage(gameController.world.GetBlock(collider.center + collision.transform.position, true));
         }
 
         protected virtual void ResetAnimations()

@@ -256,7 +256,7 @@ namespace CraftingDead
 		/// </summary>
 		public CNpcBase GenerateRandomNPC(ENpcCategory pCategory, Vector3 pPosition, bool pCheckDistances = true, bool pCheckDownBlocks = true, bool pFixHeight = false)
 		{
-			var chunk = world.GetChunkByWorldPosition((CPosition3)pPosition);
+			var chunk = world.GetChunkByWorldPosition(pPosition);
 			EBiomeType biome = (chunk == null) ? EBiomeType.None : chunk.biomeType;
 			ENpcType[] availableNpcs;
 
@@ -355,7 +355,7 @@ namespace CraftingDead
 			// block is left.
 			if (pCheckDownBlocks)
 			{
-				CPosition3 wp = (CPosition3)pPosition;
+				CPosition3 wp = pPosition;
 				wp.y--;
 
 				CBlock downBlock = world.GetBlock(wp, false);
