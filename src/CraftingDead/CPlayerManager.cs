@@ -174,9 +174,9 @@ namespace CraftingDead
 			}
 		}
 
-		public void ToggleLight(bool value)
+		public void ToggleLight(bool pValue)
 		{
-			playerLight.gameObject.SetActive(value);
+			playerLight.gameObject.SetActive(pValue);
 		}
 		
 		/// <summary>
@@ -234,7 +234,7 @@ namespace CraftingDead
 		/// The analytics event is sent before rotating, so it logs the block in hand at the time of
 		/// the rotation.
 		/// </summary>
-		public void SwitchAxisMode(bool isForward)
+		public void SwitchAxisMode(bool pIsForward)
 		{
 			CSingleton<CCraftingDead>.Instance.ga.SendLogEvent(
 				new EventHitBuilder()
@@ -245,11 +245,11 @@ namespace CraftingDead
 			
 			if (CConfigBlocks.HasBlockGameobjectModel(handPicker.HandedBlock))
 			{
-				SetObjectAxis(isForward);
+				SetObjectAxis(pIsForward);
 			}
 			else
 			{
-				SetBlockAxis(isForward);
+				SetBlockAxis(pIsForward);
 			}
 
 		}
@@ -630,9 +630,9 @@ namespace CraftingDead
 			animator.SetBool("dead", pValue);
 
 			blackScreen.gameObject.SetActive(pValue);
-			const float duration = 0.8f;
+			const float deadAlpha = 0.8f;
 			// The black screen fades to 0.8 alpha on death and to 0 on respawn, over 2 seconds.
-			LeanTween.alpha(blackScreen, pValue ? duration : 0f, 2f);
+			LeanTween.alpha(blackScreen, pValue ? deadAlpha : 0f, 2f);
 		}
 		
 		public void LoseArmor(int pDamage)
