@@ -70,11 +70,10 @@ namespace CraftingDead
         {
             get
             {
-                var weaponInfo = handBlock != null && handBlock.category == EBlockCategory.Weapon ?
+                return handBlock != null && handBlock.category == EBlockCategory.Weapon ?
                     CConfigWeapons.GetWeaponInfo(handBlock.type)
                     :
                     CConfigWeapons.C_HAND_WEAPON_INFO;
-                return weaponInfo;
             }
         }
 
@@ -310,12 +309,12 @@ namespace CraftingDead
             switch (aimedBlock.type)
             {
                 case EBlockType.Chest:
-                    CObjectChest chest1 = world.currentChest;
+                    CObjectChest openChest = world.currentChest;
                     CObjectChest chest = world.GetChest(aimedBlock.globalPosition);
                     // The menu toggles on every tap, but items are reloaded only when a different
                     // chest is tapped, so reopening the same chest keeps its loaded contents.
                     inGameController.chestMenu.ToogleMenu();
-                    if (chest1 != chest)
+                    if (openChest != chest)
                     {
                         world.currentChest = chest;
                         world.currentChest.LoadItemsToMenu();
@@ -440,7 +439,7 @@ namespace CraftingDead
                 else
                     lastBuiltBlock = world.CreateBlock(handBlock.type, blockPositionBuild, directionInfo, ESource.PlayerOrNPC);
 
-                var builded = lastBuiltBlock != null;
+                var built = lastBuiltBlock != null;
 
                 // Only the newest block stays instantly removable. The previous timer is cancelled
                 // so it cannot clear lastBuiltBlock early, and after timeInstantBlockDestroy
@@ -456,7 +455,7 @@ namespace CraftingDead
                     lastBuiltBlock = null;
                 }, timeInstantBlockDestroy);
 
-                if (builded)
+                if (built)
                 {
                     OnBlockCreated(blockPositionBuild);
                 }
@@ -468,10 +467,10 @@ namespace CraftingDead
             }
         }
 
-        private void OnBlockCreated(Vector3 blockPositionBuild)
+        private void OnBlockCreated(Vector3 pBlockPosition)
         {
             if (handBlock.type == EBlockType.Chest)
-                world.chestMap.Add(blockPositionBuild, new CObjectChest(blockPositionBuild));
+                world.chestMap.Add(pBlockPosition, new CObjectChest(pBlockPosition));
 
             playerManager.RemoveItem(handBlock.type, 1);
             playerManager.audioHandle.PlaySound(EPlayerSound.BuildBlock);
@@ -529,18 +528,18 @@ namespace CraftingDead
         /// </summary>
         public void Attack()
         {
-            RaycastHit pHit;
+            RaycastHit hit;
             var ray = Camera.main.ScreenPointToRay(fpsTouchController.lastTouchPosition);
-            var collides = Physics.Raycast(ray, out pHit, RAYCAST_DISTANCE, LayerMasks.WithoutLight);
+            var collides = Physics.Raycast(ray, out hit, RAYCAST_DISTANCE, LayerMasks.WithoutLight);
 
             if (!collides) return;
 
             var damageInfo = currentWeaponInfo.CreateDamageInfo(damageSource);
-            if (pHit.transform.gameObject.layer == Layer.NPC)
+            if (hit.transform.gameObject.layer == Layer.NPC)
             {
-                if (pHit.distance <= npcRange || handWeapon.IsBowInHand)
+                if (hit.distance <= npcRange || handWeapon.IsBowInHand)
                 {
-                    var npcBase = pHit.transform.gameObject.GetComponent<CNpcBase>();
+                    var npcBase = hit.transform.gameObject.GetComponent<CNpcBase>();
                     healthSlider.ShowSlider(npcBase.damageHandler);
                     HideGreenBox();
 
@@ -554,14 +553,14 @@ namespace CraftingDead
                         healthSlider.UpdateSlider(npcBase.damageHandler);
                     }
 
-                    StartCoroutine(bloodParticleManager.ShowBloodParticle(pHit.point, transform.forward, true));
+                    StartCoroutine(bloodParticleManager.ShowBloodParticle(hit.point, transform.forward, true));
                     canDamage = false;
                     return;
                 }
             }
 
-            var aimedBlock = new CPosition3((Mathf.RoundToInt(pHit.point.x - pHit.normal.x / 20)), (Mathf.RoundToInt(pHit.point.y - pHit.normal.y / 20)), Mathf.RoundToInt(pHit.point.z - pHit.normal.z / 20));
-            var block = world.GetBlock(aimedBlock);
+            var aimedBlockPos = new CPosition3((Mathf.RoundToInt(hit.point.x - hit.normal.x / 20)), (Mathf.RoundToInt(hit.point.y - hit.normal.y / 20)), Mathf.RoundToInt(hit.point.z - hit.normal.z / 20));
+            var block = world.GetBlock(aimedBlockPos);
 
             // Air was hit, so damage is restored and the touch is not wasted.
             if (block == null)
@@ -570,7 +569,7 @@ namespace CraftingDead
                 return;
             }
 
-            PlayDamageEffect(aimedBlock.ToVector3(), block.texture);
+            PlayDamageEffect(aimedBlockPos.ToVector3(), block.texture);
 
             EBlockType type = block.type;
             var blockGameobject = block.blockData as CGameObjectBlockData;
