@@ -282,7 +282,7 @@ namespace CraftingDead
 			firstPersonController.movementPaused = pPause;
 		}
 
-		public void TooglePauseMovement()
+		public void TogglePauseMovement()
 		{
 			SetPauseMovement(!firstPersonController.movementPaused);
 		}
