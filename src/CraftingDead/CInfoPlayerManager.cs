@@ -51,19 +51,19 @@ namespace CraftingDead
         {
             // A full pulse lasts twice pulseTime, 3 s up plus 3 s down by default. Calling again
             // mid-pulse starts another tween on the same icon.
-            var m = LeanTween.scale(this.healthIcon, this.maxScaleVec, this.pulseTime);
-            m.setOnComplete(() =>
+            var grow = LeanTween.scale(this.healthIcon, this.maxScaleVec, this.pulseTime);
+            grow.setOnComplete(() =>
             {
-                var m2 = LeanTween.scale(this.healthIcon, this.origScaleVec, this.pulseTime);
+                LeanTween.scale(this.healthIcon, this.origScaleVec, this.pulseTime);
             });
         }
 
         public void PulseArmor()
         {
-            var m = LeanTween.scale(this.armorIcon, this.maxScaleVec, this.pulseTime);
-            m.setOnComplete(() =>
+            var grow = LeanTween.scale(this.armorIcon, this.maxScaleVec, this.pulseTime);
+            grow.setOnComplete(() =>
             {
-                var m2 = LeanTween.scale(this.armorIcon, this.origScaleVec, this.pulseTime);
+                LeanTween.scale(this.armorIcon, this.origScaleVec, this.pulseTime);
             });
         }
 
