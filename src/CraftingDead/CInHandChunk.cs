@@ -90,16 +90,16 @@ namespace CraftingDead
             this.AnimateMovingObject(pGameObject, new Vector3(0, 0, this.orig.z - pGameObject.transform.localPosition.z + 0.3f), pTime, true);
         }
 
-        public void AnimateMovingObject(Vector3 pVec, float time)
+        public void AnimateMovingObject(Vector3 pVec, float pTime)
         {
-            this.AnimateMovingObject(this.gameObject, pVec, time);
+            this.AnimateMovingObject(this.gameObject, pVec, pTime);
         }
 
         /// <summary>
         /// Each axis with a non-zero offset tweens out and back. Only the return tween re-enables
         /// damage and building on the hand picker.
         /// </summary>
-        private void AnimateMovingObject(GameObject pGameObject, Vector3 pVec, float pTime, bool isUsingAnim = false)
+        private void AnimateMovingObject(GameObject pGameObject, Vector3 pVec, float pTime, bool pIsUsingAnim = false)
         {
             if(this.canAnimate)
             {
