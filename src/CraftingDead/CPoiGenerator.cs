@@ -77,14 +77,14 @@ namespace CraftingDead
             return true;
         }
 
-        public bool SetPoi(CPosition3 pPosition, string poi, out SPoiPosInfo limits)
+        public bool SetPoi(CPosition3 pPosition, string pPoiName, out SPoiPosInfo pLimits)
         {
-            if (GeneratePoi(world, pPosition, poi, out limits))
+            if (GeneratePoi(world, pPosition, pPoiName, out pLimits))
             {
                 // Only X and Z are compared here (CPosition2.y holds Z). Equal bounds mean a
                 // zero-area POI, which is reported as a failure even though its blocks were
                 // placed.
-                if(limits.limitMin.x == limits.limitMax.x && limits.limitMin.y == limits.limitMax.y)
+                if(pLimits.limitMin.x == pLimits.limitMax.x && pLimits.limitMin.y == pLimits.limitMax.y)
                 {
                     return false;
                 }
@@ -148,8 +148,8 @@ namespace CraftingDead
                 {
                     for(int j = minZ; j < maxZ; j++)
                     {
-                        CBlock b = chunk.GetBlock(i, 0, j);
-                        if(b == null || b.type != EBlockType.Grass)
+                        CBlock groundBlock = chunk.GetBlock(i, 0, j);
+                        if(groundBlock == null || groundBlock.type != EBlockType.Grass)
                         {
                             controller.world.CreateBlock(EBlockType.Atom, chunk.position.x + i, chunk.position.y, chunk.position.z + j,
                                 SDirectionInfo.defaultDirection, ESource.PoiGenerator);
@@ -175,8 +175,8 @@ namespace CraftingDead
                                 }
                             }
 
-                            CBlock blockA = chunk.GetBlock(x, y, z);
-                            if(blockA != null)
+                            CBlock block = chunk.GetBlock(x, y, z);
+                            if(block != null)
                             {
                                 chunk.RemoveBlock(new CPosition3(x, y, z),
                                     ESource.PoiGenerator);
