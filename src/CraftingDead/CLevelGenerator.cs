@@ -200,7 +200,7 @@ namespace CraftingDead
             int index = 0;
             // Columns are 10 blocks wide, so the scan covers visibility columns on each side of
             // the chunk nearest the centre.
-            int limit = 10 * chunksVisibility;
+            int limit = CChunk.smallSize * chunksVisibility;
             CPosition3 nearestChunk = CWorld.GetClosestChunkPosition(centerX, 0, centerZ);
 
             int minX = -limit + nearestChunk.x;
@@ -209,9 +209,9 @@ namespace CraftingDead
             int minZ = -limit + nearestChunk.z;
             int maxZ = limit + nearestChunk.z;
 
-            for(int x = minX; x <= maxX; x += 10)
+            for(int x = minX; x <= maxX; x += CChunk.smallSize)
             {
-                for(int z = minZ; z <= maxZ; z += 10)
+                for(int z = minZ; z <= maxZ; z += CChunk.smallSize)
                 {
                     chunkGenerator.GenerateVerticalChunks(x, z, pSource);
                     yield return ++index / totalChunksF;
@@ -248,9 +248,9 @@ namespace CraftingDead
             int index = 0;
             CPosition3 firstChunkPos = CWorld.GetClosestChunkPosition(-cPlainWorldSizeX, 0, -cPlainWorldSizeZ);
             CPosition3 lastChunkPos = CWorld.GetClosestChunkPosition(cPlainWorldSizeX, 0, cPlainWorldSizeZ);
-            for(int x = firstChunkPos.x; x <= lastChunkPos.x; x += 10)
+            for(int x = firstChunkPos.x; x <= lastChunkPos.x; x += CChunk.smallSize)
             {
-                for(int z = firstChunkPos.z; z <= lastChunkPos.z; z += 10)
+                for(int z = firstChunkPos.z; z <= lastChunkPos.z; z += CChunk.smallSize)
                 {
                     GeneratePlainVerticalChunks(x, z, groundHeight, pCustomSize, pInsideBlock, pTopBlock);
                     yield return ++index / totalChunksF;
@@ -268,7 +268,7 @@ namespace CraftingDead
             // A column that already has saved subchunks is loaded from storage instead of being
             // regenerated flat.
             if(world.allProcessedChunks2D.TryGetValue(
-                new CPosition2(pChunkPosX / 10, pChunkPosZ / 10), out chunkSubchunks) && (ulong)chunkSubchunks > 0)
+                new CPosition2(pChunkPosX / CChunk.smallSize, pChunkPosZ / CChunk.smallSize), out chunkSubchunks) && (ulong)chunkSubchunks > 0)
             {
                 CSingleton<CCraftingDead>.Instance.storage.LoadVerticalChunks(pChunkPosX, pChunkPosZ, chunkSubchunks,
                     world,
@@ -295,8 +295,8 @@ namespace CraftingDead
             // exclusive upper limit.
             int minBlockX = pChunkPosX >= -cPlainWorldSizeX ? pChunkPosX : -cPlainWorldSizeX;
             int minBlockZ = pChunkPosZ >= -cPlainWorldSizeZ ? pChunkPosZ : -cPlainWorldSizeZ;
-            int maxBlockX = Mathf.Min(pChunkPosX + 10, cPlainWorldSizeX + 1);
-            int maxBlockZ = Mathf.Min(pChunkPosZ + 10, cPlainWorldSizeZ + 1);
+            int maxBlockX = Mathf.Min(pChunkPosX + CChunk.smallSize, cPlainWorldSizeX + 1);
+            int maxBlockZ = Mathf.Min(pChunkPosZ + CChunk.smallSize, cPlainWorldSizeZ + 1);
 
             // After the decrement pHeight is the index of the top layer. A height of 1 gives only
             // the top block, at y=0.

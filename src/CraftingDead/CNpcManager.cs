@@ -503,7 +503,7 @@ namespace CraftingDead
 		{
 			// Uses a fixed 10-unit extent from the chunk origin on x and z, with no upper limit on
 			// y.
-			var endPos = new CPosition3(pChunkPos.x + 10, pChunkPos.y + 10, pChunkPos.z + 10);
+			var endPos = new CPosition3(pChunkPos.x + CChunk.smallSize, pChunkPos.y + CChunk.smallSize, pChunkPos.z + CChunk.smallSize);
 			for (int i = npcList.Count - 1; i >= 0; i--)
 			{
 				var npc = npcList[i];

@@ -112,9 +112,9 @@ namespace CraftingDead
             CPosition3 firstChunkPos = CWorld.GetClosestChunkPosition(-limitX, 0, -limitZ);
             CPosition3 lastChunkPos = CWorld.GetClosestChunkPosition(limitX, 0, limitZ);
 
-            for (int x = firstChunkPos.x; x <= lastChunkPos.x; x+= 10)
+            for (int x = firstChunkPos.x; x <= lastChunkPos.x; x+= CChunk.smallSize)
             {
-                for (int z = firstChunkPos.z; z <= lastChunkPos.z; z+= 10)
+                for (int z = firstChunkPos.z; z <= lastChunkPos.z; z+= CChunk.smallSize)
                 {
                     // For columns with saved data this loads from storage. Any other column gets
                     // the flat ground with default blocks.
@@ -138,11 +138,11 @@ namespace CraftingDead
                 int minX = Math.Abs(chunk.position.x < -chunkVisibility
                     ? chunk.position.x + chunkVisibility
                     : 0);
-                int maxX = chunk.position.x + 10 > chunkVisibility ? minX + (chunkVisibility - chunk.position.x) : 10;
+                int maxX = chunk.position.x + CChunk.smallSize > chunkVisibility ? minX + (chunkVisibility - chunk.position.x) : CChunk.smallSize;
                 int minZ = Math.Abs(chunk.position.z < -chunkVisibility
                     ? chunk.position.z + chunkVisibility
                     : 0);
-                int maxZ = chunk.position.z + 10 > chunkVisibility ? minZ + (chunkVisibility - chunk.position.z) : 10;
+                int maxZ = chunk.position.z + CChunk.smallSize > chunkVisibility ? minZ + (chunkVisibility - chunk.position.z) : CChunk.smallSize;
 
                 for(int i = minX; i < maxX; i++)
                 {
@@ -158,11 +158,11 @@ namespace CraftingDead
                 }
 
 
-                for (int x = 0; x < 10; x++)
+                for (int x = 0; x < CChunk.smallSize; x++)
                 {
-                    for (int z = 0; z < 10; z++)
+                    for (int z = 0; z < CChunk.smallSize; z++)
                     {
-                        for (int y = 0; y < 10; y++)
+                        for (int y = 0; y < CChunk.smallSize; y++)
                         {
                             // Layer 0 is kept only in chunks whose transform sits at Y=0, which
                             // preserves the ground floor. Blocks in higher chunks are cleared
