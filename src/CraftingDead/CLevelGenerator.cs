@@ -135,10 +135,10 @@ namespace CraftingDead
 
                     // A plain Unity plane is 10 units per scale step, which is where the 10 comes
                     // from. The marker lines therefore scale to the editor map size.
-                    float singleTileMultiplayer = 10.0f / 50;
+                    float singleTileMultiplier = 10.0f / 50;
 
-                    float sizeX = world.EditorMapSize.x * singleTileMultiplayer;
-                    float sizeZ = world.EditorMapSize.z * singleTileMultiplayer;
+                    float sizeX = world.EditorMapSize.x * singleTileMultiplier;
+                    float sizeZ = world.EditorMapSize.z * singleTileMultiplier;
 
                     editorHelpers.transform.GetChild(1).localScale = new Vector3(sizeX,
                         0.6f,
@@ -161,7 +161,7 @@ namespace CraftingDead
 
         public IEnumerator GenerateLevel(int x, int z, ESource pSource)
         {
-            IEnumerator ienum = null;
+            IEnumerator generation = null;
 
             switch(terrainType)
             {
@@ -169,24 +169,24 @@ namespace CraftingDead
                     if(world.gameMode ==
                         CCraftingDead.EGameMode.EditorMap)
                     {
-                        ienum = GeneratePlainBlocks(true, world.EditorInsideBlock, world.EditorTopBlock);
+                        generation = GeneratePlainBlocks(true, world.EditorInsideBlock, world.EditorTopBlock);
                     }
                     else
                     {
-                        ienum = GeneratePlainBlocks();
+                        generation = GeneratePlainBlocks();
                     }
                     break;
 
                 case ETerrainType.Dynamic:
-                    ienum = GenerateDynamicInitialChunks(x, z, pSource);
+                    generation = GenerateDynamicInitialChunks(x, z, pSource);
                     break;
             }
 
             // Each yielded value is a progress percentage passed through from the chosen
-            // generator. Any terrain type not handled in the switch leaves ienum null.
-            while (ienum.MoveNext())
+            // generator. Any terrain type not handled in the switch leaves generation null.
+            while (generation.MoveNext())
             {
-                yield return ienum.Current;
+                yield return generation.Current;
             }
         }
 
