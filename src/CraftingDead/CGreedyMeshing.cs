@@ -44,35 +44,35 @@ namespace CraftingDead
                     {
                         for(x[u] = 0; x[u] < 10; x[u]++, n++)
                         {
-                            var blockType0 = false;
+                            var solid0 = false;
                             if(x[d] >= 0)
                             {
-                                var blockData0 = chunk.GetBlock(x[0], x[1], x[2], false, true);
+                                var block0 = chunk.GetBlock(x[0], x[1], x[2], false, true);
 
-                                if(blockData0.type != EBlockType.None && blockData0.blockData.hasMeshCollider)
+                                if(block0.type != EBlockType.None && block0.blockData.hasMeshCollider)
                                 {
-                                    blockType0 = true;
+                                    solid0 = true;
                                 }
                             }
 
-                            var blockType1 = false;
+                            var solid1 = false;
                             if(x[d] < 9)
                             {
-                                var blockData1 = chunk.GetBlock(x[0] + q[0], x[1] + q[1], x[2] + q[2], false, true);
+                                var block1 = chunk.GetBlock(x[0] + q[0], x[1] + q[1], x[2] + q[2], false, true);
 
-                                if(blockData1.type != EBlockType.None && blockData1.blockData.hasMeshCollider)
+                                if(block1.type != EBlockType.None && block1.blockData.hasMeshCollider)
                                 {
-                                    blockType1 = true;
+                                    solid1 = true;
                                 }
                             }
 
                             // 0 means no face here. 1 means the solid cell faces +d, and -1 means
                             // the solid cell is on the +q side and faces -d.
-                            if(blockType0 == blockType1)
+                            if(solid0 == solid1)
                             {
                                 mask[n] = 0;
                             }
-                            else if(blockType0)
+                            else if(solid0)
                             {
                                 mask[n] = 1;
                             }
