@@ -19,9 +19,9 @@ namespace CraftingDead
         /// <param name="pFourSides">Four sides prefab</param>
         /// <param name="pTwoSides90">90 two sides prefab</param>
         /// <param name="pBlockInfo">Block info</param>
-        /// <param name="pBbockPositions">Block positions</param>
+        /// <param name="pBlockPositions">Block positions</param>
         /// <param name="pMainBlockIndex">Main block index</param>
-        public CGameObjectFenceData(CPosition2 pSpritePos, Vector2 pUVOffset, string pNoSide, string pOneSide, string pTwoSides, string pThreeSides, string pFourSides, string pTwoSides90, SBlockInfo pBlockInfo, CPosition3[] pBbockPositions, int pMainBlockIndex = 0) : base(pSpritePos, pUVOffset, pNoSide, pBlockInfo, pBbockPositions, pMainBlockIndex)
+        public CGameObjectFenceData(CPosition2 pSpritePos, Vector2 pUVOffset, string pNoSide, string pOneSide, string pTwoSides, string pThreeSides, string pFourSides, string pTwoSides90, SBlockInfo pBlockInfo, CPosition3[] pBlockPositions, int pMainBlockIndex = 0) : base(pSpritePos, pUVOffset, pNoSide, pBlockInfo, pBlockPositions, pMainBlockIndex)
         {
             // The no-side name also goes to the base constructor, so gameObject is the no-side
             // prefab. Each of these loads calls GetComponent directly, so every name must match a
