@@ -72,15 +72,15 @@ namespace CraftingDead {
 		/// </summary>
 		private string XElementChildStringValue(XElement xel, string childName, string def)
 		{
-			XElement values = xel.Element (childName);
-			if (null == values) {
+			XElement child = xel.Element (childName);
+			if (null == child) {
 				return def;
 			}
-			if (string.IsNullOrEmpty (values.Value))
+			if (string.IsNullOrEmpty (child.Value))
             {
 				return def;
             }
-			return values.Value.Trim ();
+			return child.Value.Trim ();
 		}
 		#endregion
 	}
