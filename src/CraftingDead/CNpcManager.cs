@@ -84,8 +84,8 @@ namespace CraftingDead
 		{
 			get
 			{
-				double v = Math.Round(0.7f * CSingleton<CInGameController>.Instance.levelGenerator.totalChunksCount);
-				return (int)Math.Min(v, int.MaxValue);
+				double v = Math.Round(CConfigNPC.MAX_NPC_COUNT_PER_CHUNK * CSingleton<CInGameController>.Instance.levelGenerator.totalChunksCount);
+				return (int)Math.Min(v, CConfigNPC.MAX_LIMIT_NPC_COUNT);
 			}
 		}
 
@@ -132,7 +132,7 @@ namespace CraftingDead
 		/// </summary>
 		private bool PositionTooCloseToPlayer(CPosition3 pos)
 		{
-			return CVector3.Distance3D(CSingleton<CInGameController>.Instance.playerTransform.position, pos.ToVector3()) <= 8f;
+			return CVector3.Distance3D(CSingleton<CInGameController>.Instance.playerTransform.position, pos.ToVector3()) <= CConfigNPC.MIN_SPAWNING_DISTANCE_FROM_PLAYER;
 		}
 
 		/// <summary>
@@ -226,7 +226,7 @@ namespace CraftingDead
 		public CNpcBase GenerateRandomNpcOnBlock(int x, int y, int z)
 		{
 			// Creative mode keeps to friendly NPCs, as GenerateRandomNPC does.
-			ENpcCategory category = UnityEngine.Random.Range(0f, 0.075f) < 0.0375f || world.gameMode == CCraftingDead.EGameMode.CreativeMode ? ENpcCategory.Friendly : ENpcCategory.Enemy;
+			ENpcCategory category = UnityEngine.Random.Range(0f, 0.075f) < CConfigNPC.FRIENDLY_NPC_PROBABILITY_PER_CHUNK || world.gameMode == CCraftingDead.EGameMode.CreativeMode ? ENpcCategory.Friendly : ENpcCategory.Enemy;
 			return GenerateRandomNPC(category, new Vector3(x, y + 0.6f, z));
 		}
 
@@ -332,7 +332,7 @@ namespace CraftingDead
 			{
 				var pos = Camera.main.WorldToViewportPoint(pPosition);
 				bool visibleInCamera = pos.z > 0 && (pos.x > 0 && pos.x < 1) && (pos.y > 0 && pos.y < 1);
-				if (visibleInCamera && CVector3.Distance2D(pPosition, CSingleton<CInGameController>.Instance.playerTransform.position) < 8)
+				if (visibleInCamera && CVector3.Distance2D(pPosition, CSingleton<CInGameController>.Instance.playerTransform.position) < CConfigNPC.MIN_SPAWNING_DISTANCE_FROM_PLAYER)
 				{
 					CDebug.LogWarning("Cannot generate " + pNpcType + ", it will be too close to player");
 					return null;
@@ -342,7 +342,7 @@ namespace CraftingDead
 				CPosition3 lastBedPosition;
 				if (CSingleton<CInGameController>.Instance.world.TryGetLastBedPosition(out lastBedPosition))
 				{
-					if (CVector3.Distance2D(pPosition, lastBedPosition.ToVector3()) < 8)
+					if (CVector3.Distance2D(pPosition, lastBedPosition.ToVector3()) < CConfigNPC.MIN_SPAWNING_DISTANCE_FROM_BED)
 					{
 						CDebug.LogWarning("Cannot generate " + pNpcType + ", it will be too close to bed");
 						return null;
