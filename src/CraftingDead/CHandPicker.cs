@@ -83,7 +83,7 @@ namespace CraftingDead
         /// </summary>
         protected float npcRange
         {
-            get { return this.handBlock == null ? 2 : handBlock.range; }
+            get { return this.handBlock == null ? CConfigPlayer.DEFAULT_NPC_RANGE : handBlock.range; }
         }
 
         private bool canDamage = true;

@@ -141,7 +141,7 @@ namespace CraftingDead
 		/// </summary>
 		public void Init(bool pRespawned = false)
 		{
-			InitHealth(100, 0);
+			InitHealth(CConfigPlayer.C_START_HEALTH, CConfigPlayer.C_START_ARMOR);
 			healthAdButtonController.Init();
 			liveCoroutines.gameObject.SetActive(true);
 
@@ -512,7 +512,7 @@ namespace CraftingDead
 		/// </summary>
 		public void Respawn()
 		{
-			InitHealth(100, 0);
+			InitHealth(CConfigPlayer.C_START_HEALTH, CConfigPlayer.C_START_ARMOR);
 			painHud.HudDamageStop();
 			hudFilterController.Reset();
 
