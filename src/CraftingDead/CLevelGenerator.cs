@@ -234,8 +234,8 @@ namespace CraftingDead
             }
             else
             {
-                cPlainWorldSizeX = 30;
-                cPlainWorldSizeZ = 30;
+                cPlainWorldSizeX = CConfigTerrain.C_PLAIN_WORLD_SIZE;
+                cPlainWorldSizeZ = CConfigTerrain.C_PLAIN_WORLD_SIZE;
                 groundHeight = 1;
             }
 
@@ -287,8 +287,8 @@ namespace CraftingDead
             }
             else
             {
-                cPlainWorldSizeX = 30;
-                cPlainWorldSizeZ = 30;
+                cPlainWorldSizeX = CConfigTerrain.C_PLAIN_WORLD_SIZE;
+                cPlainWorldSizeZ = CConfigTerrain.C_PLAIN_WORLD_SIZE;
             }
                 
             // The range is clamped to the map square -size..size inclusive, hence the size+1
