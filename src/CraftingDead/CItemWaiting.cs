@@ -96,15 +96,15 @@ namespace CraftingDead
     /// Copies the whole state of another slot, including its running coroutine, e.g. to shift the
     /// queue forward.
     /// </summary>
-    public void SetItem(CItemWaiting item)
+    public void SetItem(CItemWaiting pItem)
     {
-      this.coroutine = item.coroutine;
-      this.Amount = item.Amount;
-      this.ProduceTime = item.ProduceTime;
-      this.time = item.time;
-      this.itemIcon.sprite = item.itemIcon.sprite;
-      this.timeText.text = item.timeText.text;
-      this.multiplier.text = item.multiplier.text;
+      this.coroutine = pItem.coroutine;
+      this.Amount = pItem.Amount;
+      this.ProduceTime = pItem.ProduceTime;
+      this.time = pItem.time;
+      this.itemIcon.sprite = pItem.itemIcon.sprite;
+      this.timeText.text = pItem.timeText.text;
+      this.multiplier.text = pItem.multiplier.text;
     }
 
     public bool IsSetTimer()
