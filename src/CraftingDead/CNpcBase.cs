@@ -588,12 +588,12 @@ namespace CraftingDead
             gameController.npcManager.OnNpcDied(this);
         }
 
-        public void AddArrow(Transform arrow)
+        public void AddArrow(Transform pArrow)
         {
             if (arrows == null)
                 arrows = new List<Transform>();
 
-            arrows.Add(arrow);
+            arrows.Add(pArrow);
         }
 
         public void RemoveArrows()
