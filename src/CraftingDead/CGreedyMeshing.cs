@@ -179,13 +179,13 @@ namespace CraftingDead
                                 }
 
                                 // Zero-out mask
-                                for(var dv1 = 0; dv1 < h; ++dv1)
+                                for(var row = 0; row < h; ++row)
                                 {
-                                    for(var dv2 = 0; dv2 < w; dv2++)
+                                    for(var column = 0; column < w; column++)
                                     {
                                         // Clears the merged cells so later scans don't emit them
                                         // again.
-                                        mask[n + dv2 + dv1 * 10] = 0;
+                                        mask[n + column + row * 10] = 0;
                                     }
                                 }
 
