@@ -355,17 +355,17 @@ namespace CraftingDead
 			// block is left.
 			if (pCheckDownBlocks)
 			{
-				CPosition3 wp = pPosition;
-				wp.y--;
+				CPosition3 belowPosition = pPosition;
+				belowPosition.y--;
 
-				CBlock downBlock = world.GetBlock(wp, false);
+				CBlock downBlock = world.GetBlock(belowPosition, false);
 				if (downBlock == null || Array.IndexOf(spawningBlocks, downBlock.type) == -1)
 				{
 					if (pFixHeight)
 					{
 						while (true)
 						{
-							downBlock = world.GetHighestBlock(wp.x, wp.z, wp.y);
+							downBlock = world.GetHighestBlock(belowPosition.x, belowPosition.z, belowPosition.y);
 							if (downBlock == null)
 							{
 								CDebug.LogWarning("Cannot generate " + pNpcType);
@@ -380,7 +380,7 @@ namespace CraftingDead
 
 							// Continues the search below the rejected block, so each pass moves
 							// strictly down.
-							wp.y = downBlock.globalPosition.y - 1;
+							belowPosition.y = downBlock.globalPosition.y - 1;
 						}
 					}
 					else
