@@ -91,9 +91,9 @@ namespace CraftingDead
 
             EnableRateMenu = false;
             // Pridame vsechny menu
-            foreach (CAddMenuComponent menuButton in menus)
+            foreach (CAddMenuComponent menu in menus)
             {
-                AddMenu(menuButton);
+                AddMenu(menu);
             }
            
             // Nastavi funkcni ukazatel k pauze menu
