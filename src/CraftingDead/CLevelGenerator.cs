@@ -135,10 +135,10 @@ namespace CraftingDead
 
                     // A plain Unity plane is 10 units per scale step, which is where the 10 comes
                     // from. The marker lines therefore scale to the editor map size.
-                    float singleTileMultiplayer = 10.0f / 50;
+                    float singleTileMultiplier = 10.0f / 50;
 
-                    float sizeX = world.EditorMapSize.x * singleTileMultiplayer;
-                    float sizeZ = world.EditorMapSize.z * singleTileMultiplayer;
+                    float sizeX = world.EditorMapSize.x * singleTileMultiplier;
+                    float sizeZ = world.EditorMapSize.z * singleTileMultiplier;
 
                     editorHelpers.transform.GetChild(1).localScale = new Vector3(sizeX,
                         0.6f,
@@ -161,7 +161,7 @@ namespace CraftingDead
 
         public IEnumerator GenerateLevel(int x, int z, ESource pSource)
         {
-            IEnumerator ienum = null;
+            IEnumerator generation = null;
 
             switch(terrainType)
             {
@@ -169,24 +169,24 @@ namespace CraftingDead
                     if(world.gameMode ==
                         CCraftingDead.EGameMode.EditorMap)
                     {
-                        ienum = GeneratePlainBlocks(true, world.EditorInsideBlock, world.EditorTopBlock);
+                        generation = GeneratePlainBlocks(true, world.EditorInsideBlock, world.EditorTopBlock);
                     }
                     else
                     {
-                        ienum = GeneratePlainBlocks();
+                        generation = GeneratePlainBlocks();
                     }
                     break;
 
                 case ETerrainType.Dynamic:
-                    ienum = GenerateDynamicInitialChunks(x, z, pSource);
+                    generation = GenerateDynamicInitialChunks(x, z, pSource);
                     break;
             }
 
             // Each yielded value is a progress percentage passed through from the chosen
-            // generator. Any terrain type not handled in the switch leaves ienum null.
-            while (ienum.MoveNext())
+            // generator. Any terrain type not handled in the switch leaves generation null.
+            while (generation.MoveNext())
             {
-                yield return ienum.Current;
+                yield return generation.Current;
             }
         }
 
@@ -200,7 +200,7 @@ namespace CraftingDead
             int index = 0;
             // Columns are 10 blocks wide, so the scan covers visibility columns on each side of
             // the chunk nearest the centre.
-            int limit = 10 * chunksVisibility;
+            int limit = CChunk.smallSize * chunksVisibility;
             CPosition3 nearestChunk = CWorld.GetClosestChunkPosition(centerX, 0, centerZ);
 
             int minX = -limit + nearestChunk.x;
@@ -209,9 +209,9 @@ namespace CraftingDead
             int minZ = -limit + nearestChunk.z;
             int maxZ = limit + nearestChunk.z;
 
-            for(int x = minX; x <= maxX; x += 10)
+            for(int x = minX; x <= maxX; x += CChunk.smallSize)
             {
-                for(int z = minZ; z <= maxZ; z += 10)
+                for(int z = minZ; z <= maxZ; z += CChunk.smallSize)
                 {
                     chunkGenerator.GenerateVerticalChunks(x, z, pSource);
                     yield return ++index / totalChunksF;
@@ -234,8 +234,8 @@ namespace CraftingDead
             }
             else
             {
-                cPlainWorldSizeX = 30;
-                cPlainWorldSizeZ = 30;
+                cPlainWorldSizeX = CConfigTerrain.C_PLAIN_WORLD_SIZE;
+                cPlainWorldSizeZ = CConfigTerrain.C_PLAIN_WORLD_SIZE;
                 groundHeight = 1;
             }
 
@@ -248,9 +248,9 @@ namespace CraftingDead
             int index = 0;
             CPosition3 firstChunkPos = CWorld.GetClosestChunkPosition(-cPlainWorldSizeX, 0, -cPlainWorldSizeZ);
             CPosition3 lastChunkPos = CWorld.GetClosestChunkPosition(cPlainWorldSizeX, 0, cPlainWorldSizeZ);
-            for(int x = firstChunkPos.x; x <= lastChunkPos.x; x += 10)
+            for(int x = firstChunkPos.x; x <= lastChunkPos.x; x += CChunk.smallSize)
             {
-                for(int z = firstChunkPos.z; z <= lastChunkPos.z; z += 10)
+                for(int z = firstChunkPos.z; z <= lastChunkPos.z; z += CChunk.smallSize)
                 {
                     GeneratePlainVerticalChunks(x, z, groundHeight, pCustomSize, pInsideBlock, pTopBlock);
                     yield return ++index / totalChunksF;
@@ -268,7 +268,7 @@ namespace CraftingDead
             // A column that already has saved subchunks is loaded from storage instead of being
             // regenerated flat.
             if(world.allProcessedChunks2D.TryGetValue(
-                new CPosition2(pChunkPosX / 10, pChunkPosZ / 10), out chunkSubchunks) && (ulong)chunkSubchunks > 0)
+                new CPosition2(pChunkPosX / CChunk.smallSize, pChunkPosZ / CChunk.smallSize), out chunkSubchunks) && (ulong)chunkSubchunks > 0)
             {
                 CSingleton<CCraftingDead>.Instance.storage.LoadVerticalChunks(pChunkPosX, pChunkPosZ, chunkSubchunks,
                     world,
@@ -287,16 +287,16 @@ namespace CraftingDead
             }
             else
             {
-                cPlainWorldSizeX = 30;
-                cPlainWorldSizeZ = 30;
+                cPlainWorldSizeX = CConfigTerrain.C_PLAIN_WORLD_SIZE;
+                cPlainWorldSizeZ = CConfigTerrain.C_PLAIN_WORLD_SIZE;
             }
                 
             // The range is clamped to the map square -size..size inclusive, hence the size+1
             // exclusive upper limit.
             int minBlockX = pChunkPosX >= -cPlainWorldSizeX ? pChunkPosX : -cPlainWorldSizeX;
             int minBlockZ = pChunkPosZ >= -cPlainWorldSizeZ ? pChunkPosZ : -cPlainWorldSizeZ;
-            int maxBlockX = Mathf.Min(pChunkPosX + 10, cPlainWorldSizeX + 1);
-            int maxBlockZ = Mathf.Min(pChunkPosZ + 10, cPlainWorldSizeZ + 1);
+            int maxBlockX = Mathf.Min(pChunkPosX + CChunk.smallSize, cPlainWorldSizeX + 1);
+            int maxBlockZ = Mathf.Min(pChunkPosZ + CChunk.smallSize, cPlainWorldSizeZ + 1);
 
             // After the decrement pHeight is the index of the top layer. A height of 1 gives only
             // the top block, at y=0.

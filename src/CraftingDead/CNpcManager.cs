@@ -45,7 +45,7 @@ namespace CraftingDead
 		private List<KeyValuePair<ENpcType, float>> probabilityTable;
 
 		private CWorld world;
-		private SerializedNPCs serializedNpCs;
+		private SerializedNPCs serializedNpcs;
 		private CDayController dayController;
 		private CEnemyWaveManager waveManager;
 
@@ -84,8 +84,8 @@ namespace CraftingDead
 		{
 			get
 			{
-				double v = Math.Round(0.7f * CSingleton<CInGameController>.Instance.levelGenerator.totalChunksCount);
-				return (int)Math.Min(v, int.MaxValue);
+				double v = Math.Round(CConfigNPC.MAX_NPC_COUNT_PER_CHUNK * CSingleton<CInGameController>.Instance.levelGenerator.totalChunksCount);
+				return (int)Math.Min(v, CConfigNPC.MAX_LIMIT_NPC_COUNT);
 			}
 		}
 
@@ -102,7 +102,7 @@ namespace CraftingDead
 			npcGeneratorData = new Dictionary<ENpcType, SNpcGeneratorData>(CConfigNPC.npcGeneratorData, new ENpcTypeComparer());
 			npcToActivate = new MultiValueDictionary<CPosition2, CNpcBase>(new CPosition2Comparer());
 			probabilityTable = new List<KeyValuePair<ENpcType, float>>();
-			serializedNpCs = new SerializedNPCs().Init();
+			serializedNpcs = new SerializedNPCs().Init();
 			dayController = CSingleton<CInGameController>.Instance.dayController;
 			poolManager.Init();
 			waveManager = CConfigNPC.enemyWaveManager;
@@ -132,7 +132,7 @@ namespace CraftingDead
 		/// </summary>
 		private bool PositionTooCloseToPlayer(CPosition3 pos)
 		{
-			return CVector3.Distance3D(CSingleton<CInGameController>.Instance.playerTransform.position, pos.ToVector3()) <= 8f;
+			return CVector3.Distance3D(CSingleton<CInGameController>.Instance.playerTransform.position, pos.ToVector3()) <= CConfigNPC.MIN_SPAWNING_DISTANCE_FROM_PLAYER;
 		}
 
 		/// <summary>
@@ -226,7 +226,7 @@ namespace CraftingDead
 		public CNpcBase GenerateRandomNpcOnBlock(int x, int y, int z)
 		{
 			// Creative mode keeps to friendly NPCs, as GenerateRandomNPC does.
-			ENpcCategory category = UnityEngine.Random.Range(0f, 0.075f) < 0.0375f || world.gameMode == CCraftingDead.EGameMode.CreativeMode ? ENpcCategory.Friendly : ENpcCategory.Enemy;
+			ENpcCategory category = UnityEngine.Random.Range(0f, 0.075f) < CConfigNPC.FRIENDLY_NPC_PROBABILITY_PER_CHUNK || world.gameMode == CCraftingDead.EGameMode.CreativeMode ? ENpcCategory.Friendly : ENpcCategory.Enemy;
 			return GenerateRandomNPC(category, new Vector3(x, y + 0.6f, z));
 		}
 
@@ -256,7 +256,7 @@ namespace CraftingDead
 		/// </summary>
 		public CNpcBase GenerateRandomNPC(ENpcCategory pCategory, Vector3 pPosition, bool pCheckDistances = true, bool pCheckDownBlocks = true, bool pFixHeight = false)
 		{
-			var chunk = world.GetChunkByWorldPosition((CPosition3)pPosition);
+			var chunk = world.GetChunkByWorldPosition(pPosition);
 			EBiomeType biome = (chunk == null) ? EBiomeType.None : chunk.biomeType;
 			ENpcType[] availableNpcs;
 
@@ -332,7 +332,7 @@ namespace CraftingDead
 			{
 				var pos = Camera.main.WorldToViewportPoint(pPosition);
 				bool visibleInCamera = pos.z > 0 && (pos.x > 0 && pos.x < 1) && (pos.y > 0 && pos.y < 1);
-				if (visibleInCamera && CVector3.Distance2D(pPosition, CSingleton<CInGameController>.Instance.playerTransform.position) < 8)
+				if (visibleInCamera && CVector3.Distance2D(pPosition, CSingleton<CInGameController>.Instance.playerTransform.position) < CConfigNPC.MIN_SPAWNING_DISTANCE_FROM_PLAYER)
 				{
 					CDebug.LogWarning("Cannot generate " + pNpcType + ", it will be too close to player");
 					return null;
@@ -342,7 +342,7 @@ namespace CraftingDead
 				CPosition3 lastBedPosition;
 				if (CSingleton<CInGameController>.Instance.world.TryGetLastBedPosition(out lastBedPosition))
 				{
-					if (CVector3.Distance2D(pPosition, lastBedPosition.ToVector3()) < 8)
+					if (CVector3.Distance2D(pPosition, lastBedPosition.ToVector3()) < CConfigNPC.MIN_SPAWNING_DISTANCE_FROM_BED)
 					{
 						CDebug.LogWarning("Cannot generate " + pNpcType + ", it will be too close to bed");
 						return null;
@@ -355,17 +355,17 @@ namespace CraftingDead
 			// block is left.
 			if (pCheckDownBlocks)
 			{
-				CPosition3 wp = (CPosition3)pPosition;
-				wp.y--;
+				CPosition3 belowPosition = pPosition;
+				belowPosition.y--;
 
-				CBlock downBlock = world.GetBlock(wp, false);
+				CBlock downBlock = world.GetBlock(belowPosition, false);
 				if (downBlock == null || Array.IndexOf(spawningBlocks, downBlock.type) == -1)
 				{
 					if (pFixHeight)
 					{
 						while (true)
 						{
-							downBlock = world.GetHighestBlock(wp.x, wp.z, wp.y);
+							downBlock = world.GetHighestBlock(belowPosition.x, belowPosition.z, belowPosition.y);
 							if (downBlock == null)
 							{
 								CDebug.LogWarning("Cannot generate " + pNpcType);
@@ -380,7 +380,7 @@ namespace CraftingDead
 
 							// Continues the search below the rejected block, so each pass moves
 							// strictly down.
-							wp.y = downBlock.globalPosition.y - 1;
+							belowPosition.y = downBlock.globalPosition.y - 1;
 						}
 					}
 					else
@@ -503,12 +503,11 @@ namespace CraftingDead
 		{
 			// Uses a fixed 10-unit extent from the chunk origin on x and z, with no upper limit on
 			// y.
-			var endPos = new CPosition3(pChunkPos.x + 10, pChunkPos.y + 10, pChunkPos.z + 10);
+			var endPos = new CPosition3(pChunkPos.x + CChunk.smallSize, pChunkPos.y + CChunk.smallSize, pChunkPos.z + CChunk.smallSize);
 			for (int i = npcList.Count - 1; i >= 0; i--)
 			{
 				var npc = npcList[i];
-				var t = npc.transform;
-				Vector3 p = t.position;
+				Vector3 p = npc.transform.position;
 				if (p.x >= pChunkPos.x && p.x < endPos.x && p.z >= pChunkPos.z && p.z < endPos.z && p.y >= pChunkPos.y)
 				{
 					npc.Remove();
@@ -555,11 +554,11 @@ namespace CraftingDead
 			{
 				return;
 			}
-				waveManager.HideEnemies();
-				for (int i = 0, n = npcList.Count; i < n; i++)
-				{
-					npcList[i].OnDayStart();
-				}
+			waveManager.HideEnemies();
+			for (int i = 0, n = npcList.Count; i < n; i++)
+			{
+				npcList[i].OnDayStart();
+			}
 		}
 
 		public void OnNightStart()
@@ -568,11 +567,11 @@ namespace CraftingDead
 			{
 				return;
 			}
-				waveManager.SpawnEnemies();
-				for (int i = 0, n = npcList.Count; i < n; i++)
-				{
-					npcList[i].OnNightStart();
-				}
+			waveManager.SpawnEnemies();
+			for (int i = 0, n = npcList.Count; i < n; i++)
+			{
+				npcList[i].OnNightStart();
+			}
 		}
 
 		public void OnPause(bool pValue)
@@ -597,7 +596,7 @@ namespace CraftingDead
 				{
 					if (!pAliveOnly || npc.isActive)
 					{
-			            yield return npc;   
+						yield return npc;
 					}
 				}
 			}
@@ -652,17 +651,17 @@ namespace CraftingDead
 		/// </summary>
 		public SerializedNPCs Save()
 		{
-			serializedNpCs.npcs.Clear();
+			serializedNpcs.npcs.Clear();
 			for (int i = 0; i < npcList.Count; i++)
 			{
 				var npc = npcList[i];
 				if (npc.isActive)
 				{
-					serializedNpCs.npcs.Add(npc.Save());
+					serializedNpcs.npcs.Add(npc.Save());
 				}
 			}
 
-			return serializedNpCs;
+			return serializedNpcs;
 		}
 
 		#endregion
