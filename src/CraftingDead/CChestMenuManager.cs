@@ -83,7 +83,7 @@ namespace CraftingDead
             if (inGameManager.GetActualMenu() == "ChestMenu")
             {
                 inGameManager.CloseActualMenu();
-                inGameController.TogglePauseMovement();
+                inGameController.TooglePauseMovement();
             }
         }
 

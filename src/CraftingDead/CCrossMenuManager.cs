@@ -207,7 +207,7 @@ namespace CraftingDead
       {
         // Toggles movement instead of setting it, so it relies on movement having been paused when
         // the menu opened.
-        this.inGameController.TogglePauseMovement();
+        this.inGameController.TooglePauseMovement();
         this.inGameManager.CloseActualMenu(true);
       }
     }

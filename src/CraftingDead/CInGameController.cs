@@ -282,7 +282,7 @@ namespace CraftingDead
 			firstPersonController.movementPaused = pPause;
 		}
 
-		public void TogglePauseMovement()
+		public void TooglePauseMovement()
 		{
 			SetPauseMovement(!firstPersonController.movementPaused);
 		}
